@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Quits the app on Escape release.
+/// </summary>
+public class GameQuit : MonoBehaviour 
+{
+	public GameQuit()
+	{}
+
+	private void Awake()
+	{
+		NoInputKey.Instance().AddEvent(KeyCode.Escape, NoInputKey.Type.kUp, new NoInputKey.OnKey(OnKey));
+	}
+
+  	private void OnKey()
+	{
+		Application.Quit();
+	}
+
+  	private void OnController(float inFloat)
+	{
+		Application.Quit();
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Reloads the current scene on Return.
+/// </summary>
+public class GameReset : MonoBehaviour 
+{
+	public GameReset()
+	{}
+
+	private void Awake()
+	{
+		NoInputKey.Instance().AddEvent(KeyCode.Return, NoInputKey.Type.kDown, new NoInputKey.OnKey(OnKey));
+	}
+
+	private void LoadLevel()
+	{
+		Application.LoadLevel(Application.loadedLevel);
+	}
+
+  	private void OnKey()
+	{
+		LoadLevel();
+	}
+	
+	private void OnController(float inFloat)
+	{
+		LoadLevel();
+	}
+}

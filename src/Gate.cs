@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// A gate vehicle visual with no behaviour of its own.
+/// </summary>
+public class Gate : VehicleVis 
+{
+	public Gate()
+	{}
+	
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the gate to the vehicle's position and turns it smoothly to the vehicle's rotation.
+/// </summary>
+public class GateFollow : MonoBehaviour 
+{
+	private Transform mTransform;
+
+	public GateFollow()
+	{}
+
+	private void Awake()
+	{
+		mTransform = transform;
+		VehicleVis v = GetComponent<VehicleVis>();
+		v.HandleSetVehicle += new VehicleVis.OnAction<Vehicle>(OnSetVehicle);
+	}
+
+	private void Start()
+	{
+		// Unparented in Start, so the position is set only from the vehicle's updates.
+		mTransform.parent = null;
+	}
+
+	private void OnSetVehicle(Vehicle inVehicle)
+	{
+		inVehicle.HandleTransformUpdated += new Vehicle.OnAction<Vector3, Quaternion>(OnTransformUpdated);
+	}
+
+	private void OnTransformUpdated(Vector3 inPos, Quaternion inRotation)
+	{
+		mTransform.position = inPos;
+		// Turns part of the way each frame, about ten times the frame time, so the rotation
+		// smooths out rather than snapping.
+		mTransform.rotation = Quaternion.Slerp(mTransform.rotation, inRotation, 10.0f * Time.deltaTime);
+	}
+
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+
+public class NoUtilTime 
+{
+    public int mHours;
+    public int mMinutes;
+    public int mSeconds;
+    public int mTenths;
+    public int mHundreths;
+    public int mThousanths;
+
+    public NoUtilTime(int inHours, int inMinutes, int inSeconds, int inTenths, int inHundreths, int inThousanths)
+    {
+        mHours = inHours;
+        mMinutes = inMinutes;
+        mSeconds = inSeconds;
+        mTenths= inTenths;
+        mHundreths= inHundreths;
+        mThousanths= inThousanths;    
+    }
+
+    /// <summary>
+    /// 1h 2m 3s 4/10 5/100 6/1000 gives 3723.456.
+    /// </summary>
+    public static float GetFloat(NoUtilTime inTime)
+    {
+        float tTimeSeconds = 0;
+        tTimeSeconds += inTime.mHours * 3600;
+        tTimeSeconds += inTime.mMinutes * 60;
+        tTimeSeconds += inTime.mSeconds;
+        tTimeSeconds += inTime.mTenths * 0.1f;
+        tTimeSeconds += inTime.mHundreths * 0.01f;
+        tTimeSeconds += inTime.mThousanths * 0.001f;
+        return tTimeSeconds;                     
+    }
+
+    public static NoUtilTime GetTime(float inSeconds)
+    {
+        NoUtilTime tTime = new NoUtilTime(0,0,0,0,0,0);
+        // Each part is truncated, then subtracted, so the remainder feeds the next smaller unit.
+        tTime.mHours = (int)(inSeconds / 3600f);
+        inSeconds -= tTime.mHours * 3600;
+        tTime.mMinutes = (int)(inSeconds / 60f);
+        inSeconds -= tTime.mMinutes * 60;
+        tTime.mSeconds = (int)inSeconds;
+        inSeconds -= tTime.mSeconds;
+        tTime.mTenths = (int)(inSeconds / 0.1f);
+        inSeconds -= tTime.mTenths * 0.1f;
+        tTime.mHundreths = (int)(inSeconds / 0.01f);
+        inSeconds -= tTime.mHundreths * 0.01f;
+        tTime.mThousanths = (int)(inSeconds / 0.001f);
+        inSeconds -= tTime.mHundreths * 0.001f;
+        return tTime;
+    }
+
+    public static void Log(NoUtilTime inTime)
+    {
+        // The labels repeat: the first H and T are hours and tenths, the second H and T are
+        // hundredths and thousandths.
+        NoDebug.Log("H:"+inTime.mHours, "M:"+inTime.mMinutes, "S:"+inTime.mSeconds, "T:"+inTime.mTenths, "H:"+inTime.mHundreths, "T:"+inTime.mThousanths);
+    }
+}

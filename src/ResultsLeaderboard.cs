@@ -1,0 +1,265 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// Season standings panel with ten animated place cards.
+/// </summary>
+public class ResultsLeaderboard : MonoBehaviour
+{
+	private GameObject[] mPlaceCards;
+
+	private List<int> mPoints;
+
+	private List<int> mPreviousPlaces;
+
+	private List<int> mPlaces;
+
+	public ResultsLeaderboard()
+	{
+	}
+
+	private void Awake()
+	{
+		NoButtonEvents component = base.transform.FindChild("Canvas/Leaderboard/NextButton").GetComponent<NoButtonEvents>();
+		component.HandlePointerClick += new NoButtonEvents.OnAction<PointerEventData>(this.OnButtonSound);
+		component.HandlePointerClickDelay += new NoButtonEvents.OnAction<PointerEventData>(this.OnNextButton);
+		base.transform.FindChild("Canvas/Leaderboard").gameObject.SetActive(false);
+		base.gameObject.GetComponent<Results>().HandleShowLeaderboard += new Results.OnAction(this.OnShowLeaderboard);
+	}
+
+	/// <summary>
+	/// Converts a place to a vertical position, with ties spread out: place 1 gives 4.5, place 3
+	/// gives 2.5, and a second racer tied at 3 gives 1.5.
+	/// </summary>
+	private float GetOffset(int inIndex, List<int> inPlaceList)
+	{
+		float sameCount = 0f;
+		for (int i = 0; i < inIndex; i++)
+		{
+			if (inPlaceList[i] == inPlaceList[inIndex])
+			{
+				sameCount += 1f;
+			}
+		}
+		return 4.5f - (float)inPlaceList[inIndex] + 1f - sameCount;
+	}
+
+	private IEnumerator MovePlaceCards()
+	{
+		float time = 0f;
+		float totalTime = 0.25f;
+		List<float> previousOffsets = new List<float>();
+		List<float> nextOffsets = new List<float>();
+		for (int i = 0; i < this.mPlaceCards.Length; i++)
+		{
+			previousOffsets.Add(this.GetOffset(i, this.mPreviousPlaces));
+			nextOffsets.Add(this.GetOffset(i, this.mPlaces));
+		}
+		// The sound is picked at random, not from whether the player rose or fell.
+		if (UnityEngine.Random.Range(0f, 1f) < 0.5f)
+		{
+			NoSound.sInstance.Play("RankUp");
+		}
+		else
+		{
+			NoSound.sInstance.Play("RankDown");
+		}
+		while (time < totalTime)
+		{
+			time += Time.deltaTime;
+			float t = time / totalTime;
+			for (int j = 0; j < this.mPlaceCards.Length; j++)
+			{
+				Vector3 position = this.mPlaceCards[j].transform.position;
+				position.y = NoMathFx.Coserp(previousOffsets[j], nextOffsets[j], t);
+				this.mPlaceCards[j].transform.position = position;
+			}
+			yield return null;
+		}
+	}
+
+	private void OnButtonSound(PointerEventData inT)
+	{
+		NoSound.sInstance.Play("Button");
+	}
+
+	/// <summary>
+	/// Events are removed first so repeated Escape presses cannot advance twice.
+	/// </summary>
+	private void OnEscapeKey()
+	{
+		NoInputKey.Instance().RemoveAllEvents();
+		this.OnButtonSound(null);
+		this.OnNextButton(null);
+	}
+
+	private void OnNextButton(PointerEventData inT)
+	{
+		if (RaceSchedule.isLastRace)
+		{
+			base.transform.FindChild("Canvas/Leaderboard").gameObject.SetActive(false);
+			base.GetComponent<Results>().FireShowSeason();
+		}
+		else
+		{
+			RaceSchedule.NextRace();
+			Application.LoadLevel("PreRace");
+		}
+	}
+
+	private void OnShowLeaderboard()
+	{
+		GameObject gameObjects = base.transform.FindChild("Canvas/Leaderboard/PlaceCard").gameObject;
+		// Always ten cards; index 0 is the player.
+		this.mPlaceCards = new GameObject[10];
+		base.transform.FindChild("Canvas/Leaderboard").gameObject.SetActive(true);
+		this.SetPointsAndPlaces();
+		for (int i = 0; i < this.mPlaceCards.Length; i++)
+		{
+			this.mPlaceCards[i] = UnityEngine.Object.Instantiate<GameObject>(gameObjects);
+			this.mPlaceCards[i].transform.SetParent(gameObjects.transform.parent, false);
+			this.mPlaceCards[i].transform.localScale = new Vector3(1f, 1f, 1f);
+			this.mPlaceCards[i].GetComponent<Image>().color = SkiMaterials.kResultsCardColors[SkiMaterials.GetRacerBodyMatIndex(i)];
+			this.mPlaceCards[i].transform.FindChild("Points").GetComponent<Text>().text = this.mPoints[i].ToString();
+			this.mPlaceCards[i].transform.FindChild("Place").GetComponent<Text>().text = string.Concat("#", this.mPlaces[i].ToString());
+			if (i != 0)
+			{
+				this.mPlaceCards[i].transform.FindChild("Id").GetComponent<Text>().text = SkiMaterials.kSkiNames[SkiMaterials.GetRacerBodyMatIndex(i)];
+			}
+			else
+			{
+				this.mPlaceCards[i].transform.FindChild("Id").GetComponent<Text>().text = "- Player -";
+			}
+		}
+		// The template card is hidden only after all copies have been cloned from it.
+		gameObjects.SetActive(false);
+		Image image = this.mPlaceCards[0].GetComponent<Image>();
+		Color color = image.color;
+		color.a = 0.75f;
+		image.color = color;
+		NoInputKey.Instance().AddEvent(KeyCode.Escape, NoInputKey.Type.kUp, new NoInputKey.OnKey(this.OnEscapeKey));
+		base.StartCoroutine(this.MovePlaceCards());
+	}
+
+	/// <summary>
+	/// Computes standings before and after this race and saves the new totals.
+	/// </summary>
+	private void SetPointsAndPlaces()
+	{
+		float roll;
+		int minGates;
+		int maxGates;
+		int totalPoints = 0;
+		this.mPoints = new List<int>();
+		this.mPreviousPlaces = new List<int>();
+		this.mPlaces = new List<int>();
+		for (int i = 0; i < 10; i++)
+		{
+			NoStatInt intStat = NoStats.Instance().GetIntStat(string.Concat("Racer", i.ToString(), "Points"));
+			totalPoints += intStat.value;
+			this.mPoints.Add(intStat.value);
+		}
+		// With all totals zero, index order is used instead of everyone tying for first.
+		if (totalPoints != 0)
+		{
+			for (int j = 0; j < this.mPoints.Count; j++)
+			{
+				this.mPreviousPlaces.Add(1);
+				for (int k = 0; k < this.mPoints.Count; k++)
+				{
+					if (k != j && this.mPoints[k] > this.mPoints[j])
+					{
+						this.mPreviousPlaces[j]++;
+					}
+				}
+			}
+		}
+		else
+		{
+			for (int l = 0; l < this.mPoints.Count; l++)
+			{
+				this.mPreviousPlaces.Add(l + 1);
+			}
+		}
+		this.mPoints.Clear();
+		if (!GameRace.sRaceResult.mIsGate)
+		{
+			if (GameRace.sRaceResult.mRacerPlaces != null)
+			{
+				for (int m = 0; m < 10; m++)
+				{
+					NoStatInt noStatInt = NoStats.Instance().GetIntStat(string.Concat("Racer", m.ToString(), "Points"));
+					// Racing points: first of ten earns 10, last earns 1.
+					noStatInt.SetStat(noStatInt.value + (GameRace.sRaceResult.mRacerPlaces.Length - GameRace.sRaceResult.mRacerPlaces[m] + 1));
+					this.mPoints.Add(noStatInt.value);
+				}
+			}
+		}
+		else
+		{
+			for (int n = 0; n < 10; n++)
+			{
+				NoStatInt intStat1 = NoStats.Instance().GetIntStat(string.Concat("Racer", n.ToString(), "Points"));
+				if (n != 0)
+				{
+					// Computer racers get random gates: a quarter from 0 to max, a quarter from
+					// half to max, half from three quarters to max, max included.
+					roll = UnityEngine.Random.Range(0f, 1f);
+					if (roll < 0.5f)
+					{
+						if (roll <= 0.25f)
+						{
+							minGates = 0;
+							maxGates = RaceSchedule.currentTrackMaxGates + 1;
+						}
+						else
+						{
+							minGates = (int)(0.5f * RaceSchedule.currentTrackMaxGates);
+							maxGates = RaceSchedule.currentTrackMaxGates + 1;
+						}
+					}
+					else
+					{
+						minGates = (int)(0.75f * RaceSchedule.currentTrackMaxGates);
+						maxGates = RaceSchedule.currentTrackMaxGates + 1;
+					}
+					int gates = UnityEngine.Random.Range(minGates, maxGates);
+					intStat1.SetStat(intStat1.value + gates);
+				}
+				else
+				{
+					intStat1.SetStat(intStat1.value + GameRace.sRaceResult.mGatesHitCount);
+				}
+				this.mPoints.Add(intStat1.value);
+			}
+		}
+		// A place is one plus the number of racers with strictly more points, so ties share a
+		// place.
+		for (int o = 0; o < this.mPoints.Count; o++)
+		{
+			this.mPlaces.Add(1);
+			for (int p = 0; p < this.mPoints.Count; p++)
+			{
+				if (p != o && this.mPoints[p] > this.mPoints[o])
+				{
+					this.mPlaces[o]++;
+				}
+			}
+		}
+		NoStats.Instance().GetIntStat("Racer0Place").SetStat(this.mPlaces[0], true);
+		string leaderboardId = "rocketski.highscore";
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			leaderboardId = "LEADERBOARD_ID_PLACEHOLDER";
+		}
+		if (NoGameCenter.sInstance != null)
+		{
+			NoGameCenter.sInstance.ReportScore(NoStats.Instance().GetIntStat("Racer0Points").value, leaderboardId);
+			NoGameCenter.sInstance.ReportScore(NoStats.Instance().GetIntStat("HighScore").value, leaderboardId);
+		}
+	}
+}
