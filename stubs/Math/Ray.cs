@@ -1,0 +1,23 @@
+// Stand-in for UnityEngine.Ray (no Unity here): an origin and a unit direction.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    public struct Ray
+    {
+        Vector3 mOrigin, mDirection;
+
+        public Ray(Vector3 origin, Vector3 direction) { mOrigin = origin; mDirection = direction.normalized; }
+
+        public Vector3 origin { get { return mOrigin; } set { mOrigin = value; } }
+        public Vector3 direction { get { return mDirection; } set { mDirection = value.normalized; } }
+
+        public Vector3 GetPoint(float distance) { return mOrigin + mDirection * distance; }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "Origin: {0}, Dir: {1}", mOrigin, mDirection);
+        }
+    }
+}

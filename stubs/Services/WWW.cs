@@ -1,0 +1,79 @@
+// Stand-in for UnityEngine.WWW (no Unity here): a real GET, done synchronously in the constructor (HttpClient, which honours http_proxy; file:// read from disk).
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class WWW
+    {
+        static HttpClient sClient;
+
+        readonly string mUrl;
+        readonly byte[] mBytes = new byte[0];
+        readonly string mError;
+
+        /// <summary>Fetches the url at once, so as a coroutine yield it is already done.</summary>
+        public WWW(string url)
+        {
+            mUrl = url;
+            try
+            {
+                Uri uri = new Uri(url);
+                if(uri.IsFile)
+                {
+                    mBytes = File.ReadAllBytes(uri.LocalPath);
+                    return;
+                }
+
+                if(sClient == null)
+                {
+                    sClient = new HttpClient();
+                    sClient.Timeout = TimeSpan.FromSeconds(30);
+                }
+                using(HttpResponseMessage response = sClient.Send(new HttpRequestMessage(HttpMethod.Get, uri)))
+                using(MemoryStream body = new MemoryStream())
+                {
+                    response.Content.ReadAsStream().CopyTo(body);
+                    mBytes = body.ToArray();
+                    if(!response.IsSuccessStatusCode)
+                    {
+                        mError = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    }
+                }
+            }
+            catch(Exception e)
+            {
+                mError = e.Message;
+            }
+        }
+
+        public string url
+        {
+            get { return mUrl; }
+        }
+
+        public bool isDone
+        {
+            get { return true; }
+        }
+
+        /// <summary>Null on success, else what went wrong ("404 Not Found", or the connection's error).</summary>
+        public string error
+        {
+            get { return mError; }
+        }
+
+        public byte[] bytes
+        {
+            get { return mBytes; }
+        }
+
+        /// <summary>The body as UTF-8 text, without a byte order mark.</summary>
+        public string text
+        {
+            get { return Encoding.UTF8.GetString(mBytes).TrimStart('\uFEFF'); }
+        }
+    }
+}
