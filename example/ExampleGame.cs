@@ -107,7 +107,7 @@ namespace Example
 			foreach( GameObject go in Host.Objects() )
 			{
 				Text text = go.GetComponent<Text>();
-				if( text != null )
+				if( text != null && text.enabled )
 					Console.Out.WriteLine("  " + Host.PathOf(go) + ": " + text.text);
 				Button button = go.GetComponent<Button>();
 				if( button != null )

@@ -57,7 +57,7 @@ public class HubSkiVis : MonoBehaviour
 
 	void Start()
 	{
-		SetBodyGroupPos(SkiMaterials.GetRacerBodyMatIndex(0));
+		SetBodyGroupPos(SkiMaterials.GetRacerBodyMatIndex(0), true);
 	}
 
 	void FindRenderers(Transform inTransform)
