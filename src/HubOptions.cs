@@ -181,8 +181,8 @@ public class HubOptions : MonoBehaviour
 
 	void UpdateTouchTiltInteractable()
 	{
-		// The button of the active mode is the interactable one.
-		if(mIsTouchStat.value)
+		// The button of the active mode is the one not interactable.
+		if(!mIsTouchStat.value)
 		{
 			transform.FindChild("Canvas/Options/Touch/OnButton")
 			.GetComponent<Button>().interactable = true;

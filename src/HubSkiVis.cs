@@ -123,7 +123,7 @@ public class HubSkiVis : MonoBehaviour
 
 		if(inIsStart)
 		{
-			mBodyMatNameStart = SkiMaterials.kBodyMatNames[inIndex];
+			mBodyMatNameStart = mBodyMatNameEnd = SkiMaterials.kBodyMatNames[inIndex];
 			GetComponent<Hub>().FirePaintSet(mBodyMatNameStart);
 		}
 		else
