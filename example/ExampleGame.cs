@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -28,6 +29,7 @@ namespace Example
 			foreach( string track in TrackScene.kNames )
 				Host.AddScene(track, TrackScene.Build);
 			Host.AddScene("Results", Scenes.Results);
+			Host.AddScene("Tools", Tools.Scene);
 			Prefabs.Register();
 		}
 
@@ -61,6 +63,9 @@ namespace Example
 					case "tilt/2": Host.SetAcceleration(new Vector3(Num(a[1]), 0f, -1f)); break;
 					case "show/1": Show(); break;
 					case "gizmos/1": Host.EditorPass(); break;
+					case "load/2": Host.LoadScene(a[1]); break;
+					case "data/4": Tools.Data(a[1], a[2], a[3]); break;
+					case "lan/2": Tools.Lan(a[1]); break;
 					case "quit/1": return false;
 					default:
 						if( a[0] == "menu" && a.Length >= 4 )
@@ -96,8 +101,13 @@ namespace Example
 			Component c = Find(inPath).GetComponent(inComponent);
 			if( c == null )
 				throw new ArgumentException("no " + inComponent + " on " + inPath);
-			if( !Host.ContextMenu(c, inItem) )
+			if( Host.ContextMenu(c, inItem) )
+				return;
+			// Else a button of the author's inspectors (not in the project): a public method without parameters.
+			MethodInfo m = c.GetType().GetMethod(inItem, Type.EmptyTypes);
+			if( m == null )
 				throw new ArgumentException("no menu item " + inItem + " on " + inComponent);
+			m.Invoke(c, null);
 		}
 
 		/// <summary>The scene, every active Text and every Button's interactable.</summary>

@@ -71,10 +71,9 @@ public class NoMeshPlane : MonoBehaviour
 
     public float GetColumnX(int inColumnIndex)
     {
-        // Vertices are row-major with mColums per row, yet this uses inColumnIndex * mRows. It
-        // returns column 0 of some row, whose x equals the asked column's only when the index maps
-        // that way.
-        return mVerts[inColumnIndex * mRows].x;
+        // Vertices are row-major with mColums per row and every row has the same x per column, so
+        // row 0's vertex of that column gives it.
+        return mVerts[inColumnIndex].x;
     }
 
     public static int GetVertIndex(int inRow, int inColumn, int inColumnCount)

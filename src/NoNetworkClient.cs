@@ -3,6 +3,7 @@ using UnityEngine;
 public class NoNetworkClient : MonoBehaviour 
 {
 	HostData[] mHostDatas;
+	public string mServerIP = "192.168.10.4";
 
 	void Awake()
 	{
@@ -19,7 +20,7 @@ public class NoNetworkClient : MonoBehaviour
 	void OnStartClient(string inGameType)
 	{
         // The game type argument is not used by this connection.
-        NetworkConnectionError aError = Network.Connect("192.168.10.4", 25000);
+        NetworkConnectionError aError = Network.Connect(mServerIP, 25000);
 		Debug.Log(aError);
 	}
 }

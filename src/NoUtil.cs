@@ -187,12 +187,12 @@ public class NoUtil
     
     public static string GetFloatString(float inFloat, int inDecimalPlaces)
     {
-        // Truncates, not rounds. The cut falls at the point index plus inDecimalPlaces, so 3.14159
-        // with 2 gives "3.1".
+        // Truncates, not rounds. The cut falls after inDecimalPlaces digits past the point, so
+        // 3.14159 with 2 gives "3.14"; with 0 the point goes too.
         string tString = inFloat.ToString();
         if(tString.Contains(".") && tString.IndexOf('.') + inDecimalPlaces < tString.Length)
         {
-            tString = tString.Remove(tString.IndexOf('.') + inDecimalPlaces);
+            tString = tString.Remove(tString.IndexOf('.') + inDecimalPlaces + (inDecimalPlaces > 0 ? 1 : 0));
         }
         return tString;
     }

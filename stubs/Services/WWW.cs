@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.WWW (no Unity here): a real GET, done synchronously in the constructor (HttpClient, which honours http_proxy; file:// read from disk).
+// Stand-in for UnityEngine.WWW (no Unity here): a real GET, done synchronously in the constructor (a new HttpClient each, so
+// the proxy setting of the moment applies: HttpClient.DefaultProxy, by default from http_proxy; file:// read from disk).
 using System;
 using System.IO;
 using System.Net.Http;
@@ -8,8 +9,6 @@ namespace UnityEngine
 {
     public class WWW
     {
-        static HttpClient sClient;
-
         readonly string mUrl;
         readonly byte[] mBytes = new byte[0];
         readonly string mError;
@@ -27,12 +26,8 @@ namespace UnityEngine
                     return;
                 }
 
-                if(sClient == null)
-                {
-                    sClient = new HttpClient();
-                    sClient.Timeout = TimeSpan.FromSeconds(30);
-                }
-                using(HttpResponseMessage response = sClient.Send(new HttpRequestMessage(HttpMethod.Get, uri)))
+                using(HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) })
+                using(HttpResponseMessage response = client.Send(new HttpRequestMessage(HttpMethod.Get, uri)))
                 using(MemoryStream body = new MemoryStream())
                 {
                     response.Content.ReadAsStream().CopyTo(body);

@@ -28,15 +28,6 @@ namespace UnityEngine
         static Task<int> sAnswer;
         static readonly byte[] sAnswerByte = new byte[1];
 
-        static readonly Dictionary<string, string> sRoutes = new Dictionary<string, string>();
-
-        /// <summary>The stand-in's own, for the host or a test: connecting to ip goes to toHost instead (as a
-        /// hosts file would), e.g. the scripts' LAN server address to "127.0.0.1".</summary>
-        public static void StandInRoute(string ip, string toHost)
-        {
-            sRoutes[ip] = toHost;
-        }
-
         /// <summary>Listens on listenPort on every local address for up to connections clients; OnServerInitialized
         /// follows on the next frame. NAT punchthrough (useNat) is not needed on a LAN and not done.</summary>
         public static NetworkConnectionError InitializeServer(int connections, int listenPort, bool useNat)
@@ -74,14 +65,9 @@ namespace UnityEngine
                 return NetworkConnectionError.AlreadyConnectedToServer;
             }
 
-            string host;
-            if(!sRoutes.TryGetValue(IP, out host))
-            {
-                host = IP;
-            }
             sClient = new TcpClient();
             sClientCancel = new CancellationTokenSource(TimeSpan.FromSeconds(kConnectTimeoutSeconds));
-            sConnecting = sClient.ConnectAsync(host, remotePort, sClientCancel.Token).AsTask();
+            sConnecting = sClient.ConnectAsync(IP, remotePort, sClientCancel.Token).AsTask();
             return NetworkConnectionError.NoError;
         }
 
@@ -121,7 +107,7 @@ namespace UnityEngine
                 SendToAll("OnPlayerConnected", new NetworkPlayer(++sLastPlayer, end.Address.ToString(), end.Port));
             }
 
-            if(sConnecting != null && sConnecting.IsCompleted)
+            if(sConnecting != null && IsDone(sConnecting))
             {
                 if(sConnecting.Status == TaskStatus.RanToCompletion)
                 {
@@ -134,7 +120,7 @@ namespace UnityEngine
                 sConnecting = null;
             }
 
-            if(sAnswer != null && sAnswer.IsCompleted)
+            if(sAnswer != null && IsDone(sAnswer))
             {
                 bool isAnswered = sAnswer.Status == TaskStatus.RanToCompletion && sAnswer.Result == 1;
                 sAnswer = null;
@@ -147,6 +133,14 @@ namespace UnityEngine
                     FailConnect(isAnswered ? NetworkConnectionError.TooManyConnectedPlayers : NetworkConnectionError.ConnectionFailed);
                 }
             }
+        }
+
+        /// <summary>A player's frame takes real time and the stand-in's need not, so a pending connection gets a
+        /// frame's worth (1/30 s) to go on.</summary>
+        static bool IsDone(Task task)
+        {
+            Task.WaitAny(new[] { task }, 33);
+            return task.IsCompleted;
         }
 
         static void FailConnect(NetworkConnectionError error)
@@ -176,7 +170,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Closes every socket and forgets the routes.</summary>
+        /// <summary>Closes every socket.</summary>
         internal static void StandInReset()
         {
             if(sListener != null)
@@ -198,7 +192,6 @@ namespace UnityEngine
             sConnecting = null;
             sAnswer = null;
             sLastPlayer = 0;
-            sRoutes.Clear();
         }
     }
 }
