@@ -42,7 +42,12 @@ namespace Example
 		{
 			GameObject go = Obj("Sounds", typeof(NoSound));
 			foreach( string sound in kSounds )
-				Obj(sound, go.T(), typeof(AudioSource));
+			{
+				// A blank one-second clip, so a sound plays for its time; the engine, wind and scrape loop.
+				AudioSource source = Obj(sound, go.T(), typeof(AudioSource)).Get<AudioSource>();
+				source.clip = AudioClip.Create(sound, 44100, 1, 44100, false);
+				source.loop = sound == "Engine" || sound == "Wind" || sound == "Scrape";
+			}
 			return go;
 		}
 
@@ -106,15 +111,15 @@ namespace Example
 		}
 
 		/// <summary>The gate: a hit trigger between the posts (±2.5) and a miss trigger on each side (3.5 to 33.5,
-		/// past the track's edge),
+		/// past the track's banks, and up to their rim),
 		/// so a ski's sphere (radius 0.5) touches one or the other; deep enough that no step jumps them.</summary>
 		static GameObject GateVisual()
 		{
 			GameObject go = Obj("Gate", typeof(Gate), typeof(GateFollow), typeof(GateRocket));
-			Vector3 size = new Vector3(5f, 8f, 4f), side = new Vector3(30f, 8f, 4f);
+			Vector3 size = new Vector3(5f, 8f, 4f), side = new Vector3(30f, 30f, 4f);
 			TrackScene.Trigger(Obj("Hit", go.T(), typeof(BoxCollider), typeof(ItemTrigger)), size, new Vector3(0f, 2f, 0f), ItemTrigger.Type.kGateHit);
-			TrackScene.Trigger(Obj("MissLeft", go.T(), typeof(BoxCollider), typeof(ItemTrigger)), side, new Vector3(-18.5f, 2f, 0f), ItemTrigger.Type.kGateMissLeft);
-			TrackScene.Trigger(Obj("MissRight", go.T(), typeof(BoxCollider), typeof(ItemTrigger)), side, new Vector3(18.5f, 2f, 0f), ItemTrigger.Type.kGateMissRight);
+			TrackScene.Trigger(Obj("MissLeft", go.T(), typeof(BoxCollider), typeof(ItemTrigger)), side, new Vector3(-18.5f, 13f, 0f), ItemTrigger.Type.kGateMissLeft);
+			TrackScene.Trigger(Obj("MissRight", go.T(), typeof(BoxCollider), typeof(ItemTrigger)), side, new Vector3(18.5f, 13f, 0f), ItemTrigger.Type.kGateMissRight);
 			return go;
 		}
 

@@ -6,7 +6,7 @@ using static Example.Build;
 namespace Example
 {
 	/// <summary>
-	/// The six track scenes share one placeholder track: a flat closed loop (a circle driven clockwise,
+	/// The six track scenes share one placeholder track: a closed loop, flat with banked edges (a circle driven clockwise,
 	/// starting at (-R, 0, 0) heading +z) swept from splines by NoMeshRail in the editor pass, where its
 	/// NoMeshSmoothCollider is Init'ed and its TrackLine measured; ten spawn points just ahead of the
 	/// finish line, the tutorial spawns, and /Ocean below.
@@ -17,6 +17,7 @@ namespace Example
 
 		public const float kRadius = 150f;
 		public const float kHalfWidth = 20f;
+		public const float kBank = 10f;
 		public static readonly float kLength = 2f * Mathf.PI * kRadius;
 
 		/// <summary>World point s units along the loop's centre line and inLateral to its right.</summary>
@@ -48,7 +49,7 @@ namespace Example
 
 			// The finish line just behind the grid, deep enough that no step jumps it.
 			GameObject finish = Place("Finish", null, Loop(-3f), Facing(0f), typeof(BoxCollider), typeof(Item), typeof(ItemTrigger));
-			Trigger(finish, new Vector3(2f * kHalfWidth + 10f, 10f, 8f), new Vector3(0f, 3f, 0f), ItemTrigger.Type.kFinish);
+			Trigger(finish, new Vector3(2f * (kHalfWidth + kBank) + 10f, 2f * kBank + 10f, 8f), new Vector3(0f, kBank, 0f), ItemTrigger.Type.kFinish);
 
 			Obj("Ocean").T().position = new Vector3(0f, -10f, 0f);
 
@@ -82,13 +83,13 @@ namespace Example
 			rail.mPathSpline = Path(track.T());
 			rail.mProfileSpline = Profile(track.T());
 			rail.mRows = 101;
-			rail.mColums = 5;
+			rail.mColums = 17;
 
 			TrackLine line = Obj("TrackLine", track.T(), typeof(TrackLine)).Get<TrackLine>();
 			line.mSmoothCollider = col.Get<NoMeshSmoothCollider>();
 			List<TrackLine.Point> points = new List<TrackLine.Point>();
 			for( int i = 0; i <= 4; i++ )
-				points.Add(new TrackLine.Point { mV = i / 4f, mWidthLeft = 0.45f, mWidthRight = 0.45f });
+				points.Add(new TrackLine.Point { mV = i / 4f, mWidthLeft = 0.2f, mWidthRight = 0.2f }); // the flat bottom
 			line.mPoints = points.ToArray();
 
 			GameObject vis = Obj("Vis", track.T(), typeof(MeshFilter));
@@ -111,12 +112,25 @@ namespace Example
 			return spline;
 		}
 
-		/// <summary>The cross-section: a straight line from the left edge (U 0) to the right edge (U 1).</summary>
+		/// <summary>The cross-section from the left rim (U 0) to the right rim (U 1): a flat bottom kHalfWidth each side,
+		/// banked up in a quarter circle of radius kBank to a wall kBank high. A ski with no steering slips outward
+		/// (its traction keeps only part of each turn), some 40 units in its first lap whatever the radius, so a
+		/// flat loop throws it off; on the bank it rides where gravity balances the slip.</summary>
 		static NoSpline Profile(Transform inParent)
 		{
 			NoSpline spline = Obj("Profile", inParent, typeof(NoSpline)).Get<NoSpline>();
-			foreach( float x in new[] { -kHalfWidth, kHalfWidth } )
-				spline.points.Add(Point(spline.transform, x < 0f ? "Left" : "Right", new Vector3(x, 0f, 0f), new Vector3(x, 0f, 0f), new Vector3(x, 0f, 0f)));
+			float w = kHalfWidth, r = kBank, c = 0.5523f * kBank;
+			foreach( float side in new[] { -1f, 1f } )
+			{
+				Vector3 rim = new Vector3(side * (w + r), 2f * r, 0f), wall = new Vector3(side * (w + r), r, 0f), edge = new Vector3(side * w, 0f, 0f);
+				Vector3 down = wall + new Vector3(0f, -c, 0f), outward = edge + new Vector3(side * c, 0f, 0f);
+				if( side < 0f )
+					spline.points.AddRange(new[] { Point(spline.transform, "LeftRim", rim, rim, rim),
+						Point(spline.transform, "LeftWall", wall, wall, down), Point(spline.transform, "Left", edge, outward, edge) });
+				else
+					spline.points.AddRange(new[] { Point(spline.transform, "Right", edge, edge, outward),
+						Point(spline.transform, "RightWall", wall, down, wall), Point(spline.transform, "RightRim", rim, rim, rim) });
+			}
 			return spline;
 		}
 

@@ -49,10 +49,10 @@ public class PlayerHudInput : MonoBehaviour
 
 	void OnPointerUp(PointerEventData inT)
 	{
-		// Release frees the slot; the player hears about it through Player.FireIsTouching
-		// elsewhere.
+		// Release frees the slot and tells the player, whose input zeroes the turn.
 		if(inT.pointerId != mPointerID) { return; }
 		mPointerID = -1;
+		mPlayer.FireIsTouching(false);
 	}
 
 	void OnSetInput(bool inIsTouch)

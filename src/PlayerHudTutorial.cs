@@ -171,7 +171,7 @@ public class PlayerHudTutorial : MonoBehaviour
     /// </summary>
     private void UpdateControlButtons()
     {
-        if (mIsTouchStat.value)
+        if (!mIsTouchStat.value)
         {
             mTouchButton.interactable = true;
             mTiltButton.interactable  = false;

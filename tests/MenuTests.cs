@@ -151,7 +151,9 @@ public class MenuTests : GameTest
 		Assert.Equal("Oval", Scene);
 		Assert.Equal(9, Object.FindObjectsOfType<Gate>().Length);
 		Assert.Single(Object.FindObjectsOfType<Player>());
-		Play("click TutorialControls/TiltButton", "wait 0.3", "click TutorialControls/CloseButton", "wait 0.3");
+		Play("click TutorialControls/TiltButton", "wait 0.3");
+		Assert.False(Host.Find("TutorialControls/TiltButton").GetComponent<Button>().interactable);
+		Play("click TutorialControls/CloseButton", "wait 0.3");
 		Assert.False(NoStats.Instance().GetBoolStat("IsTouch").value);
 		Assert.True(IsShown("Canvas/TutorialGate"));
 		int boosts = 0;
