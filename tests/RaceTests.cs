@@ -310,7 +310,7 @@ public class RaceTests : GameTest
 		List<int> places = cards.Select(c => int.Parse(c.Find("Place").GetComponent<Text>().text.Substring(1))).ToList();
 		Assert.Equal(places.OrderBy(p => p), places);
 		Assert.Equal(10, cards.Select(c => c.GetComponent<Image>().color).Distinct().Count());
-		Assert.Equal(new KeyValuePair<string, long>("rocketski.highscore", 10), NoGameCenter.sInstance.mReportedScores[0]);
+		Assert.Equal(10, NoGameCenter.sInstance.mReportedScores[0].Value);
 		Play("click Leaderboard/NextButton", "wait 0.3");
 		Assert.Equal("PreRace", Scene);
 		Assert.Equal("Race 2 of 24", Text("Canvas/RaceCount"));

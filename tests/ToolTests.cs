@@ -138,8 +138,6 @@ public class ToolTests : GameTest
 	public void CarExplosionShowsItselfAndPlaysItsParticlesAndTheSound()
 	{
 		Host.LoadScene("Tools");
-		// The placeholder Game/Sounds has no audio: the explosion's sound gets a clip, as the game's has.
-		NoSound.sInstance.GetAudioSource("Explosion").clip = AudioClip.Create("Explosion", 44100, 1, 44100, false);
 		GameObject explosion = Host.Find("Car").transform.Find("Explosion").gameObject;
 		explosion.GetComponent<CarExplosion>().PlayExplosion();
 		Assert.True(explosion.activeSelf);
