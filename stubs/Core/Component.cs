@@ -18,7 +18,5 @@ namespace UnityEngine
 		public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool inIncludeInactive = false) { return mGameObject.GetComponentsInChildren<T>(inIncludeInactive); }
-		public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
-		public void SendMessage(string inMethod, object inValue = null) { mGameObject.SendMessage(inMethod, inValue); }
 	}
 }

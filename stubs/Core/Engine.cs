@@ -15,7 +15,7 @@ namespace UnityEngine
 		internal static int sBuildingAsset;
 		internal static int sDefer;
 		static List<GameObject> sPendingAwake = new List<GameObject>();
-		static List<KeyValuePair<Object, float>> sDestroyQueue = new List<KeyValuePair<Object, float>>();
+		static List<Object> sDestroyQueue = new List<Object>();
 		internal static string sPendingLevel;
 		internal static bool sQuit;
 		internal static List<KeyValuePair<string, Action>> sScenes = new List<KeyValuePair<string, Action>>();
@@ -166,11 +166,11 @@ namespace UnityEngine
 						Awake(b);
 		}
 
-		internal static void Destroy(Object inO, float inDelay, bool inNow)
+		internal static void Destroy(Object inO, bool inNow)
 		{
 			if( !inNow )
 			{
-				sDestroyQueue.Add(new KeyValuePair<Object, float>(inO, Time.time + inDelay));
+				sDestroyQueue.Add(inO);
 				return;
 			}
 			if( inO.mDestroyed )
@@ -272,10 +272,10 @@ namespace UnityEngine
 
 		static void EndFrame()
 		{
-			List<KeyValuePair<Object, float>> due = sDestroyQueue.Where(d => d.Value <= Time.time + 1e-4f).ToList();
-			sDestroyQueue.RemoveAll(due.Contains);
-			foreach( KeyValuePair<Object, float> d in due )
-				Destroy(d.Key, 0f, true);
+			List<Object> due = sDestroyQueue.ToList();
+			sDestroyQueue.Clear();
+			foreach( Object o in due )
+				Destroy(o, true);
 			if( sPendingLevel != null )
 			{
 				string level = sPendingLevel;
@@ -293,7 +293,7 @@ namespace UnityEngine
 				return;
 			}
 			foreach( GameObject g in Objects().Where(g => g.transform.parent == null && !g.mKeepOnLoad).ToList() )
-				Destroy(g, 0f, true);
+				Destroy(g, true);
 			sDestroyQueue.Clear();
 			Application.loadedLevel = index;
 			Application.loadedLevelName = inName;
@@ -317,7 +317,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			foreach( GameObject g in Objects().Where(g => g.transform.parent == null).ToList() )
-				Destroy(g, 0f, true);
+				Destroy(g, true);
 			sObjects.Clear();
 			sPendingAwake.Clear();
 			sDestroyQueue.Clear();

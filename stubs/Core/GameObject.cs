@@ -107,19 +107,6 @@ namespace UnityEngine
 				.SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for( Transform t = mTransform; t != null; t = t.parent )
-			{
-				T c = t.gameObject.GetComponent<T>();
-				if( c != null )
-					return c;
-			}
-			return default(T);
-		}
-
-		public void SendMessage(string inMethod, object inValue = null) { Engine.Send(this, inMethod, inValue); }
-
 		public static GameObject Find(string inName)
 		{
 			if( inName.Contains("/") )

@@ -75,8 +75,8 @@ namespace UnityEngine.StandIn
 
 		// --- input ---
 
-		public static void KeyDown(KeyCode inKey) { Input.sHeld.Add(inKey); Input.sDown.Add(inKey); }
-		public static void KeyUp(KeyCode inKey) { Input.sHeld.Remove(inKey); Input.sUp.Add(inKey); }
+		public static void KeyDown(KeyCode inKey) { Input.sDown.Add(inKey); }
+		public static void KeyUp(KeyCode inKey) { Input.sUp.Add(inKey); }
 		public static void SetAxis(string inName, float inValue) { Input.sAxes[inName] = inValue; }
 		public static void SetAcceleration(Vector3 inValue) { Input.acceleration = inValue; }
 

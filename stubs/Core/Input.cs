@@ -13,11 +13,10 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static HashSet<KeyCode> sHeld = new HashSet<KeyCode>(), sDown = new HashSet<KeyCode>(), sUp = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> sDown = new HashSet<KeyCode>(), sUp = new HashSet<KeyCode>();
 		internal static Dictionary<string, float> sAxes = new Dictionary<string, float>();
 
 		public static Vector3 acceleration { get; internal set; }
-		public static bool GetKey(KeyCode inKey) { return sHeld.Contains(inKey); }
 		public static bool GetKeyDown(KeyCode inKey) { return sDown.Contains(inKey); }
 		public static bool GetKeyUp(KeyCode inKey) { return sUp.Contains(inKey); }
 
@@ -35,7 +34,6 @@ namespace UnityEngine
 
 		internal static void StandInReset()
 		{
-			sHeld.Clear();
 			EndFrame();
 			sAxes.Clear();
 			acceleration = Vector3.zero;

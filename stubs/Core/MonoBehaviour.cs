@@ -18,14 +18,10 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopCoroutine(Coroutine inRoutine) { if( inRoutine != null ) inRoutine.mDone = true; }
-
 		public void StopAllCoroutines()
 		{
 			foreach( Coroutine c in mCoroutines )
 				c.mDone = true;
 		}
-
-		public static void print(object inMessage) { Debug.Log(inMessage); }
 	}
 }

@@ -56,23 +56,10 @@ namespace UnityEngine
 			return o;
 		}
 
-		public static Object Instantiate(Object inOriginal, Vector3 inPosition, Quaternion inRotation)
-		{
-			Object o = Instantiate(inOriginal);
-			Transform t = o is GameObject ? ((GameObject)o).transform : o is Component ? ((Component)o).transform : null;
-			if( t != null )
-			{
-				t.position = inPosition;
-				t.rotation = inRotation;
-			}
-			return o;
-		}
-
 		public static T Instantiate<T>(T inOriginal) where T : Object { return (T)Instantiate((Object)inOriginal); }
 
-		public static void Destroy(Object inObject) { Destroy(inObject, 0f); }
-		public static void Destroy(Object inObject, float inDelay) { if( inObject ) Engine.Destroy(inObject, inDelay, false); }
-		public static void DestroyImmediate(Object inObject) { if( inObject ) Engine.Destroy(inObject, 0f, true); }
+		public static void Destroy(Object inObject) { if( inObject ) Engine.Destroy(inObject, false); }
+		public static void DestroyImmediate(Object inObject) { if( inObject ) Engine.Destroy(inObject, true); }
 
 		public static void DontDestroyOnLoad(Object inObject)
 		{

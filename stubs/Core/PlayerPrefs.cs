@@ -25,8 +25,6 @@ namespace UnityEngine
 		public static void SetFloat(string inKey, float inValue) { sValues[inKey] = inValue; }
 		public static void SetString(string inKey, string inValue) { sValues[inKey] = inValue; }
 		public static bool HasKey(string inKey) { return sValues.ContainsKey(inKey); }
-		public static void DeleteKey(string inKey) { sValues.Remove(inKey); }
-		public static void DeleteAll() { sValues.Clear(); }
 
 		// One line a value: type, key and value separated by tabs (keys and strings escaped).
 		public static void Save()

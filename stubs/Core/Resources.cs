@@ -27,9 +27,6 @@ namespace UnityEngine
 			return o;
 		}
 
-		public static T Load<T>(string inPath) where T : Object { return Load(inPath) as T; }
-		public static Object Load(string inPath, Type inType) { Object o = Load(inPath); return inType.IsInstanceOfType(o) ? o : null; }
-
 		public static void UnloadUnusedAssets() {}
 
 		internal static void StandInReset()

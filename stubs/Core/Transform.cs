@@ -95,10 +95,9 @@ namespace UnityEngine
 
 		public Vector3 lossyScale { get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 inPoint)
 		{
@@ -114,7 +113,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 inDir) { return rotation * inDir; }
-		public Vector3 InverseTransformDirection(Vector3 inDir) { return Quaternion.Inverse(rotation) * inDir; }
 		public Vector3 TransformVector(Vector3 inV) { return TransformPoint(inV) - TransformPoint(Vector3.zero); }
 		public Vector3 InverseTransformVector(Vector3 inV) { return InverseTransformPoint(inV) - InverseTransformPoint(Vector3.zero); }
 
@@ -130,9 +128,6 @@ namespace UnityEngine
 		}
 
 		public void Rotate(float inX, float inY, float inZ, Space inSpace = Space.Self) { Rotate(new Vector3(inX, inY, inZ), inSpace); }
-
-		public void LookAt(Vector3 inTarget) { rotation = Quaternion.LookRotation(inTarget - position); }
-		public void LookAt(Transform inTarget) { LookAt(inTarget.position); }
 
 		internal string Path() { return mParent == null ? name : mParent.Path() + "/" + name; }
 	}
