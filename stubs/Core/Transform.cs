@@ -113,7 +113,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 inDir) { return rotation * inDir; }
-		public Vector3 TransformVector(Vector3 inV) { return TransformPoint(inV) - TransformPoint(Vector3.zero); }
 		public Vector3 InverseTransformVector(Vector3 inV) { return InverseTransformPoint(inV) - InverseTransformPoint(Vector3.zero); }
 
 		public void Translate(Vector3 inT, Space inSpace = Space.Self) { position += inSpace == Space.Self ? TransformDirection(inT) : inT; }
@@ -135,6 +134,5 @@ namespace UnityEngine
 	public sealed class RectTransform : Transform
 	{
 		public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 	}
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
             mDistance = -Vector3.Dot(mNormal, a);
         }
 
-        public float GetDistanceToPoint(Vector3 point) { return Vector3.Dot(mNormal, point) + mDistance; }
 
         // enter: distance along the ray to the plane (negative when the plane is behind; 0 when parallel).
         public bool Raycast(Ray ray, out float enter)

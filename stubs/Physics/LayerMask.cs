@@ -30,7 +30,6 @@ namespace UnityEngine
 			return -1;
 		}
 
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? sNames[layer] ?? "" : ""; }
 
 		public static int GetMask(params string[] layerNames)
 		{

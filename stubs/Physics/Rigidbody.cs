@@ -7,12 +7,11 @@ namespace UnityEngine
 	{
 		float mMass = 1f;
 		float mDrag;
-		float mAngularDrag = 0.05f;
 		bool mUseGravity = true;
 		bool mIsKinematic;
 
 		// Live state: not carried over by Instantiate, as in Unity.
-		[NonSerialized] Vector3 mVelocity, mAngularVelocity;
+		[NonSerialized] Vector3 mVelocity;
 		[NonSerialized] Vector3 mForce, mAcceleration, mImpulse, mVelocityChange;
 		[NonSerialized] bool mHasMovePosition, mHasMoveRotation;
 		[NonSerialized] Vector3 mMovePosition;
@@ -20,10 +19,8 @@ namespace UnityEngine
 
 		public Vector3 velocity { get { return mVelocity; } set { mVelocity = value; } }
 		/// Radians per second about the world axis.
-		public Vector3 angularVelocity { get { return mAngularVelocity; } set { mAngularVelocity = value; } }
 		public float mass { get { return mMass; } set { mMass = Math.Max(value, 1e-7f); } }
 		public float drag { get { return mDrag; } set { mDrag = Math.Max(value, 0f); } }
-		public float angularDrag { get { return mAngularDrag; } set { mAngularDrag = Math.Max(value, 0f); } }
 		public bool useGravity { get { return mUseGravity; } set { mUseGravity = value; } }
 		public bool isKinematic { get { return mIsKinematic; } set { mIsKinematic = value; } }
 
@@ -65,11 +62,7 @@ namespace UnityEngine
 				Vector3 accel = mForce / mMass + mAcceleration + (mUseGravity ? Physics.gravity : Vector3.zero);
 				mVelocity += accel * inDt + mImpulse / mMass + mVelocityChange;
 				mVelocity *= 1f / (1f + mDrag * inDt);
-				mAngularVelocity *= 1f / (1f + mAngularDrag * inDt);
 				transform.position += mVelocity * inDt;
-				float spin = mAngularVelocity.magnitude;
-				if( spin > 1e-6f )
-					transform.rotation = Quaternion.AngleAxis(spin * inDt * Mathf.Rad2Deg, mAngularVelocity / spin) * transform.rotation;
 			}
 			mForce = mAcceleration = mImpulse = mVelocityChange = Vector3.zero;
 		}

@@ -44,12 +44,6 @@ namespace UnityEngine
             set { SetTextureOffset(kMainTex, value); }
         }
 
-        public Vector2 mainTextureScale
-        {
-            get { return GetTextureScale(kMainTex); }
-            set { SetTextureScale(kMainTex, value); }
-        }
-
         public Vector2 GetTextureOffset(string propertyName)
         {
             Vector2 v;

@@ -18,13 +18,6 @@ namespace UnityEngine
         [NonSerialized] bool mIsPaused;
         [NonSerialized] float mTime;
 
-        /// <summary>Seconds an emitted particle lives.</summary>
-        public float startLifetime
-        {
-            get { return mStartLifetime; }
-            set { mStartLifetime = value; }
-        }
-
         public bool isPlaying
         {
             get { return mIsPlaying; }

@@ -49,11 +49,6 @@ namespace UnityEngine
             get { return mUrl; }
         }
 
-        public bool isDone
-        {
-            get { return true; }
-        }
-
         /// <summary>Null on success, else what went wrong ("404 Not Found", or the connection's error).</summary>
         public string error
         {
