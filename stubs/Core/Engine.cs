@@ -75,8 +75,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static bool Has(Component inC, string inName) { return Method(inC.GetType(), inName) != null; }
-
 		internal static void Send(GameObject inGo, string inName, object inArg)
 		{
 			foreach( MonoBehaviour b in inGo.mComponents.OfType<MonoBehaviour>().ToList() )
@@ -237,9 +235,6 @@ namespace UnityEngine
 				}
 		}
 
-		static MethodInfo sPhysicsStep = typeof(Engine).Assembly.GetType("UnityEngine.Physics")
-			.GetMethod("Step", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
-
 		internal static void Frame(float inDelta)
 		{
 			Time.frameCount++;
@@ -253,7 +248,7 @@ namespace UnityEngine
 				sFixedTime -= Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
 				Each("FixedUpdate");
-				sPhysicsStep.Invoke(null, new object[] { Time.fixedDeltaTime });
+				Physics.Step(Time.fixedDeltaTime);
 			}
 			Time.deltaTime = inDelta;
 			Starts();
