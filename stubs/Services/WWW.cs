@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.WWW (no Unity here): a real GET, done synchronously in the constructor (a new HttpClient each, so
-// the proxy setting of the moment applies: HttpClient.DefaultProxy, by default from http_proxy; file:// read from disk).
+// the proxy setting of the moment applies: HttpClient.DefaultProxy, by default from http_proxy).
 using System;
 using System.IO;
 using System.Net.Http;
@@ -20,12 +20,6 @@ namespace UnityEngine
             try
             {
                 Uri uri = new Uri(url);
-                if(uri.IsFile)
-                {
-                    mBytes = File.ReadAllBytes(uri.LocalPath);
-                    return;
-                }
-
                 using(HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) })
                 using(HttpResponseMessage response = client.Send(new HttpRequestMessage(HttpMethod.Get, uri)))
                 using(MemoryStream body = new MemoryStream())
