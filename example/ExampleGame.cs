@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -27,10 +28,21 @@ namespace Example
 			Host.AddScene("Hub", Scenes.Hub);
 			Host.AddScene("PreRace", Scenes.PreRace);
 			foreach( string track in TrackScene.kNames )
-				Host.AddScene(track, TrackScene.Build);
+				Host.AddScene(track, () => TrackScene.Build(track));
 			Host.AddScene("Results", Scenes.Results);
 			Host.AddScene("Tools", Tools.Scene);
 			Prefabs.Register();
+		}
+
+		/// <summary>One command a line until their end, `quit` or the game quits; then the player quits (objects
+		/// destroyed, PlayerPrefs written).</summary>
+		public static void Run(TextReader inCommands)
+		{
+			string line;
+			while( (line = inCommands.ReadLine()) != null )
+				if( !Command(line) )
+					break;
+			Host.Quit();
 		}
 
 		/// <summary>Runs one command line; false once the game should stop (quit, or the game quit).</summary>
@@ -88,17 +100,18 @@ namespace Example
 
 		static void Error(string inText) { Console.Out.WriteLine("Error: " + inText); }
 
-		static GameObject Find(string inPath)
+		static GameObject Find(string inPath, bool inInactive = false)
 		{
-			GameObject go = Host.Find(inPath);
+			GameObject go = Host.Find(inPath, inInactive);
 			if( go == null )
-				throw new ArgumentException("no active object at " + inPath);
+				throw new ArgumentException("no " + (inInactive ? "" : "active ") + "object at " + inPath);
 			return go;
 		}
 
+		/// <summary>As the editor's inspector: the object may be inactive.</summary>
 		static void Menu(string inPath, string inComponent, string inItem)
 		{
-			Component c = Find(inPath).GetComponent(inComponent);
+			Component c = Find(inPath, true).GetComponent(inComponent);
 			if( c == null )
 				throw new ArgumentException("no " + inComponent + " on " + inPath);
 			if( Host.ContextMenu(c, inItem) )

@@ -6,8 +6,7 @@ using UnityEngine.StandIn;
 namespace Example
 {
 	/// <summary>
-	/// The player: options, the game's registration, the Splash scene, then one command a line from
-	/// standard input until its end, `quit` or the game quits.
+	/// The player: options, the game's registration, the Splash scene, then the commands on standard input.
 	/// </summary>
 	public static class Program
 	{
@@ -31,10 +30,7 @@ namespace Example
 			}
 
 			Host.LoadScene("Splash");
-			string line;
-			while( (line = Console.In.ReadLine()) != null )
-				if( !ExampleGame.Command(line) )
-					break;
+			ExampleGame.Run(Console.In);
 			return 0;
 		}
 	}

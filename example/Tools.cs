@@ -7,7 +7,7 @@ namespace Example
 {
 	/// <summary>
 	/// The project's parts that no game scene uses: the Tools scene (after Results in the build order) holds a
-	/// NoMeshBirail and a CarExplosion; the `data` and `lan` commands do what a scene with remote data and a LAN
+	/// NoMeshBirail, a NoMeshPlane and a CarExplosion; the `data` and `lan` commands do what a scene with remote data and a LAN
 	/// menu would.
 	/// </summary>
 	public static class Tools
@@ -21,6 +21,12 @@ namespace Example
 			birail.mOutsideSpline = Spline(birail.transform, "Outside", new Vector3(-5f, 0f, 0f), new Vector3(-5f, 0f, 20f));
 			birail.mProfileSpline = Spline(birail.transform, "Profile", new Vector3(-1f, 0f, 0f), new Vector3(1f, 0f, 0f));
 			birail.mRows = 5;
+
+			// A 4 x 3 grid of 2-unit quads, built by its own Start.
+			NoMeshPlane plane = Obj("Plane", typeof(NoMeshPlane)).Get<NoMeshPlane>();
+			plane.mColums = 4;
+			plane.mRows = 3;
+			plane.mSize = 2f;
 
 			// An explosion, inactive until played, its particles its first child; the scene's sounds (Game/Sounds).
 			GameObject explosion = Obj("Explosion", Obj("Car").T(), typeof(CarExplosion));
@@ -68,7 +74,7 @@ namespace Example
 					break;
 				case "bool": stat.mBoolStat = stats.GetBoolStat(inTag); value = () => stat.mBoolStat.value; break;
 				default:
-					UnityEngine.Object.Destroy(go);
+					UnityEngine.Object.DestroyImmediate(go);
 					throw new ArgumentException("a stat is int, float, string or bool, not " + inType);
 			}
 			Host.Run(0.1f);

@@ -9,7 +9,8 @@ namespace Example
 	/// The six track scenes share one placeholder track: a closed loop, flat with banked edges (a circle driven clockwise,
 	/// starting at (-R, 0, 0) heading +z) swept from splines by NoMeshRail in the editor pass, where its
 	/// NoMeshSmoothCollider is Init'ed and its TrackLine measured; ten spawn points just ahead of the
-	/// finish line, the tutorial spawns, and /Ocean below.
+	/// finish line, the tutorial spawns, and /Ocean below. Infinity holds an ice sheet and OvalUp a death trigger
+	/// below the loop, where a ski that flies over the outer rim falls.
 	/// </summary>
 	public static class TrackScene
 	{
@@ -31,7 +32,7 @@ namespace Example
 		static Vector3 Right(float inS) { return Vector3.Cross(Vector3.up, Forward(inS)); }
 		static Quaternion Facing(float inS) { return Quaternion.LookRotation(Forward(inS)); }
 
-		public static void Build()
+		public static void Build(string inName)
 		{
 			Obj("Game", typeof(Game), typeof(GameRace), typeof(GameGates), typeof(GameCountdown), typeof(GamePlace),
 				typeof(GameQuit), typeof(GameReset), typeof(GameAnalytics), typeof(GameSounds))
@@ -52,6 +53,18 @@ namespace Example
 			Trigger(finish, new Vector3(2f * (kHalfWidth + kBank) + 10f, 2f * kBank + 10f, 8f), new Vector3(0f, kBank, 0f), ItemTrigger.Type.kFinish);
 
 			Obj("Ocean").T().position = new Vector3(0f, -10f, 0f);
+
+			// Below the loop, its top 5 under the track's bottom, wide enough for any fall from the rim.
+			Vector3 below = new Vector3(1200f, 10f, 1200f);
+			if( inName == "Infinity" )
+			{
+				GameObject ice = Place("Ice", null, new Vector3(0f, -10f, 0f), Quaternion.identity, typeof(BoxCollider));
+				ice.layer = LayerMask.NameToLayer("Ice");
+				ice.Get<BoxCollider>().size = below;
+			}
+			else if( inName == "OvalUp" )
+				Trigger(Place("Death", null, Vector3.zero, Quaternion.identity, typeof(BoxCollider), typeof(Item), typeof(ItemTrigger)),
+					below, new Vector3(0f, -10f, 0f), ItemTrigger.Type.kDeath);
 
 			// What the author's editor did before saving the scene: build the mesh, Init the smooth
 			// collider and measure the track line.

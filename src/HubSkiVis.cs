@@ -82,11 +82,11 @@ public class HubSkiVis : MonoBehaviour
 	void OnBodyUp(PointerEventData inT)
 	{
 		Vector3 pos = mBodyGroupTrans.position;
-		// Group x is -index * kOffset; e.g. x = -6.5: (int)(-2.6) = -2, remainder 1.5 > 1.25, so
+		// Group x is -index * kOffset; e.g. x = -6.5: (int)(-2.6) = -2, remainder -1.5 < -1.25, so
 		// index -3, i.e. swatch 3.
 		int index = (int) (pos.x / kOffset);
 
-		if(Mathf.Abs(pos.x % kOffset) > kOffset / 2f)
+		if(pos.x % kOffset < -kOffset / 2f)
 			index--;
 
 		// Clamp to the valid negative range, then flip the sign to get the swatch index.

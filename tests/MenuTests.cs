@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
+using Example;
 
 public class MenuTests : GameTest
 {
@@ -78,15 +79,33 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void PaintSwipeSnapsSavesAndRepaints()
+	public void PaintSwipeSnapsSavesAndRepaintsAndIsKeptAcrossAQuit()
 	{
-		Host.LoadScene("Hub");
-		Play("wait 0.6", "down Canvas/BodyButton", "drag Canvas/BodyButton -70 0", "drag Canvas/BodyButton -70 0", "up Canvas/BodyButton", "wait 0.3");
-		int paint = SkiMaterials.GetRacerBodyMatIndex(0);
-		Assert.NotEqual(0, paint);
-		Assert.Equal(paint * -2.5f, GameObject.Find("BodyGroup").transform.position.x, 3);
-		Assert.Equal(Enumerable.Range(0, 10), Enumerable.Range(0, 10).Select(SkiMaterials.GetRacerBodyMatIndex).OrderBy(i => i));
-		Assert.Equal(SkiMaterials.GetBodyMat(paint).name, GameObject.Find("/Ski/Body").GetComponent<MeshRenderer>().sharedMaterial.name.Replace(" (Instance)", ""));
+		string prefs = Path.GetTempFileName();
+		try
+		{
+			Host.PrefsFile = prefs;
+			Host.LoadScene("Hub");
+			// Released right of the first swatch, the row snaps back to it.
+			Play("wait 0.6", "down Canvas/BodyButton", "drag Canvas/BodyButton 50 0", "drag Canvas/BodyButton 50 0", "up Canvas/BodyButton", "wait 0.3");
+			Assert.Equal(0f, GameObject.Find("BodyGroup").transform.position.x, 3);
+			Play("down Canvas/BodyButton", "drag Canvas/BodyButton -70 0", "drag Canvas/BodyButton -70 0", "up Canvas/BodyButton", "wait 0.3");
+			int paint = SkiMaterials.GetRacerBodyMatIndex(0);
+			Assert.NotEqual(0, paint);
+			Assert.Equal(paint * -2.5f, GameObject.Find("BodyGroup").transform.position.x, 3);
+			Assert.Equal(Enumerable.Range(0, 10), Enumerable.Range(0, 10).Select(SkiMaterials.GetRacerBodyMatIndex).OrderBy(i => i));
+			Assert.Equal(SkiMaterials.GetBodyMat(paint).name, GameObject.Find("/Ski/Body").GetComponent<MeshRenderer>().sharedMaterial.name.Replace(" (Instance)", ""));
+
+			// The Hub left, the player quits; the next start shows that paint.
+			ExampleGame.Run(new StringReader("click Canvas/NextButton\nwait 0.3\nquit"));
+			Host.Reset();
+			ExampleGame.Register();
+			Host.PrefsFile = prefs;
+			Host.LoadScene("Hub");
+			Play("wait 0.6");
+			Assert.Equal(paint * -2.5f, GameObject.Find("BodyGroup").transform.position.x, 3);
+		}
+		finally { File.Delete(prefs); }
 	}
 
 	[Fact]

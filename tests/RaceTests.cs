@@ -89,30 +89,22 @@ public class RaceTests : GameTest
 		Assert.Equal(3f, dead - left, 1);
 	}
 
-	/// <summary>A box across the track 40 units ahead of the ski: an item trigger of that type, or solid on that layer.</summary>
-	static void BoxAhead(string inLayer, ItemTrigger.Type inType = ItemTrigger.Type.kNone)
-	{
-		Transform ski = Ski.transform;
-		GameObject box = new GameObject("Box", typeof(BoxCollider), typeof(ItemTrigger));
-		box.transform.position = ski.position + ski.forward * 40f;
-		box.transform.rotation = ski.rotation;
-		box.layer = LayerMask.NameToLayer(inLayer);
-		box.GetComponent<BoxCollider>().size = new Vector3(100f, 1f, 4f);
-		box.GetComponent<BoxCollider>().isTrigger = inType != ItemTrigger.Type.kNone;
-		box.GetComponent<ItemTrigger>().mType = inType;
-	}
-
 	[Fact]
-	public void IceOrADeathTriggerKillsTheSki()
+	public void OverTheRimTheIceOfInfinityOrTheDeathTriggerOfOvalUpKillsTheSkiBeforeTheAirDoes()
 	{
-		foreach( string layer in new[] { "Ice", "Default" } )
+		foreach( int race in new[] { 3, 5 } )
 		{
-			StartRace(1);
+			Host.Reset();
+			ExampleGame.Register();
+			StartRace(race);
 			Vehicle ski = Ski;
+			float left = 0f, dead = 0f;
+			ski.HandleIsGrounded += g => left = g ? 0f : Time.time;
+			ski.HandleDeath += v => dead = Time.time;
 			UntilGo();
-			BoxAhead(layer, layer == "Ice" ? ItemTrigger.Type.kNone : ItemTrigger.Type.kDeath);
-			Play("wait 0.5");
-			Assert.False(ski.gameObject.activeSelf);
+			Play("axis Horizontal -1");
+			Assert.True(Until(() => dead > 0f, 10f));
+			Assert.InRange(dead - left, 0.5f, 2f);
 		}
 	}
 

@@ -44,7 +44,7 @@ public class ToolTests : GameTest
 			Example.ExampleGame.Register();
 			body = "<data><Season>3</Season></data>";
 			Host.LoadScene("Splash");
-			Play("data jetski.xml Season int", "data jetski.xml Season int");
+			Play("data jetski.xml Season bogus", "data jetski.xml Season int", "data jetski.xml Season int");
 			Assert.Equal(3, NoStats.Instance().GetIntStat("Season").value);
 			Assert.Equal(3, PlayerPrefs.GetInt("Season"));
 			Assert.Equal(2, requests);
@@ -69,9 +69,11 @@ public class ToolTests : GameTest
 	[Fact]
 	public void MeshToolsBuildInTheEditorAndAnswerTheirQueries()
 	{
-		// A 4 x 3 grid of 2-unit quads; column 3 lies at x = 6 on every row.
-		NoMeshPlane plane = NoMeshPlane.Create("Plane", 4, 3, 2f, NoMeshPlane.TriangleDir.kLeftRight);
-		Assert.Equal(12, plane.mesh.vertexCount);
+		// The Tools scene's plane, built by its own Start: a 4 x 3 grid of 2-unit quads; column 3 lies at x = 6 on every row.
+		Host.LoadScene("Tools");
+		Play("wait 0.1");
+		NoMeshPlane plane = Host.Find("Plane").GetComponent<NoMeshPlane>();
+		Assert.Equal(12, plane.GetComponent<MeshFilter>().sharedMesh.vertexCount);
 		Assert.Equal(36, plane.mesh.triangles.Length);
 		Assert.Equal(6f, plane.GetColumnX(3));
 		Assert.Equal(7, NoMeshPlane.GetVertIndex(1, 3, 4));
@@ -79,7 +81,6 @@ public class ToolTests : GameTest
 		Assert.Equal(new Vector2(1f, 0f), plane.uvs[11]);
 
 		// The Tools scene's birail: 5 rows along the rails, 3 columns across, UVs 0..1, facing up.
-		Host.LoadScene("Tools");
 		Play("gizmos");
 		Mesh birail = Host.Find("Birail").GetComponent<MeshFilter>().sharedMesh;
 		Assert.Equal(15, birail.vertexCount);
@@ -138,8 +139,8 @@ public class ToolTests : GameTest
 	public void CarExplosionShowsItselfAndPlaysItsParticlesAndTheSound()
 	{
 		Host.LoadScene("Tools");
-		GameObject explosion = Host.Find("Car").transform.Find("Explosion").gameObject;
-		explosion.GetComponent<CarExplosion>().PlayExplosion();
+		Play("menu Car/Explosion CarExplosion PlayExplosion");
+		GameObject explosion = Host.Find("Car/Explosion");
 		Assert.True(explosion.activeSelf);
 		Assert.True(explosion.GetComponentInChildren<ParticleSystem>().isPlaying);
 		Assert.True(NoSound.sInstance.GetAudioSource("Explosion").isPlaying);

@@ -309,10 +309,15 @@ namespace UnityEngine
 				m.Invoke(null, null);
 		}
 
-		internal static void Reset()
+		internal static void DestroyAll()
 		{
 			foreach( GameObject g in Objects().Where(g => g.transform.parent == null).ToList() )
 				Destroy(g, true);
+		}
+
+		internal static void Reset()
+		{
+			DestroyAll();
 			sObjects.Clear();
 			sPendingAwake.Clear();
 			sDestroyQueue.Clear();

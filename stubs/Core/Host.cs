@@ -56,6 +56,14 @@ namespace UnityEngine.StandIn
 			}
 		}
 
+		/// What the player does when it quits: destroys every object, running their OnDisable and OnDestroy, then
+		/// writes PlayerPrefs.
+		public static void Quit()
+		{
+			Engine.DestroyAll();
+			PlayerPrefs.Save();
+		}
+
 		public static void SetLayer(int inIndex, string inName) { LayerMask.SetLayerName(inIndex, inName); }
 		public static void AddScene(string inName, Action inBuild) { Engine.sScenes.Add(new KeyValuePair<string, Action>(inName, inBuild)); }
 		public static void AddPrefab(string inPath, Func<GameObject> inBuild) { Resources.sMakers[inPath] = () => inBuild(); }
@@ -164,10 +172,10 @@ namespace UnityEngine.StandIn
 			return false;
 		}
 
-		/// The active scene object whose hierarchy path ends with that path.
-		public static GameObject Find(string inPathEnd)
+		/// The active (or, as the editor's hierarchy, any) scene object whose hierarchy path ends with that path.
+		public static GameObject Find(string inPathEnd, bool inInactive = false)
 		{
-			return Engine.Objects().FirstOrDefault(g => g.activeInHierarchy &&
+			return Engine.Objects().FirstOrDefault(g => (inInactive || g.activeInHierarchy) &&
 				(g.transform.Path() == inPathEnd.TrimStart('/') || g.transform.Path().EndsWith("/" + inPathEnd)));
 		}
 
