@@ -55,16 +55,16 @@ namespace Example
 			Obj("Ocean").T().position = new Vector3(0f, -10f, 0f);
 
 			// Below the loop, its top 5 under the track's bottom, wide enough for any fall from the rim.
-			Vector3 below = new Vector3(1200f, 10f, 1200f);
+			Vector3 below = new Vector3(0f, -10f, 0f), size = new Vector3(1200f, 10f, 1200f);
 			if( inName == "Infinity" )
 			{
-				GameObject ice = Place("Ice", null, new Vector3(0f, -10f, 0f), Quaternion.identity, typeof(BoxCollider));
+				GameObject ice = Place("Ice", null, below, Quaternion.identity, typeof(BoxCollider));
 				ice.layer = LayerMask.NameToLayer("Ice");
-				ice.Get<BoxCollider>().size = below;
+				ice.Get<BoxCollider>().size = size;
 			}
 			else if( inName == "OvalUp" )
-				Trigger(Place("Death", null, Vector3.zero, Quaternion.identity, typeof(BoxCollider), typeof(Item), typeof(ItemTrigger)),
-					below, new Vector3(0f, -10f, 0f), ItemTrigger.Type.kDeath);
+				Trigger(Place("Death", null, below, Quaternion.identity, typeof(BoxCollider), typeof(Item), typeof(ItemTrigger)),
+					size, Vector3.zero, ItemTrigger.Type.kDeath);
 
 			// What the author's editor did before saving the scene: build the mesh, Init the smooth
 			// collider and measure the track line.
