@@ -123,12 +123,12 @@ public class GamePlace : MonoBehaviour
 		}
 
 		// Equal distances are pushed apart, so two racers cannot share a place; each pair pass
-		// lowers j, including i itself.
+		// lowers the other racer j.
 		for(int i=0; i<sortedVehicles.Count; i++)
 		{
 			for(int j=0; j<sortedVehicles.Count; j++)
 			{
-				if(sortedDistances[i] == sortedDistances[j])
+				if(i != j && sortedDistances[i] == sortedDistances[j])
 				{
 					sortedDistances[j] -= 0.0001f;
 				}

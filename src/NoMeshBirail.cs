@@ -280,10 +280,10 @@ public class NoMeshBirail : MonoBehaviour
 
         for (int i = 0; i < mRows; i++)
         {
-            cur = i * sep;
+            // Capped at the last sum, so a last row that float rounding puts past it still ends the
+            // rails.
+            cur = Mathf.Min(i * sep, sumLengths[sumLengths.Length - 1]);
 
-            // If cur overshoots the last sum through float rounding, index0, index1 and delta keep
-            // the previous row's values.
             for (int j = 1; j < sumLengths.Length; j++)
             {
                 if (cur <= sumLengths[j])

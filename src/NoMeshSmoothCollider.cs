@@ -323,11 +323,10 @@ public class NoMeshSmoothCollider : MonoBehaviour
 
 	public void GetSurfaceInfo(ref SurfaceInfoRequest inInfo)
 	{
-		// The neighbour samples start from this unclamped copy. Inputs near 1 are clamped again
-		// inside GetCatmullSurfacePos.
-		Vector2 aU = inInfo.mInUV;
+		// The neighbour samples start from the clamped UV, so they stay a step away from it.
 		inInfo.mInUV.x = Mathf.Clamp(inInfo.mInUV.x, 0f, 0.999f);
 		inInfo.mInUV.y = Mathf.Clamp(inInfo.mInUV.y, 0f, 0.999f);
+		Vector2 aU = inInfo.mInUV;
 		inInfo.mOutPos = GetCatmullSurfacePos(inInfo.mInUV);
 
 		//do forward

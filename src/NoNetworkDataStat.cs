@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 public class NoNetworkDataStat : MonoBehaviour 
 {
@@ -49,7 +50,7 @@ public class NoNetworkDataStat : MonoBehaviour
 		{
 			if(NoFileXML.IsTagInXML(mTag, inXML))
 			{
-				mFloatStat.SetStat(float.Parse(NoFileXML.GetXmlNodeString(mTag, inXML)), true);
+				mFloatStat.SetStat(float.Parse(NoFileXML.GetXmlNodeString(mTag, inXML), CultureInfo.InvariantCulture), true);
 			}
 		}
 		else if(mStringStat != null)

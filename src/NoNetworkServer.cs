@@ -17,14 +17,16 @@ public class NoNetworkServer : MonoBehaviour
 
 	void OnStartServer(string inGameType, string inGameName, int inConnections, int inPortNumber)
 	{
-		// The flag is only set in the initialized callback, so a second request that arrives
-		// before that callback still proceeds.
+		// The flag is set as soon as the server is up, so a second request before the initialized
+		// callback stops here; a failed start fires nothing and may be tried again.
 		if(mIsServerInitialized)
 			return;
 
 		// Uses NAT punchthrough when the machine has no public address.
-		Network.InitializeServer(inConnections, inPortNumber, !Network.HavePublicAddress());
+		if(Network.InitializeServer(inConnections, inPortNumber, !Network.HavePublicAddress()) != NetworkConnectionError.NoError)
+			return;
 
+		mIsServerInitialized = true;
 		NoNetwork aBase = GetComponent<NoNetwork>();
 		aBase.FireServerStarted();
 	}

@@ -38,7 +38,7 @@ public class NoUtil
     public static float GetAngleBetweenTwoPoints(Transform inTransform0, Transform inTransform1)
     {
         Vector3 tCamToTargetPos = inTransform1.position - inTransform0.position;
-        tCamToTargetPos = inTransform1.InverseTransformPoint(tCamToTargetPos);
+        tCamToTargetPos = inTransform1.InverseTransformDirection(tCamToTargetPos);
         return Mathf.Atan2(tCamToTargetPos.y, tCamToTargetPos.x) * Mathf.Rad2Deg;
     }
     
@@ -134,7 +134,7 @@ public class NoUtil
         Color tCol1 = Color.white;
         float tColorPercentLen = 1f / (inColors.Length - 1);
         float tColorPercent = 0f;
-        float tMaxPercent = tColorPercentLen * inColors.Length;
+        float tMaxPercent = tColorPercentLen * (inColors.Length - 1);
         if (inPercent > tMaxPercent)
         {
             inPercent = tMaxPercent;
@@ -488,6 +488,8 @@ public class NoUtil
     public static void StampTextureColors(ref Color[] inTextureColors, int inTextureWidth, int inTextureHeight, ref Color[] inStampColors, int inStampWidth, int inStampHeight, int inX, int inY)
     {
         int tTexIndex = 0;
+        // The stamp's rows keep their full width however much of them is cropped.
+        int tStampStride = inStampWidth;
         if (inX + inStampWidth > inTextureWidth)
         {
             inStampWidth -= inX + inStampWidth - inTextureWidth;
@@ -502,7 +504,7 @@ public class NoUtil
             tTexIndex = (inY + i) * inTextureWidth + inX;
             for (int j = 0; j < inStampWidth; j++)
             {
-                tStampColor = inStampColors[i * inStampWidth + j];
+                tStampColor = inStampColors[i * tStampStride + j];
                 inTextureColors[tTexIndex].r += tStampColor.r * tStampColor.a;
                 inTextureColors[tTexIndex].g += tStampColor.g * tStampColor.a;
                 inTextureColors[tTexIndex].b += tStampColor.b * tStampColor.a;

@@ -37,7 +37,10 @@ public class NoUtilTime
     public static NoUtilTime GetTime(float inSeconds)
     {
         NoUtilTime tTime = new NoUtilTime(0,0,0,0,0,0);
-        // Each part is truncated, then subtracted, so the remainder feeds the next smaller unit.
+        // Half a thousandth first rounds to the nearest thousandth, so a value stored just below its
+        // decimal (1.3 as 1.2999999) keeps its digits. Each part is then truncated and subtracted,
+        // so the remainder feeds the next smaller unit.
+        inSeconds += 0.0005f;
         tTime.mHours = (int)(inSeconds / 3600f);
         inSeconds -= tTime.mHours * 3600;
         tTime.mMinutes = (int)(inSeconds / 60f);

@@ -5,6 +5,7 @@ public class PlayerCameraShake : MonoBehaviour
 {
 	float mDamageT;
 	float mDamageHeight;
+	bool mIsDamageShaking;
 
 	float mDeathT;
 
@@ -23,6 +24,7 @@ public class PlayerCameraShake : MonoBehaviour
 	IEnumerator DamageShake()
 	{
 		float time = 0.3f;
+		mIsDamageShaking = true;
 
 		while(mDamageT < time)
 		{
@@ -37,8 +39,8 @@ public class PlayerCameraShake : MonoBehaviour
 			yield return null;
 		}
 
-		// Zero marks that no shake is running.
 		mDamageT = 0f;
+		mIsDamageShaking = false;
 	}
 
 	IEnumerator DeathShake()
@@ -74,7 +76,7 @@ public class PlayerCameraShake : MonoBehaviour
 
 		// A running shake is restarted by rewinding its timer instead of starting a second
 		// coroutine.
-		if(mDamageT != 0f)
+		if(mIsDamageShaking)
 			mDamageT = 0f;
 		else
 			StartCoroutine(DamageShake());

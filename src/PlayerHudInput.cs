@@ -49,10 +49,11 @@ public class PlayerHudInput : MonoBehaviour
 
 	void OnPointerUp(PointerEventData inT)
 	{
-		// Release frees the slot and tells the player, whose input zeroes the turn.
+		// Release frees the slot, hides the target and tells the player, whose input zeroes the turn.
 		if(inT.pointerId != mPointerID) { return; }
 		mPointerID = -1;
 		mPlayer.FireIsTouching(false);
+		mTargetTrans.gameObject.SetActive(false);
 	}
 
 	void OnSetInput(bool inIsTouch)

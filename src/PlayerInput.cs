@@ -29,12 +29,15 @@ public class PlayerInput : MonoBehaviour
 		if(mIsTouchInput == true)
 		{
 			Player player = GetComponent<Player>();
+			player.HandleTouchInput -= OnTouchInput;
+			player.HandleIsTouching -= OnIsTouching;
 			player.HandleTouchInput += OnTouchInput;
 			player.HandleIsTouching += OnIsTouching;
 		}
 		else
 		{
-			mTilt = gameObject.AddComponent<NoInputTilt>();
+			if(mTilt == null)
+				mTilt = gameObject.AddComponent<NoInputTilt>();
 			// Stored 0..1 maps linearly to 2.5..7.5; e.g. 0.5 gives 5.
 			mTiltSensitivity = (HubOptions.kTiltMin + NoStats.Instance().GetFloatStat("Tilt").value * (HubOptions.kTiltMax - HubOptions.kTiltMin));
 		}

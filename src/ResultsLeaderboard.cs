@@ -59,8 +59,8 @@ public class ResultsLeaderboard : MonoBehaviour
 			previousOffsets.Add(this.GetOffset(i, this.mPreviousPlaces));
 			nextOffsets.Add(this.GetOffset(i, this.mPlaces));
 		}
-		// The sound is picked at random, not from whether the player rose or fell.
-		if (UnityEngine.Random.Range(0f, 1f) < 0.5f)
+		// Rank up unless the player fell in the standings.
+		if (this.mPlaces[0] <= this.mPreviousPlaces[0])
 		{
 			NoSound.sInstance.Play("RankUp");
 		}

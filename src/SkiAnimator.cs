@@ -43,6 +43,8 @@ public class SkiAnimator : MonoBehaviour {
 
 	void Update () {
 
+		if (mAnimator == null) return;
+
 		// Eases toward the goal at a rate of 6 per second instead of snapping.
 		mT = Mathf.Lerp(mT, mGoalT, 6.0f * Time.deltaTime);
 		mAnimator.Play("Turn", 0, mT);

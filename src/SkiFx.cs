@@ -335,14 +335,14 @@ public class SkiFx : MonoBehaviour {
 
 		if (mBoostPS.particleCount == 0) return;
 		
-		mBoostPS.GetParticles(mBoostParticles);
-		for (int i = 0; i < mBoostParticles.Length; ++i) {
+		int count = mBoostPS.GetParticles(mBoostParticles);
+		for (int i = 0; i < count; ++i) {
 			
 			mBoostParticles[i].position = mBoostPS.transform.position;
 			
 		}
 		
-		mBoostPS.SetParticles(mBoostParticles, mBoostParticles.Length);
+		mBoostPS.SetParticles(mBoostParticles, count);
 
 	}
 }

@@ -73,11 +73,10 @@ public class Track : MonoBehaviour
     }
     void OnDestroy()
     {
-        // Any track being destroyed clears the whole registry, which is then rebuilt by the next
-        // Awake calls.
-        if ( sTracks != null )
+        // A track being destroyed leaves the registry; the others stay registered.
+        if ( sTracks != null && sTracks[ mIndex ] == this )
         {
-            sTracks = null;
+            sTracks[ mIndex ] = null;
         }
     }
 }

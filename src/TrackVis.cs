@@ -70,8 +70,8 @@ public class TrackVis : MonoBehaviour
         float totalDist = 0.0f;
         Vector3 lastCenter, center;
         
-        // Only the first 99 of the 100 steps are added, so the length runs from V = 0 to 0.99.
-        for ( int j = 1; j < 100; j++ )
+        // All 100 steps are added, so the length runs from V = 0 to 1.
+        for ( int j = 1; j <= 100; j++ )
         {
             lastCenter  =  mTrackLine.GetCenterPos( (float)( j - 1 ) / 100.0f );
             center      =  mTrackLine.GetCenterPos( (float)( j     ) / 100.0f );

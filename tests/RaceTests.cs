@@ -121,6 +121,7 @@ public class RaceTests : GameTest
 		Assert.True(turn > 0.2f);
 		Play("up Input/Button", "wait 0.1");
 		Assert.Equal(0f, turn);
+		Assert.False(IsShown("Input/Target"));
 
 		NoStats.Instance().GetBoolStat("IsTouch").SetStat(false, true);
 		StartRace();

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -31,6 +32,7 @@ public class ToolTests : GameTest
 				}
 		});
 		IWebProxy proxy = HttpClient.DefaultProxy;
+		CultureInfo culture = CultureInfo.CurrentCulture;
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
 		try
 		{
@@ -48,9 +50,19 @@ public class ToolTests : GameTest
 			Assert.Equal(3, NoStats.Instance().GetIntStat("Season").value);
 			Assert.Equal(3, PlayerPrefs.GetInt("Season"));
 			Assert.Equal(2, requests);
+
+			// Where a comma is the decimal separator, the data's dotted decimal is still read as it is written.
+			Host.Reset();
+			Example.ExampleGame.Register();
+			body = "<data><Touch>0.7</Touch></data>";
+			CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+			Host.LoadScene("Splash");
+			Play("data jetski.xml Touch float");
+			Assert.Equal(0.7f, NoStats.Instance().GetFloatStat("Touch").value);
 		}
 		finally
 		{
+			CultureInfo.CurrentCulture = culture;
 			HttpClient.DefaultProxy = proxy;
 			server.Stop();
 		}
@@ -59,6 +71,16 @@ public class ToolTests : GameTest
 	[Fact]
 	public void LanServerStartsAndAClientOnThisMachineConnects()
 	{
+		// Its port taken, the server does not start and says nothing of having started.
+		TcpListener taken = new TcpListener(IPAddress.Any, 25000);
+		taken.Start();
+		Host.LoadScene("Hub");
+		Play("lan 127.0.0.1", "wait 0.1");
+		taken.Stop();
+		Assert.Equal(0, Logged("LAN: server started"));
+
+		Host.Reset();
+		Example.ExampleGame.Register();
 		Host.LoadScene("Hub");
 		Play("lan 127.0.0.1", "wait 0.5");
 		Assert.Equal(new[] { "LAN: server started", "NoNetworkServer: Server Initialized", "NoNetworkServer: Player Connected",
@@ -87,6 +109,11 @@ public class ToolTests : GameTest
 		Assert.Equal(new Vector2(0.5f, 0.25f), birail.uv[4]);
 		Assert.Equal(new Vector3(0f, 0f, 5f), birail.vertices[4]);
 		Assert.All(birail.normals, n => Assert.Equal(Vector3.up, n));
+		// With 40 rows the last row's distance rounds just past the rails' length: it still ends the rails.
+		Host.Find("Birail").GetComponent<NoMeshBirail>().mRows = 40;
+		Play("menu Birail NoMeshBirail Build");
+		birail = Host.Find("Birail").GetComponent<MeshFilter>().sharedMesh;
+		Assert.Equal(20f, birail.vertices[birail.vertexCount - 1].z, 3);
 
 		// A track: the rail rebuilt with 41 rows, the smooth collider Init'ed and queried, the line measured
 		// again, the visual's UVs centred on the line and its tiling set.
@@ -113,8 +140,8 @@ public class ToolTests : GameTest
 		Assert.Equal(2f * Mathf.PI * 150f / 40f, Vector3.Distance(strip.mOutFrountUPos, strip.mOutBackUPos), 0);
 		Assert.Equal(2f * Mathf.PI * 150f, line.mDistance, 0);
 		Assert.Equal(0.4f, track.uv[rail.mColums / 2].x, 4);
-		// One texture repeat per 100 units along the line (its first 99 hundredths), which now runs at U 0.6.
-		Assert.Equal(2f * Mathf.PI * line.GetCenterPos(0.25f).magnitude * 0.99f / 100f, Host.Find("Track/Vis").GetComponent<MeshRenderer>().sharedMaterial.GetTextureScale("_MainTex").y, 1);
+		// One texture repeat per 100 units along the whole line, which now runs at U 0.6.
+		Assert.Equal(2f * Mathf.PI * line.GetCenterPos(0.25f).magnitude / 100f, Host.Find("Track/Vis").GetComponent<MeshRenderer>().sharedMaterial.GetTextureScale("_MainTex").y, 0.01f);
 	}
 
 	[Fact]
@@ -133,6 +160,16 @@ public class ToolTests : GameTest
 		Assert.Equal(1, NoUtil.GetSide(Vector3.forward, Vector3.zero, Vector3.right, Vector3.up));
 		NoUtilTime time = NoUtilTime.GetTime(NoUtilTime.GetFloat(new NoUtilTime(1, 2, 3, 4, 5, 6)));
 		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, new[] { time.mHours, time.mMinutes, time.mSeconds, time.mTenths, time.mHundreths, time.mThousanths });
+		// A stamp cropped at the texture's right edge keeps its own rows: stamp pixel 3 (row 1) lands at texture (2, 1).
+		Color[] texture = new Color[8];
+		Color[] stamp = Enumerable.Range(0, 6).Select(i => new Color(i, 0f, 0f, 1f)).ToArray();
+		NoUtil.StampTextureColors(ref texture, 4, 2, ref stamp, 3, 2, 2, 0);
+		Assert.Equal(new[] { 0f, 1f, 3f, 4f }, new[] { texture[2].r, texture[3].r, texture[6].r, texture[7].r });
+		// The angle from a transform off the origin to one straight above it: 90 degrees.
+		Transform from = new GameObject("From").transform, to = new GameObject("To").transform;
+		from.position = new Vector3(10f, 0f, 0f);
+		to.position = new Vector3(10f, 5f, 0f);
+		Assert.Equal(90f, NoUtil.GetAngleBetweenTwoPoints(from, to), 3);
 	}
 
 	[Fact]

@@ -113,6 +113,7 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 inDir) { return rotation * inDir; }
+		public Vector3 InverseTransformDirection(Vector3 inDir) { return Quaternion.Inverse(rotation) * inDir; }
 		public Vector3 InverseTransformVector(Vector3 inV) { return InverseTransformPoint(inV) - InverseTransformPoint(Vector3.zero); }
 
 		public void Translate(Vector3 inT, Space inSpace = Space.Self) { position += inSpace == Space.Self ? TransformDirection(inT) : inT; }
