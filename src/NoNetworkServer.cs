@@ -34,6 +34,5 @@ public class NoNetworkServer : MonoBehaviour
 	void OnServerInitialized()
 	{
 		Debug.Log("NoNetworkServer: Server Initialized");
-		mIsServerInitialized = true;
 	}
 }

@@ -14,6 +14,13 @@ public abstract class GameTest : HostTest
 		ExampleGame.Register();
 	}
 
+	/// <summary>A new start of the player: the host reset and the game registered again.</summary>
+	protected static void NewStart()
+	{
+		Host.Reset();
+		ExampleGame.Register();
+	}
+
 	protected static void Play(params string[] inCommands)
 	{
 		foreach( string c in inCommands )

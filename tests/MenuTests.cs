@@ -98,8 +98,7 @@ public class MenuTests : GameTest
 
 			// The Hub left, the player quits; the next start shows that paint.
 			ExampleGame.Run(new StringReader("click Canvas/NextButton\nwait 0.3\nquit"));
-			Host.Reset();
-			ExampleGame.Register();
+			NewStart();
 			Host.PrefsFile = prefs;
 			Host.LoadScene("Hub");
 			Play("wait 0.6");

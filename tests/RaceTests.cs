@@ -94,8 +94,7 @@ public class RaceTests : GameTest
 	{
 		foreach( int race in new[] { 3, 5 } )
 		{
-			Host.Reset();
-			ExampleGame.Register();
+			NewStart();
 			StartRace(race);
 			Vehicle ski = Ski;
 			float left = 0f, dead = 0f;

@@ -42,8 +42,7 @@ public class ToolTests : GameTest
 			Assert.Equal(0, NoStats.Instance().GetIntStat("Season").value);
 
 			// The next start of the player gets the data, saved; a second start does not fetch it again.
-			Host.Reset();
-			Example.ExampleGame.Register();
+			NewStart();
 			body = "<data><Season>3</Season></data>";
 			Host.LoadScene("Splash");
 			Play("data jetski.xml Season bogus", "data jetski.xml Season int", "data jetski.xml Season int");
@@ -52,8 +51,7 @@ public class ToolTests : GameTest
 			Assert.Equal(2, requests);
 
 			// Where a comma is the decimal separator, the data's dotted decimal is still read as it is written.
-			Host.Reset();
-			Example.ExampleGame.Register();
+			NewStart();
 			body = "<data><Touch>0.7</Touch></data>";
 			CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
 			Host.LoadScene("Splash");
@@ -74,13 +72,15 @@ public class ToolTests : GameTest
 		// Its port taken, the server does not start and says nothing of having started.
 		TcpListener taken = new TcpListener(IPAddress.Any, 25000);
 		taken.Start();
-		Host.LoadScene("Hub");
-		Play("lan 127.0.0.1", "wait 0.1");
-		taken.Stop();
+		try
+		{
+			Host.LoadScene("Hub");
+			Play("lan 127.0.0.1", "wait 0.1");
+		}
+		finally { taken.Stop(); }
 		Assert.Equal(0, Logged("LAN: server started"));
 
-		Host.Reset();
-		Example.ExampleGame.Register();
+		NewStart();
 		Host.LoadScene("Hub");
 		Play("lan 127.0.0.1", "wait 0.5");
 		Assert.Equal(new[] { "LAN: server started", "NoNetworkServer: Server Initialized", "NoNetworkServer: Player Connected",
