@@ -10,7 +10,7 @@ using Example;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 9–17: races run from the game's start (Splash, Hub, PreRace) on the example's placeholder track, then
+/// Races run from the game's start (Splash, Hub, PreRace) on the example's placeholder track, then
 /// Results, the leaderboard and the season summary.
 /// </summary>
 public class RaceTests : GameTest
