@@ -14,7 +14,7 @@ public class AudioManager
 		return sInstance;
 	}
 
-	public void PlayExplotionSound()
+	public void PlayExplosionSound()
 	{
 		if(NoSound.sInstance != null)
 		{

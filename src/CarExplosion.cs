@@ -7,13 +7,13 @@ public class CarExplosion : MonoBehaviour
         // Activate first, since particles on an inactive object will not play.
         this.gameObject.SetActive(true);
 
-        var explotion = transform.GetChild(0).GetComponent<ParticleSystem>();
-        if(explotion != null)
+        var explosion = transform.GetChild(0).GetComponent<ParticleSystem>();
+        if(explosion != null)
         {
-            explotion.Play();
+            explosion.Play();
         }
    
-        AudioManager.GetInstance().PlayExplotionSound();
+        AudioManager.GetInstance().PlayExplosionSound();
     }
 
 }

@@ -11,7 +11,7 @@ public class GamePlace : MonoBehaviour
 	private bool mIsPlayerCrashed = false;
 	private Game mGame;
 	private int mLaps;
-	private int[] mOfficalPlaces;
+	private int[] mOfficialPlaces;
 
 	public GamePlace()
 	{}
@@ -54,7 +54,7 @@ public class GamePlace : MonoBehaviour
 
 	private void OnRacerPlacesRequest(ref int[] inRacerPlaces)
 	{
-		inRacerPlaces = mOfficalPlaces;
+		inRacerPlaces = mOfficialPlaces;
 	}
 
 	private IEnumerator UpdatePlace()
@@ -135,12 +135,12 @@ public class GamePlace : MonoBehaviour
 			}
 		}
 
-		mOfficalPlaces = new int[sortedVehicles.Count];
+		mOfficialPlaces = new int[sortedVehicles.Count];
 		for(int i=0; i<sortedVehicles.Count; i++)
 		{
 			// Crashed racers always rank behind racers who have not crashed; racers who have not
 			// crashed, and crashed racers among themselves, are ranked by distance.
-			mOfficalPlaces[i] = sortedVehicles.Count;
+			mOfficialPlaces[i] = sortedVehicles.Count;
 
 			for(int j=0; j<sortedVehicles.Count; j++)
 			{
@@ -148,21 +148,21 @@ public class GamePlace : MonoBehaviour
 				{
 					if( sortedIsCrashed[i] == false && sortedIsCrashed[j] == false && sortedDistances[i] > sortedDistances[j] )
 					{
-						mOfficalPlaces[i] -= 1;
+						mOfficialPlaces[i] -= 1;
 					}
 
 					if( sortedIsCrashed[i] == false && sortedIsCrashed[j] == true )
 					{
-						mOfficalPlaces[i] -= 1;
+						mOfficialPlaces[i] -= 1;
 					}
 					else if( sortedIsCrashed[i] == true && sortedIsCrashed[j] == true && sortedDistances[i] > sortedDistances[j] )
 					{
-						mOfficalPlaces[i] -= 1;
+						mOfficialPlaces[i] -= 1;
 					}
 				}
 			}
 		}
 
-		mGame.FirePlaceChanged(mOfficalPlaces[0]);
+		mGame.FirePlaceChanged(mOfficialPlaces[0]);
 	}
 }

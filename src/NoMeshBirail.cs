@@ -204,17 +204,17 @@ public class NoMeshBirail : MonoBehaviour
         Vector2[] uvs = new Vector2[rows * cols];
         // The V coordinate comes from cumulative length along the outside rail only, so texture
         // stretch follows that rail. A zero-length rail divides by zero.
-        float[] lenths = new float[pathOutsidePoints.Length];
+        float[] lengths = new float[pathOutsidePoints.Length];
         for (int i = 1; i < pathOutsidePoints.Length; i++)
         {
-            lenths[i] = lenths[i - 1] + Vector3.Distance(pathOutsidePoints[i], pathOutsidePoints[i - 1]);
+            lengths[i] = lengths[i - 1] + Vector3.Distance(pathOutsidePoints[i], pathOutsidePoints[i - 1]);
         }
         for (int row = 0; row < rows; row++)
         {
             for (int col = 0; col < cols; col++)
             {
                 // U runs 0..1 across the profile. For example, cols=3 gives 0, 0.5 and 1.
-                uvs[row * cols + col] = new Vector2(col / (float)(cols - 1), lenths[row] / lenths[lenths.Length - 1]);
+                uvs[row * cols + col] = new Vector2(col / (float)(cols - 1), lengths[row] / lengths[lengths.Length - 1]);
             }
         }
 

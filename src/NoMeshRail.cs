@@ -194,16 +194,16 @@ public class NoMeshRail : MonoBehaviour
         Vector2[] uvs = new Vector2[rows * cols];
         // V is the cumulative path length over the total. A path of zero length divides by zero
         // and gives NaN UVs.
-        float[] lenths = new float[pathPoints.Length];
+        float[] lengths = new float[pathPoints.Length];
         for (int i = 1; i < pathPoints.Length; i++)
         {
-            lenths[i] = lenths[i - 1] + Vector3.Distance(pathPoints[i], pathPoints[i - 1]);
+            lengths[i] = lengths[i - 1] + Vector3.Distance(pathPoints[i], pathPoints[i - 1]);
         }
         for (int row = 0; row < rows; row++)
         {
             for (int col = 0; col < cols; col++)
             {
-                uvs[row * cols + col] = new Vector2(col / (float)(cols - 1), lenths[row] / lenths[lenths.Length - 1]);
+                uvs[row * cols + col] = new Vector2(col / (float)(cols - 1), lengths[row] / lengths[lengths.Length - 1]);
             }
         }
 

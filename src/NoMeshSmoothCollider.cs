@@ -38,7 +38,7 @@ public class NoMeshSmoothCollider : MonoBehaviour
 		public int mInTriangle;
 
 		//OUT
-		public Vector3 mOutFrountUPos;
+		public Vector3 mOutFrontUPos;
 		public Vector3 mOutBackUPos;
 	}
 
@@ -307,7 +307,7 @@ public class NoMeshSmoothCollider : MonoBehaviour
 					// give 0.5.
 					aPercentToNext = (inInfo.mInFrontU - aTopUVs[i0-1].x)/(aTopUVs[i0].x - aTopUVs[i0-1].x);
 
-					inInfo.mOutFrountUPos = Vector3.Lerp(mTransform.TransformPoint(aRightVerts[i0-1]),
+					inInfo.mOutFrontUPos = Vector3.Lerp(mTransform.TransformPoint(aRightVerts[i0-1]),
 					                                     mTransform.TransformPoint(aRightVerts[i0]),
 					                                     aPercentToNext);
 

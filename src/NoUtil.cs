@@ -165,7 +165,7 @@ public class NoUtil
     /// <summary>
     /// Groups from the right: "1234567" becomes "1,234,567". Expects a plain digit string.
     /// </summary>
-    public static string GetComaSeperatedValue(string inString)
+    public static string GetCommaSeparatedValue(string inString)
     {
         int tSize = 0;
         for(int i = inString.Length-1; i >= 1; i--)
@@ -440,7 +440,7 @@ public class NoUtil
         }
     }
     
-    public static Quaternion LerpRotationAxisSeperately(Quaternion inStartRot, Quaternion inGoalRotation, float inDeltaTime, float inPitchSpeed, float inYawSpeed, float inRollSpeed)
+    public static Quaternion LerpRotationAxisSeparately(Quaternion inStartRot, Quaternion inGoalRotation, float inDeltaTime, float inPitchSpeed, float inYawSpeed, float inRollSpeed)
     {
         Vector3 tStartRot = inStartRot.eulerAngles;
         Vector3 tGoalRot = inGoalRotation.eulerAngles;

@@ -6,17 +6,17 @@ public class NoUtilTime
     public int mMinutes;
     public int mSeconds;
     public int mTenths;
-    public int mHundreths;
-    public int mThousanths;
+    public int mHundredths;
+    public int mThousandths;
 
-    public NoUtilTime(int inHours, int inMinutes, int inSeconds, int inTenths, int inHundreths, int inThousanths)
+    public NoUtilTime(int inHours, int inMinutes, int inSeconds, int inTenths, int inHundredths, int inThousandths)
     {
         mHours = inHours;
         mMinutes = inMinutes;
         mSeconds = inSeconds;
         mTenths= inTenths;
-        mHundreths= inHundreths;
-        mThousanths= inThousanths;    
+        mHundredths= inHundredths;
+        mThousandths= inThousandths;    
     }
 
     /// <summary>
@@ -29,8 +29,8 @@ public class NoUtilTime
         tTimeSeconds += inTime.mMinutes * 60;
         tTimeSeconds += inTime.mSeconds;
         tTimeSeconds += inTime.mTenths * 0.1f;
-        tTimeSeconds += inTime.mHundreths * 0.01f;
-        tTimeSeconds += inTime.mThousanths * 0.001f;
+        tTimeSeconds += inTime.mHundredths * 0.01f;
+        tTimeSeconds += inTime.mThousandths * 0.001f;
         return tTimeSeconds;                     
     }
 
@@ -49,10 +49,10 @@ public class NoUtilTime
         inSeconds -= tTime.mSeconds;
         tTime.mTenths = (int)(inSeconds / 0.1f);
         inSeconds -= tTime.mTenths * 0.1f;
-        tTime.mHundreths = (int)(inSeconds / 0.01f);
-        inSeconds -= tTime.mHundreths * 0.01f;
-        tTime.mThousanths = (int)(inSeconds / 0.001f);
-        inSeconds -= tTime.mHundreths * 0.001f;
+        tTime.mHundredths = (int)(inSeconds / 0.01f);
+        inSeconds -= tTime.mHundredths * 0.01f;
+        tTime.mThousandths = (int)(inSeconds / 0.001f);
+        inSeconds -= tTime.mHundredths * 0.001f;
         return tTime;
     }
 
@@ -60,6 +60,6 @@ public class NoUtilTime
     {
         // The labels repeat: the first H and T are hours and tenths, the second H and T are
         // hundredths and thousandths.
-        NoDebug.Log("H:"+inTime.mHours, "M:"+inTime.mMinutes, "S:"+inTime.mSeconds, "T:"+inTime.mTenths, "H:"+inTime.mHundreths, "T:"+inTime.mThousanths);
+        NoDebug.Log("H:"+inTime.mHours, "M:"+inTime.mMinutes, "S:"+inTime.mSeconds, "T:"+inTime.mTenths, "H:"+inTime.mHundredths, "T:"+inTime.mThousandths);
     }
 }

@@ -267,7 +267,7 @@ public class RaceSchedule
         if (isTutorialGateShown == false)
         {
             NoStats.Instance().GetBoolStat("IsReRaceAllowed").SetStat(true);
-            LoadTutoiralGate();
+            LoadTutorialGate();
             return;
         }
 
@@ -299,7 +299,7 @@ public class RaceSchedule
         Application.LoadLevel(kTrackNames[0]);
     }
 
-    private static void LoadTutoiralGate()
+    private static void LoadTutorialGate()
     {
         GameRace.sLapCount = kRaceLengths[0];
         GameRace.sIsGate   = true;

@@ -29,7 +29,7 @@ public class SkiWreck : MonoBehaviour
         mWreck.FireWreck( transform.FindChild( "Vis" ), inVel );
         // The coroutine never ends, so the wreck keeps feeding positions until this object is
         // destroyed.
-        StartCoroutine( UpdateVehicleTranform() );
+        StartCoroutine( UpdateVehicleTransform() );
     }
     /// <summary>
     /// The material and the vehicle can arrive in either order, so the material is held until the
@@ -71,7 +71,7 @@ public class SkiWreck : MonoBehaviour
     /// Each frame the wreck position is pushed to the vehicle, while the rotation stays at this
     /// transform's rotation.
     /// </summary>
-    IEnumerator UpdateVehicleTranform()
+    IEnumerator UpdateVehicleTransform()
     {
         Vector3 pos = Vector3.zero;
         while ( true )

@@ -135,9 +135,9 @@ public class ToolTests : GameTest
 		// The centre of a strip's front and back edges: on the centre circle, a row (a 40th of the loop) apart.
 		NoMeshSmoothCollider.QuadStripInfoRequest strip = new NoMeshSmoothCollider.QuadStripInfoRequest { mInTriangle = 0, mInFrontU = 0.5f };
 		smooth.GetQuadStripInfo(ref strip);
-		Assert.Equal(150f, strip.mOutFrountUPos.magnitude, 1);
+		Assert.Equal(150f, strip.mOutFrontUPos.magnitude, 1);
 		Assert.Equal(150f, strip.mOutBackUPos.magnitude, 1);
-		Assert.Equal(2f * Mathf.PI * 150f / 40f, Vector3.Distance(strip.mOutFrountUPos, strip.mOutBackUPos), 0);
+		Assert.Equal(2f * Mathf.PI * 150f / 40f, Vector3.Distance(strip.mOutFrontUPos, strip.mOutBackUPos), 0);
 		Assert.Equal(2f * Mathf.PI * 150f, line.mDistance, 0);
 		Assert.Equal(0.4f, track.uv[rail.mColums / 2].x, 4);
 		// One texture repeat per 100 units along the whole line, which now runs at U 0.6.
@@ -149,7 +149,7 @@ public class ToolTests : GameTest
 	{
 		Assert.Equal("3.14", NoUtil.GetFloatString(3.14159f, 2));
 		Assert.Equal("3", NoUtil.GetFloatString(3.14159f, 0));
-		Assert.Equal("1,234,567", NoUtil.GetComaSeperatedValue("1234567"));
+		Assert.Equal("1,234,567", NoUtil.GetCommaSeparatedValue("1234567"));
 		Assert.Equal(0.5f, NoUtil.GetArea2DTriangle(Vector2.zero, new Vector2(1f, 0f), new Vector2(0f, 1f)));
 		Assert.Equal(new Vector3(1f, 0f, 0f), NoUtil.GetCollisionVelocity(0f, 0f, 1f, 1f, new Vector3(2f, 0f, 0f), Vector3.zero));
 		Assert.Equal(Vector3.zero, NoUtil.GetCollisionVelocity(1f, 1f, 1f, 1f, new Vector3(2f, 0f, 0f), Vector3.zero));
@@ -159,7 +159,7 @@ public class ToolTests : GameTest
 		Assert.Equal(Enumerable.Range(0, 5), NoUtil.GetRandomIndexes(5).OrderBy(i => i));
 		Assert.Equal(1, NoUtil.GetSide(Vector3.forward, Vector3.zero, Vector3.right, Vector3.up));
 		NoUtilTime time = NoUtilTime.GetTime(NoUtilTime.GetFloat(new NoUtilTime(1, 2, 3, 4, 5, 6)));
-		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, new[] { time.mHours, time.mMinutes, time.mSeconds, time.mTenths, time.mHundreths, time.mThousanths });
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, new[] { time.mHours, time.mMinutes, time.mSeconds, time.mTenths, time.mHundredths, time.mThousandths });
 		// A stamp cropped at the texture's right edge keeps its own rows: stamp pixel 3 (row 1) lands at texture (2, 1).
 		Color[] texture = new Color[8];
 		Color[] stamp = Enumerable.Range(0, 6).Select(i => new Color(i, 0f, 0f, 1f)).ToArray();
