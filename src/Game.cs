@@ -160,7 +160,7 @@ public class Game : MonoBehaviour
         }
     }
     
-    public void RequestTrackDistance(ref float inDistance)
+    public void RequestRaceDistance(ref float inDistance)
     {
         if(HandleRaceDistanceRequest != null)
         {

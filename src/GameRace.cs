@@ -58,25 +58,25 @@ public class GameRace : MonoBehaviour
 		mGame = GetComponent<Game>();
 		mGame.HandleLapCompleted += new Game.OnAction(OnLapCompleted);
 		mGame.HandleLapCountRequest += new Game.OnRequest<int>(OnLapCountRequest);
-		mGame.HandleRaceDistanceRequest += new Game.OnRequest<float>(OnTrackDistanceRequest);
+		mGame.HandleRaceDistanceRequest += new Game.OnRequest<float>(OnRaceDistanceRequest);
 		mGame.HandleEndRace += new Game.OnAction(OnEndRace);
 	}
 
 	private void Start()
 	{
-		float inT = 0.0f;
+		float totalLength = 0.0f;
 		float dis = 0.0f;
 
 		Track[] tracks = FindObjectsOfType<Track>();
 		for(int i=0; i<tracks.Length; i++)
 		{
 			tracks[i].RequestDistance(ref dis);
-			inT += dis;
+			totalLength += dis;
 		}
 
 		// The race distance is the total length of all tracks times the number of laps; e.g. 1200
 		// in length over 3 laps gives 3600.
-		mRaceDistance = inT * mLaps;
+		mRaceDistance = totalLength * mLaps;
 	}
 
 	private IEnumerator DelayResults()
@@ -141,7 +141,7 @@ public class GameRace : MonoBehaviour
 		}
 	}
 
-	private void OnTrackDistanceRequest(ref float inT)
+	private void OnRaceDistanceRequest(ref float inT)
 	{
 		inT = mRaceDistance; 
 	}

@@ -29,11 +29,11 @@ public class NoButtonSwipe : MonoBehaviour
         Vector3 tCurPos = inT.pressEventCamera.ScreenToWorldPoint(inT.position);
         // Normalize returns zero for a zero delta, so an event with no movement reports direction
         // (0,0) and magnitude 0.
-        Vector2 tNormalPos = (Vector2)Vector3.Normalize(tCurPos - mLastPos);
+        Vector2 tDirection = (Vector2)Vector3.Normalize(tCurPos - mLastPos);
         float tMag = (tCurPos - mLastPos).magnitude;
         if(HandleSwipe != null)
         {
-            HandleSwipe(tNormalPos, tMag);
+            HandleSwipe(tDirection, tMag);
         }
         mLastPos = tCurPos;
     }

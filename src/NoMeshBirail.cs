@@ -262,9 +262,9 @@ public class NoMeshBirail : MonoBehaviour
         outOutsidePoints = new Vector3[mRows];
         outInsidePoints = new Vector3[mRows];
 
-        float[] outSumLengths;
+        float[] outsideSumLengths;
         float[] insideSumLengths;
-        NoSplineUtil.GetSplinePointDistances(mOutsideSpline, out outSumLengths);
+        NoSplineUtil.GetSplinePointDistances(mOutsideSpline, out outsideSumLengths);
         NoSplineUtil.GetSplinePointDistances(mInsideSpline, out insideSumLengths);
         float[] sumLengths = new float[mOutsideSpline.points.Count];
         for (int i = 0; i < sumLengths.Length; i++)
@@ -272,7 +272,7 @@ public class NoMeshBirail : MonoBehaviour
             // Averaging the cumulative lengths keeps one parameter for both rails. This assumes
             // both distance arrays have at least as many entries as the outside control point
             // count.
-            sumLengths[i] = (outSumLengths[i] + insideSumLengths[i]) * 0.5f;
+            sumLengths[i] = (outsideSumLengths[i] + insideSumLengths[i]) * 0.5f;
         }
 
         // OnValidate clamps mRows to at least 3, which keeps this divisor non-zero.

@@ -40,8 +40,8 @@ public class NoMeshPlane : MonoBehaviour
     {
         // AddComponent runs Awake here with mIsBuildOnAwake false. InitMesh below sets mIsBuilt,
         // so Start skips a second build.
-        GameObject inPlane = new GameObject(inName);
-        NoMeshPlane meshPlane = inPlane.AddComponent<NoMeshPlane>();
+        GameObject go = new GameObject(inName);
+        NoMeshPlane meshPlane = go.AddComponent<NoMeshPlane>();
         meshPlane.mIsClockwise = inIsClockwise;
         meshPlane.mColums = inColumns;
         meshPlane.mRows = inRows;

@@ -256,9 +256,9 @@ public class NoMeshSmoothCollider : MonoBehaviour
 		float aPercentToNext = 0f;
 		int aQuadStripIndex = 0;
 
-		List<Vector2> aTopUVs = new List<Vector2>();
-		List<Vector3> aRightVerts = new List<Vector3>();
-		List<Vector3> aLeftVerts = new List<Vector3>();
+		List<Vector2> aFrontUVs = new List<Vector2>();
+		List<Vector3> aFrontVerts = new List<Vector3>();
+		List<Vector3> aBackVerts = new List<Vector3>();
 		for(int i0 = 0; i0 < mQuadStrips.Length; i0++)
 		{
 			for(int i1 = 0; i1 < mQuadStrips[i0].mQuadIndexes.Length; i1++)
@@ -278,41 +278,41 @@ public class NoMeshSmoothCollider : MonoBehaviour
 		}
 
 		//left most
-		aLeftVerts.Add(mVerts[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[0]].mBackLeftVertIndex]);
-		aLeftVerts.Add(mVerts[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[0]].mBackRightVertIndex]);
-		aRightVerts.Add(mVerts[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[0]].mFrontLeftVertIndex]);
-		aRightVerts.Add(mVerts[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[0]].mFrontRightVertIndex]);
-		aTopUVs.Add(mUVs[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[0]].mFrontLeftVertIndex]);
-		aTopUVs.Add(mUVs[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[0]].mFrontRightVertIndex]);
+		aBackVerts.Add(mVerts[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[0]].mBackLeftVertIndex]);
+		aBackVerts.Add(mVerts[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[0]].mBackRightVertIndex]);
+		aFrontVerts.Add(mVerts[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[0]].mFrontLeftVertIndex]);
+		aFrontVerts.Add(mVerts[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[0]].mFrontRightVertIndex]);
+		aFrontUVs.Add(mUVs[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[0]].mFrontLeftVertIndex]);
+		aFrontUVs.Add(mUVs[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[0]].mFrontRightVertIndex]);
 
 		//rest of the row
 		for(int i1 = 1; i1 < mQuadStrips[aQuadStripIndex].mQuadIndexes.Length; i1++)
 		{
-			aLeftVerts.Add(mVerts[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[i1]].mBackRightVertIndex]);
-			aRightVerts.Add(mVerts[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[i1]].mFrontRightVertIndex]);
-			aTopUVs.Add(mUVs[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[i1]].mFrontRightVertIndex]);
+			aBackVerts.Add(mVerts[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[i1]].mBackRightVertIndex]);
+			aFrontVerts.Add(mVerts[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[i1]].mFrontRightVertIndex]);
+			aFrontUVs.Add(mUVs[mQuads[mQuadStrips[aQuadStripIndex].mQuadIndexes[i1]].mFrontRightVertIndex]);
 		}
 
 		// Clamping keeps the lookup on the strip, so the loop below always finds a segment. The
 		// clamped value is written back to the request.
-		inInfo.mInFrontU = Mathf.Clamp(inInfo.mInFrontU, aTopUVs[0].x, aTopUVs[aTopUVs.Count-1].x);
+		inInfo.mInFrontU = Mathf.Clamp(inInfo.mInFrontU, aFrontUVs[0].x, aFrontUVs[aFrontUVs.Count-1].x);
 
-		for(int i0 = 1; i0 < aTopUVs.Count; i0++)
+		for(int i0 = 1; i0 < aFrontUVs.Count; i0++)
 		{
-			if(inInfo.mInFrontU >= aTopUVs[i0-1].x)
+			if(inInfo.mInFrontU >= aFrontUVs[i0-1].x)
 			{
-				if(inInfo.mInFrontU <= aTopUVs[i0].x)
+				if(inInfo.mInFrontU <= aFrontUVs[i0].x)
 				{
 					// Fraction along one segment. For example, segment U 0.2 to 0.4 and input 0.3
 					// give 0.5.
-					aPercentToNext = (inInfo.mInFrontU - aTopUVs[i0-1].x)/(aTopUVs[i0].x - aTopUVs[i0-1].x);
+					aPercentToNext = (inInfo.mInFrontU - aFrontUVs[i0-1].x)/(aFrontUVs[i0].x - aFrontUVs[i0-1].x);
 
-					inInfo.mOutFrontUPos = Vector3.Lerp(mTransform.TransformPoint(aRightVerts[i0-1]),
-					                                     mTransform.TransformPoint(aRightVerts[i0]),
+					inInfo.mOutFrontUPos = Vector3.Lerp(mTransform.TransformPoint(aFrontVerts[i0-1]),
+					                                     mTransform.TransformPoint(aFrontVerts[i0]),
 					                                     aPercentToNext);
 
-					inInfo.mOutBackUPos = Vector3.Lerp(mTransform.TransformPoint(aLeftVerts[i0-1]),
-					                                   mTransform.TransformPoint(aLeftVerts[i0]),
+					inInfo.mOutBackUPos = Vector3.Lerp(mTransform.TransformPoint(aBackVerts[i0-1]),
+					                                   mTransform.TransformPoint(aBackVerts[i0]),
 					                                   aPercentToNext);
 
 					return;
@@ -360,10 +360,10 @@ public class NoMeshSmoothCollider : MonoBehaviour
 	/// </summary>
 	void InitQuads(Mesh inMesh)
 	{
-		bool bIsVertFound;
+		bool aIsTriangleUsed;
 		float aMaxU, aMinU, aMaxV, aMinV;
 
-		int aIndex0, aTempIndex;
+		int aStart0, aStart1;
 
 		List<Quad> aQuads = new List<Quad>();
 
@@ -380,30 +380,30 @@ public class NoMeshSmoothCollider : MonoBehaviour
 
 		for(int i0 = 0; i0 < aNumTriangles; i0++)
 		{
-			aTempIndex = i0*3;
+			aStart0 = i0*3;
 
-			bIsVertFound = false;
+			aIsTriangleUsed = false;
 			// Triangles already taken as the second half of a quad are skipped, so each quad is
 			// built once.
 			for(int i1 = 0; i1 < aQuads.Count; i1++)
 			{
 				if(aQuads[i1].mTriangleIndex0 == i0 || aQuads[i1].mTriangleIndex1 == i0)
 				{
-					bIsVertFound = true;
+					aIsTriangleUsed = true;
 					break;
 				}
 			}
 
-			if(bIsVertFound)
+			if(aIsTriangleUsed)
 				continue;
 
-			aVertex0 = aVerts[aTriangles[aTempIndex]];
-			aVertex1 = aVerts[aTriangles[aTempIndex+1]];
-			aVertex2 = aVerts[aTriangles[aTempIndex+2]];
+			aVertex0 = aVerts[aTriangles[aStart0]];
+			aVertex1 = aVerts[aTriangles[aStart0+1]];
+			aVertex2 = aVerts[aTriangles[aStart0+2]];
 
-			aU0 = aUVs[aTriangles[aTempIndex]];
-			aU1 = aUVs[aTriangles[aTempIndex+1]];
-			aU2 = aUVs[aTriangles[aTempIndex+2]];
+			aU0 = aUVs[aTriangles[aStart0]];
+			aU1 = aUVs[aTriangles[aStart0+1]];
+			aU2 = aUVs[aTriangles[aStart0+2]];
 
 			aMaxU = 0;
 			aMinU = 1;
@@ -417,19 +417,19 @@ public class NoMeshSmoothCollider : MonoBehaviour
 
 			for(int i1 = 0; i1 < aNumTriangles; i1++)
 			{
-				aIndex0 = i1*3;
+				aStart1 = i1*3;
 				
 				// A triangle must not pair with itself.
-				if(aIndex0 == aTempIndex)
+				if(aStart1 == aStart0)
 					continue;
 				
-				aVertex3 = aVerts[aTriangles[aIndex0]];
-				aVertex4 = aVerts[aTriangles[aIndex0+1]];
-				aVertex5 = aVerts[aTriangles[aIndex0+2]];
+				aVertex3 = aVerts[aTriangles[aStart1]];
+				aVertex4 = aVerts[aTriangles[aStart1+1]];
+				aVertex5 = aVerts[aTriangles[aStart1+2]];
 
-				aU3 = aUVs[aTriangles[aIndex0]];
-				aU4 = aUVs[aTriangles[aIndex0+1]];
-				aU5 = aUVs[aTriangles[aIndex0+2]];
+				aU3 = aUVs[aTriangles[aStart1]];
+				aU4 = aUVs[aTriangles[aStart1+1]];
+				aU5 = aUVs[aTriangles[aStart1+2]];
 
 				if(!(GetIsEqual(aU3.x, aU0.x, kTolerance) || GetIsEqual(aU3.x, aU1.x, kTolerance) || GetIsEqual(aU3.x, aU2.x, kTolerance)))
 					continue;
@@ -458,105 +458,105 @@ public class NoMeshSmoothCollider : MonoBehaviour
 				//first triangle uvs
 				if(GetIsEqual(aU0.x, aMinU, kTolerance) && GetIsEqual(aU0.y, aMaxV, kTolerance))
 				{
-					aQuad.mFrontLeftVertIndex = aTriangles[aTempIndex];
+					aQuad.mFrontLeftVertIndex = aTriangles[aStart0];
 				}
 				else if(GetIsEqual(aU0.x, aMaxU, kTolerance) && GetIsEqual(aU0.y, aMaxV, kTolerance))
 				{
-					aQuad.mFrontRightVertIndex = aTriangles[aTempIndex];
+					aQuad.mFrontRightVertIndex = aTriangles[aStart0];
 				}
 				else if(GetIsEqual(aU0.x, aMinU, kTolerance) && GetIsEqual(aU0.y, aMinV, kTolerance))
 				{
-					aQuad.mBackLeftVertIndex = aTriangles[aTempIndex];
+					aQuad.mBackLeftVertIndex = aTriangles[aStart0];
 				}
 				else if(GetIsEqual(aU0.x, aMaxU, kTolerance) && GetIsEqual(aU0.y, aMinV, kTolerance))
 				{
-					aQuad.mBackRightVertIndex = aTriangles[aTempIndex];
+					aQuad.mBackRightVertIndex = aTriangles[aStart0];
 				}
 				
 				if(GetIsEqual(aU1.x, aMinU, kTolerance) && GetIsEqual(aU1.y, aMaxV, kTolerance))
 				{
-					aQuad.mFrontLeftVertIndex = aTriangles[aTempIndex+1];
+					aQuad.mFrontLeftVertIndex = aTriangles[aStart0+1];
 				}
 				else if(GetIsEqual(aU1.x, aMaxU, kTolerance) && GetIsEqual(aU1.y, aMaxV, kTolerance))
 				{
-					aQuad.mFrontRightVertIndex = aTriangles[aTempIndex+1];
+					aQuad.mFrontRightVertIndex = aTriangles[aStart0+1];
 				}
 				else if(GetIsEqual(aU1.x, aMinU, kTolerance) && GetIsEqual(aU1.y, aMinV, kTolerance))
 				{
-					aQuad.mBackLeftVertIndex = aTriangles[aTempIndex+1];
+					aQuad.mBackLeftVertIndex = aTriangles[aStart0+1];
 				}
 				else if(GetIsEqual(aU1.x, aMaxU, kTolerance) && GetIsEqual(aU1.y, aMinV, kTolerance))
 				{
-					aQuad.mBackRightVertIndex = aTriangles[aTempIndex+1];
+					aQuad.mBackRightVertIndex = aTriangles[aStart0+1];
 				}
 				
 				if(GetIsEqual(aU2.x, aMinU, kTolerance) && GetIsEqual(aU2.y, aMaxV, kTolerance))
 				{
-					aQuad.mFrontLeftVertIndex = aTriangles[aTempIndex+2];
+					aQuad.mFrontLeftVertIndex = aTriangles[aStart0+2];
 				}
 				else if(GetIsEqual(aU2.x, aMaxU, kTolerance) && GetIsEqual(aU2.y, aMaxV, kTolerance))
 				{
-					aQuad.mFrontRightVertIndex = aTriangles[aTempIndex+2];
+					aQuad.mFrontRightVertIndex = aTriangles[aStart0+2];
 				}
 				else if(GetIsEqual(aU2.x, aMinU, kTolerance) && GetIsEqual(aU2.y, aMinV, kTolerance))
 				{
-					aQuad.mBackLeftVertIndex = aTriangles[aTempIndex+2];
+					aQuad.mBackLeftVertIndex = aTriangles[aStart0+2];
 				}
 				else if(GetIsEqual(aU2.x, aMaxU, kTolerance) && GetIsEqual(aU2.y, aMinV, kTolerance))
 				{
-					aQuad.mBackRightVertIndex = aTriangles[aTempIndex+2];
+					aQuad.mBackRightVertIndex = aTriangles[aStart0+2];
 				}
 				
 				//second triangle uvs
 				if(GetIsEqual(aU3.x, aMinU, kTolerance) && GetIsEqual(aU3.y, aMaxV, kTolerance))
 				{
-					aQuad.mFrontLeftVertIndex = aTriangles[aIndex0];
+					aQuad.mFrontLeftVertIndex = aTriangles[aStart1];
 				}
 				else if(GetIsEqual(aU3.x, aMaxU, kTolerance) && GetIsEqual(aU3.y, aMaxV, kTolerance))
 				{
-					aQuad.mFrontRightVertIndex = aTriangles[aIndex0];
+					aQuad.mFrontRightVertIndex = aTriangles[aStart1];
 				}
 				else if(GetIsEqual(aU3.x, aMinU, kTolerance) && GetIsEqual(aU3.y, aMinV, kTolerance))
 				{
-					aQuad.mBackLeftVertIndex = aTriangles[aIndex0];
+					aQuad.mBackLeftVertIndex = aTriangles[aStart1];
 				}
 				else if(GetIsEqual(aU3.x, aMaxU, kTolerance) && GetIsEqual(aU3.y, aMinV, kTolerance))
 				{
-					aQuad.mBackRightVertIndex = aTriangles[aIndex0];
+					aQuad.mBackRightVertIndex = aTriangles[aStart1];
 				}
 				
 				if(GetIsEqual(aU4.x, aMinU, kTolerance) && GetIsEqual(aU4.y, aMaxV, kTolerance))
 				{
-					aQuad.mFrontLeftVertIndex = aTriangles[aIndex0+1];
+					aQuad.mFrontLeftVertIndex = aTriangles[aStart1+1];
 				}
 				else if(GetIsEqual(aU4.x, aMaxU, kTolerance) && GetIsEqual(aU4.y, aMaxV, kTolerance))
 				{
-					aQuad.mFrontRightVertIndex = aTriangles[aIndex0+1];
+					aQuad.mFrontRightVertIndex = aTriangles[aStart1+1];
 				}
 				else if(GetIsEqual(aU4.x, aMinU, kTolerance) && GetIsEqual(aU4.y, aMinV, kTolerance))
 				{
-					aQuad.mBackLeftVertIndex = aTriangles[aIndex0+1];
+					aQuad.mBackLeftVertIndex = aTriangles[aStart1+1];
 				}
 				else if(GetIsEqual(aU4.x, aMaxU, kTolerance) && GetIsEqual(aU4.y, aMinV, kTolerance))
 				{
-					aQuad.mBackRightVertIndex = aTriangles[aIndex0+1];
+					aQuad.mBackRightVertIndex = aTriangles[aStart1+1];
 				}
 				
 				if(GetIsEqual(aU5.x, aMinU, kTolerance) && GetIsEqual(aU5.y, aMaxV, kTolerance))
 				{
-					aQuad.mFrontLeftVertIndex = aTriangles[aIndex0+2];
+					aQuad.mFrontLeftVertIndex = aTriangles[aStart1+2];
 				}
 				else if(GetIsEqual(aU5.x, aMaxU, kTolerance) && GetIsEqual(aU5.y, aMaxV, kTolerance))
 				{
-					aQuad.mFrontRightVertIndex = aTriangles[aIndex0+2];
+					aQuad.mFrontRightVertIndex = aTriangles[aStart1+2];
 				}
 				else if(GetIsEqual(aU5.x, aMinU, kTolerance) && GetIsEqual(aU5.y, aMinV, kTolerance))
 				{
-					aQuad.mBackLeftVertIndex = aTriangles[aIndex0+2];
+					aQuad.mBackLeftVertIndex = aTriangles[aStart1+2];
 				}
 				else if(GetIsEqual(aU5.x, aMaxU, kTolerance) && GetIsEqual(aU5.y, aMinV, kTolerance))
 				{
-					aQuad.mBackRightVertIndex = aTriangles[aIndex0+2];
+					aQuad.mBackRightVertIndex = aTriangles[aStart1+2];
 				}
 				
 				aQuads.Add(aQuad);
@@ -577,10 +577,10 @@ public class NoMeshSmoothCollider : MonoBehaviour
 	/// </summary>
 	void InitQuadStrips(Mesh inMesh)
 	{
-		bool bIsValueEqual;
-		List<float> aRowUs = new List<float>();
+		bool aIsFound;
+		List<float> aRowVs = new List<float>();
 		List<int> aIndexes = new List<int>();
-		List<int> aLongVertIndexes = new List<int>();
+		List<int> aSortedIndexes = new List<int>();
 		List<QuadStrip> aQuadStrips = new List<QuadStrip>();
 
 		QuadStrip aQuadStrip;
@@ -589,57 +589,57 @@ public class NoMeshSmoothCollider : MonoBehaviour
 		//find all of the different rows
 		for(int i0 = 0; i0 < aUVs.Length; i0++)
 		{
-			bIsValueEqual = false;
-			for(int i1 = 0; i1 < aRowUs.Count; i1++)
+			aIsFound = false;
+			for(int i1 = 0; i1 < aRowVs.Count; i1++)
 			{
-				if(GetIsEqual(aRowUs[i1], aUVs[i0].y, kTolerance))
+				if(GetIsEqual(aRowVs[i1], aUVs[i0].y, kTolerance))
 				{
-					bIsValueEqual = true;
+					aIsFound = true;
 					break;
 				}
 			}
 
-			if(!bIsValueEqual)
-				aRowUs.Add(aUVs[i0].y);
+			if(!aIsFound)
+				aRowVs.Add(aUVs[i0].y);
 		}
 
 		// Sorting makes strip order follow V, which the surface lookup relies on.
-		aRowUs.Sort();
+		aRowVs.Sort();
 
-		for(int i0 = 1; i0 < aRowUs.Count; i0++)
+		for(int i0 = 1; i0 < aRowVs.Count; i0++)
 		{
 			aIndexes.Clear();
-			aLongVertIndexes.Clear();
+			aSortedIndexes.Clear();
 			for(int i1 = 0; i1 < mQuads.Length; i1++)
 			{
-				if(GetIsEqual(aUVs[mQuads[i1].mFrontLeftVertIndex].y, aRowUs[i0], kTolerance))
+				if(GetIsEqual(aUVs[mQuads[i1].mFrontLeftVertIndex].y, aRowVs[i0], kTolerance))
 				{
 					aIndexes.Add(i1);
 				}
 			}
 
-			aLongVertIndexes.Add(aIndexes[0]);
+			aSortedIndexes.Add(aIndexes[0]);
 
 			// Insertion sort by front-left U. Equal U values keep their discovery order.
 			for(int i2 = 1; i2 < aIndexes.Count; i2++)
 			{
-				bIsValueEqual = false;
-				for(int i1 = 0; i1 < aLongVertIndexes.Count; i1++)
+				aIsFound = false;
+				for(int i1 = 0; i1 < aSortedIndexes.Count; i1++)
 				{
-					if(aUVs[mQuads[aIndexes[i2]].mFrontLeftVertIndex].x < aUVs[mQuads[aLongVertIndexes[i1]].mFrontLeftVertIndex].x)
+					if(aUVs[mQuads[aIndexes[i2]].mFrontLeftVertIndex].x < aUVs[mQuads[aSortedIndexes[i1]].mFrontLeftVertIndex].x)
 					{
-						aLongVertIndexes.Insert(i1, aIndexes[i2]);
-						bIsValueEqual = true;
+						aSortedIndexes.Insert(i1, aIndexes[i2]);
+						aIsFound = true;
 						break;
 					}
 				}
 
-				if(!bIsValueEqual)
-					aLongVertIndexes.Add(aIndexes[i2]);
+				if(!aIsFound)
+					aSortedIndexes.Add(aIndexes[i2]);
 			}
 
 			aQuadStrip = new QuadStrip();
-			aQuadStrip.mQuadIndexes = aLongVertIndexes.ToArray();
+			aQuadStrip.mQuadIndexes = aSortedIndexes.ToArray();
 			aQuadStrips.Add(aQuadStrip);
 		}
 
@@ -669,14 +669,14 @@ public class NoMeshSmoothCollider : MonoBehaviour
 	/// </summary>
 	void OnDrawGizmos()
 	{
-		bool aDoneReset = false;
+		bool aIsMeshChanged = false;
 		MeshCollider aCollider = GetComponent<MeshCollider>();
 
 		if(!Application.isPlaying && aCollider != null && aCollider.sharedMesh != null)
 		{
 			if(mLastVerts == null || mLastVerts.Length != aCollider.sharedMesh.vertices.Length)
 			{
-				aDoneReset = true;
+				aIsMeshChanged = true;
 			}
 			else
 			{
@@ -684,13 +684,13 @@ public class NoMeshSmoothCollider : MonoBehaviour
 				{
 					if(aCollider.sharedMesh.vertices[i0] != mLastVerts[i0])
 					{
-						aDoneReset = true;
+						aIsMeshChanged = true;
 						break;
 					}
 				}
 			}
 
-			if(aDoneReset)
+			if(aIsMeshChanged)
 			{
 				// Stores the array the mesh returns, to compare against on the next gizmo pass.
 				mLastVerts = aCollider.sharedMesh.vertices;

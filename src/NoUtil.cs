@@ -37,9 +37,9 @@ public class NoUtil
     
     public static float GetAngleBetweenTwoPoints(Transform inTransform0, Transform inTransform1)
     {
-        Vector3 tCamToTargetPos = inTransform1.position - inTransform0.position;
-        tCamToTargetPos = inTransform1.InverseTransformDirection(tCamToTargetPos);
-        return Mathf.Atan2(tCamToTargetPos.y, tCamToTargetPos.x) * Mathf.Rad2Deg;
+        Vector3 tOffset = inTransform1.position - inTransform0.position;
+        tOffset = inTransform1.InverseTransformDirection(tOffset);
+        return Mathf.Atan2(tOffset.y, tOffset.x) * Mathf.Rad2Deg;
     }
     
     /// <summary>
@@ -85,10 +85,10 @@ public class NoUtil
     /// Treats both lines as infinite, so s and t are not clamped. d is zero for parallel or
     /// zero-length direction vectors; the outputs then stay zero and it returns false.
     /// </summary>
-    public static bool GetClosestPointsOnTwoLines(out Vector3 inClosestPointLine0, out Vector3 inClosestPointLine2, Vector3 inLinePoint0, Vector3 inLineVec0, Vector3 inLinePoint1, Vector3 inLineVec1)
+    public static bool GetClosestPointsOnTwoLines(out Vector3 outClosestPointLine0, out Vector3 outClosestPointLine1, Vector3 inLinePoint0, Vector3 inLineVec0, Vector3 inLinePoint1, Vector3 inLineVec1)
     {
-        inClosestPointLine0 = Vector3.zero;
-        inClosestPointLine2 = Vector3.zero;
+        outClosestPointLine0 = Vector3.zero;
+        outClosestPointLine1 = Vector3.zero;
         float a = Vector3.Dot(inLineVec0, inLineVec0);
         float b = Vector3.Dot(inLineVec0, inLineVec1);
         float e = Vector3.Dot(inLineVec1, inLineVec1);
@@ -100,8 +100,8 @@ public class NoUtil
             float f = Vector3.Dot(inLineVec1, r);
             float s = ((b * f) - (c * e)) / d;
             float t = ((a * f) - (c * b)) / d;
-            inClosestPointLine0 = inLinePoint0 + inLineVec0 * s;
-            inClosestPointLine2 = inLinePoint1 + inLineVec1 * t;
+            outClosestPointLine0 = inLinePoint0 + inLineVec0 * s;
+            outClosestPointLine1 = inLinePoint1 + inLineVec1 * t;
             return true;
         }
         else
@@ -200,9 +200,9 @@ public class NoUtil
     /// <summary>
     /// Takes a layer index: 8 gives 256.
     /// </summary>
-    public static int GetMask(int inMask)
+    public static int GetMask(int inLayer)
     {
-        return 1 << inMask;
+        return 1 << inLayer;
     }
     
     /// <summary>
@@ -344,7 +344,7 @@ public class NoUtil
         int[] tTriangles = inMesh.triangles;
         Vector2[] tUvs = inMesh.uv;
         Vector3[] tVertices = inMesh.vertices;
-        Vector2 tUV_UV = new Vector2(inU, inV);
+        Vector2 tUV = new Vector2(inU, inV);
         Vector2 p1 = Vector2.zero;
         Vector2 p2 = Vector2.zero;
         Vector2 p3 = Vector2.zero;
@@ -369,17 +369,17 @@ public class NoUtil
             // Barycentric weights come from sub-area ratios. A negative weight means the UV lies
             // outside this triangle. The first triangle containing the UV wins, so overlapping UVs
             // return the earliest one. Vector3.zero is returned when none match.
-            tArea1 = GetArea2DTriangle(p2, p3, tUV_UV) / tArea;
+            tArea1 = GetArea2DTriangle(p2, p3, tUV) / tArea;
             if (tArea1 < 0.0f)
             {
                 continue;
             }
-            tArea2 = GetArea2DTriangle(p3, p1, tUV_UV) / tArea;
+            tArea2 = GetArea2DTriangle(p3, p1, tUV) / tArea;
             if (tArea2 < 0.0f)
             {
                 continue;
             }
-            tArea3 = GetArea2DTriangle(p1, p2, tUV_UV) / tArea;
+            tArea3 = GetArea2DTriangle(p1, p2, tUV) / tArea;
             if (tArea3 < 0.0f)
             {
                 continue;
@@ -401,7 +401,7 @@ public class NoUtil
         int[] tTriangles = inMesh.triangles;
         Vector2[] tUvs = inMesh.uv;
         Vector3[] tVertices = inMesh.vertices;
-        Vector2 tUV_UV = new Vector2(inU, inV);
+        Vector2 tUV = new Vector2(inU, inV);
         Vector2 p1 = Vector2.zero;
         Vector2 p2 = Vector2.zero;
         Vector2 p3 = Vector2.zero;
@@ -417,9 +417,9 @@ public class NoUtil
         p3 = tUvs[tTriangles[inTriangleIndex + 2]];
         tArea = GetArea2DTriangle(p1, p2, p3);
         // No containment check is made, so a UV outside this triangle extrapolates past it.
-        tArea1 = GetArea2DTriangle(p2, p3, tUV_UV) / tArea;
-        tArea2 = GetArea2DTriangle(p3, p1, tUV_UV) / tArea;
-        tArea3 = GetArea2DTriangle(p1, p2, tUV_UV) / tArea;
+        tArea1 = GetArea2DTriangle(p2, p3, tUV) / tArea;
+        tArea2 = GetArea2DTriangle(p3, p1, tUV) / tArea;
+        tArea3 = GetArea2DTriangle(p1, p2, tUV) / tArea;
         tWorldPos = tArea1 * tVertices[tTriangles[inTriangleIndex]] + tArea2 * tVertices[tTriangles[inTriangleIndex + 1]] + tArea3 * tVertices[tTriangles[inTriangleIndex + 2]];
         tWorldPos = inMeshTransform.TransformPoint(tWorldPos);
         return tWorldPos;

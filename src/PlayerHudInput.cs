@@ -5,7 +5,7 @@ public class PlayerHudInput : MonoBehaviour
 {
 	float mHorizontalPlay = 1f;
 	float mHorizontalPlayPixels;
-	float mScreenWidth;
+	float mCameraWidth;
 	float mSensitivity = 1f;
 
 	int mPointerID = -1;
@@ -30,12 +30,12 @@ public class PlayerHudInput : MonoBehaviour
 		mTargetTrans.gameObject.SetActive(true);
 
 		Vector2 screenPos = inT.position;
-		float width = mHorizontalPlayPixels;
-		float width2 = Screen.width - width;
+		float minX = mHorizontalPlayPixels;
+		float maxX = Screen.width - minX;
 		
 		// The start point is kept one play width from each screen edge so the full swing fits on
 		// screen.
-		screenPos.x = Mathf.Clamp(screenPos.x, width, width2);
+		screenPos.x = Mathf.Clamp(screenPos.x, minX, maxX);
 		mStartPos = mCamera.ScreenToWorldPoint(screenPos);
 
 		UpdatePos(inT.position);
@@ -69,7 +69,7 @@ public class PlayerHudInput : MonoBehaviour
 		mPlayer = FindObjectOfType<Player>();
 		
 		mCamera = transform.FindChild("Camera").GetComponent<Camera>();
-		mScreenWidth = mCamera.orthographicSize * 2f * mCamera.aspect;
+		mCameraWidth = mCamera.orthographicSize * 2f * mCamera.aspect;
 		
 		mTargetTrans = transform.FindChild("Canvas/Input/Target");
 		mTargetTrans.gameObject.SetActive(false);
@@ -78,7 +78,7 @@ public class PlayerHudInput : MonoBehaviour
 		// Higher stored touch value means a smaller swing; 0 gives 2.5 world units, 1 gives 0.5.
 		mHorizontalPlay =  HubOptions.kTouchMin + (1f - NoStats.Instance().GetFloatStat("Touch").value) * (HubOptions.kTouchMax - HubOptions.kTouchMin);
 		// World play width converted to pixels using the camera's world width.
-		mHorizontalPlayPixels = Screen.width * (mHorizontalPlay / mScreenWidth);
+		mHorizontalPlayPixels = Screen.width * (mHorizontalPlay / mCameraWidth);
 		
 		NoButtonEvents nEvents = transform.FindChild("Canvas/Input/Button").GetComponent<NoButtonEvents>();
 		nEvents.HandlePointerDown += OnPointerDown;

@@ -34,23 +34,23 @@ public class PlayerHudPlace : MonoBehaviour
         mIsRace = !GameRace.sIsGate;
     }
 
-    private void OnChanged(int inInt)
+    private void OnChanged(int inPlace)
     {
         if (mIsRace)
         {
             // While the vehicle is airborne the place is hidden as "--" until it lands.
             if (mIsGrounded)
-                mPlaceText.text = NoUtil.GetPlaceString(inInt);
+                mPlaceText.text = NoUtil.GetPlaceString(inPlace);
             else
                 mPlaceText.text = "--";
         }
         else
         {
-            mPlaceText.text = inInt.ToString();
+            mPlaceText.text = inPlace.ToString();
         }
 
         // The last value is kept so a grounding change can redraw it without a new event.
-        mPlace = inInt;
+        mPlace = inPlace;
     }
 
     private void OnGateMiss()

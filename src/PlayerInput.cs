@@ -75,11 +75,11 @@ public class PlayerInput : MonoBehaviour
 			{
 				// Tilt is low-pass filtered toward the current reading, then scaled and clamped to
 				// -1..1.
-				float lerp = Mathf.Lerp(mLastTilt, mTilt.acceleration.x, 10f*Time.deltaTime);
-				mLastTilt = lerp;
+				float tilt = Mathf.Lerp(mLastTilt, mTilt.acceleration.x, 10f*Time.deltaTime);
+				mLastTilt = tilt;
 				
 				mVehicle.FireTurn(
-					Mathf.Clamp(lerp * mTiltSensitivity, -1f, 1f)
+					Mathf.Clamp(tilt * mTiltSensitivity, -1f, 1f)
 				);
 			}
 		}

@@ -152,8 +152,8 @@ public class RaceSchedule
         get
         {
             // Only a stored 1 counts as raced; any other value reads as not raced.
-            var index = NoMathEncryption.GetInt("IsCurrentRaceRaced");
-            if (index == 1)
+            var stored = NoMathEncryption.GetInt("IsCurrentRaceRaced");
+            if (stored == 1)
                 return true;
 
             return false;
@@ -172,8 +172,8 @@ public class RaceSchedule
     {
         get
         {
-            var index = PlayerPrefs.GetInt(kTutorialRaceKey);
-            if (index == 0)
+            var stored = PlayerPrefs.GetInt(kTutorialRaceKey);
+            if (stored == 0)
                 return false;
 
             return true;
@@ -192,8 +192,8 @@ public class RaceSchedule
     {
         get
         {
-            var index = PlayerPrefs.GetInt(kTutorialGateKey);
-            if (index == 0)
+            var stored = PlayerPrefs.GetInt(kTutorialGateKey);
+            if (stored == 0)
                 return false;
 
             return true;

@@ -15,7 +15,7 @@ public class RacerAISkill : MonoBehaviour
     private float    mTotalDis;
     private float    mStartDisGoal;
     private float    mEndDisGoal;
-    private float    mTrackDistance;
+    private float    mRaceDistance;
     private Vehicle  mPlayerVehicle;
     private Vehicle  mVehicle;
 
@@ -36,7 +36,7 @@ public class RacerAISkill : MonoBehaviour
         yield return null;
 
         var game = FindObjectOfType<Game>();
-        game.RequestTrackDistance(ref mTrackDistance);
+        game.RequestRaceDistance(ref mRaceDistance);
     }
 
     /// <summary>
@@ -136,7 +136,7 @@ public class RacerAISkill : MonoBehaviour
         mPlayerVehicle.RequestDistance(ref playerVehicleDis);
 
         // This divides by the track distance, which is 0 until Start has asked for it.
-        var percent   = Mathf.Clamp(vehicleDis / mTrackDistance, 0.0f, 1.0f);
+        var percent   = Mathf.Clamp(vehicleDis / mRaceDistance, 0.0f, 1.0f);
         var disGoal   = Mathf.Lerp(mStartDisGoal, mEndDisGoal, percent);
 
         // For example, player at 100, goal 5, racer at 100 gives 5/20 = 0.25 for kMed.

@@ -39,7 +39,7 @@ public class RacerAIStateRecover : VehicleAIState
 			this.mVehicleAI.FireChangeState(typeof(RacerAIStateRace));
 			return;
 		}
-		VehicleAIPath.Position item = new VehicleAIPath.Position(true, 0f, this.mPathInfo.mCenterPos);
-		this.mSteering.TurnOnPath(this.mPathInfo, this.mCurrentPathPos, item, this.mConfig.mTurnSpeed);
+		VehicleAIPath.Position goalPos = new VehicleAIPath.Position(true, 0f, this.mPathInfo.mCenterPos);
+		this.mSteering.TurnOnPath(this.mPathInfo, this.mCurrentPathPos, goalPos, this.mConfig.mTurnSpeed);
 	}
 }

@@ -113,15 +113,15 @@ public class ResultsLeaderboard : MonoBehaviour
 
 	private void OnShowLeaderboard()
 	{
-		GameObject gameObjects = base.transform.FindChild("Canvas/Leaderboard/PlaceCard").gameObject;
+		GameObject placeCardTemplate = base.transform.FindChild("Canvas/Leaderboard/PlaceCard").gameObject;
 		// Always ten cards; index 0 is the player.
 		this.mPlaceCards = new GameObject[10];
 		base.transform.FindChild("Canvas/Leaderboard").gameObject.SetActive(true);
 		this.SetPointsAndPlaces();
 		for (int i = 0; i < this.mPlaceCards.Length; i++)
 		{
-			this.mPlaceCards[i] = UnityEngine.Object.Instantiate<GameObject>(gameObjects);
-			this.mPlaceCards[i].transform.SetParent(gameObjects.transform.parent, false);
+			this.mPlaceCards[i] = UnityEngine.Object.Instantiate<GameObject>(placeCardTemplate);
+			this.mPlaceCards[i].transform.SetParent(placeCardTemplate.transform.parent, false);
 			this.mPlaceCards[i].transform.localScale = new Vector3(1f, 1f, 1f);
 			this.mPlaceCards[i].GetComponent<Image>().color = SkiMaterials.kResultsCardColors[SkiMaterials.GetRacerBodyMatIndex(i)];
 			this.mPlaceCards[i].transform.FindChild("Points").GetComponent<Text>().text = this.mPoints[i].ToString();
@@ -136,7 +136,7 @@ public class ResultsLeaderboard : MonoBehaviour
 			}
 		}
 		// The template card is hidden only after all copies have been cloned from it.
-		gameObjects.SetActive(false);
+		placeCardTemplate.SetActive(false);
 		Image image = this.mPlaceCards[0].GetComponent<Image>();
 		Color color = image.color;
 		color.a = 0.75f;
@@ -159,9 +159,9 @@ public class ResultsLeaderboard : MonoBehaviour
 		this.mPlaces = new List<int>();
 		for (int i = 0; i < 10; i++)
 		{
-			NoStatInt intStat = NoStats.Instance().GetIntStat(string.Concat("Racer", i.ToString(), "Points"));
-			totalPoints += intStat.value;
-			this.mPoints.Add(intStat.value);
+			NoStatInt pointsStat = NoStats.Instance().GetIntStat(string.Concat("Racer", i.ToString(), "Points"));
+			totalPoints += pointsStat.value;
+			this.mPoints.Add(pointsStat.value);
 		}
 		// With all totals zero, index order is used instead of everyone tying for first.
 		if (totalPoints != 0)
@@ -180,9 +180,9 @@ public class ResultsLeaderboard : MonoBehaviour
 		}
 		else
 		{
-			for (int l = 0; l < this.mPoints.Count; l++)
+			for (int i = 0; i < this.mPoints.Count; i++)
 			{
-				this.mPreviousPlaces.Add(l + 1);
+				this.mPreviousPlaces.Add(i + 1);
 			}
 		}
 		this.mPoints.Clear();
@@ -190,21 +190,21 @@ public class ResultsLeaderboard : MonoBehaviour
 		{
 			if (GameRace.sRaceResult.mRacerPlaces != null)
 			{
-				for (int m = 0; m < 10; m++)
+				for (int i = 0; i < 10; i++)
 				{
-					NoStatInt noStatInt = NoStats.Instance().GetIntStat(string.Concat("Racer", m.ToString(), "Points"));
+					NoStatInt pointsStat = NoStats.Instance().GetIntStat(string.Concat("Racer", i.ToString(), "Points"));
 					// Racing points: first of ten earns 10, last earns 1.
-					noStatInt.SetStat(noStatInt.value + (GameRace.sRaceResult.mRacerPlaces.Length - GameRace.sRaceResult.mRacerPlaces[m] + 1));
-					this.mPoints.Add(noStatInt.value);
+					pointsStat.SetStat(pointsStat.value + (GameRace.sRaceResult.mRacerPlaces.Length - GameRace.sRaceResult.mRacerPlaces[i] + 1));
+					this.mPoints.Add(pointsStat.value);
 				}
 			}
 		}
 		else
 		{
-			for (int n = 0; n < 10; n++)
+			for (int i = 0; i < 10; i++)
 			{
-				NoStatInt intStat1 = NoStats.Instance().GetIntStat(string.Concat("Racer", n.ToString(), "Points"));
-				if (n != 0)
+				NoStatInt pointsStat = NoStats.Instance().GetIntStat(string.Concat("Racer", i.ToString(), "Points"));
+				if (i != 0)
 				{
 					// Computer racers get random gates: a quarter from 0 to max, a quarter from
 					// half to max, half from three quarters to max, max included.
@@ -228,25 +228,25 @@ public class ResultsLeaderboard : MonoBehaviour
 						maxGates = RaceSchedule.currentTrackMaxGates + 1;
 					}
 					int gates = UnityEngine.Random.Range(minGates, maxGates);
-					intStat1.SetStat(intStat1.value + gates);
+					pointsStat.SetStat(pointsStat.value + gates);
 				}
 				else
 				{
-					intStat1.SetStat(intStat1.value + GameRace.sRaceResult.mGatesHitCount);
+					pointsStat.SetStat(pointsStat.value + GameRace.sRaceResult.mGatesHitCount);
 				}
-				this.mPoints.Add(intStat1.value);
+				this.mPoints.Add(pointsStat.value);
 			}
 		}
 		// A place is one plus the number of racers with strictly more points, so ties share a
 		// place.
-		for (int o = 0; o < this.mPoints.Count; o++)
+		for (int i = 0; i < this.mPoints.Count; i++)
 		{
 			this.mPlaces.Add(1);
-			for (int p = 0; p < this.mPoints.Count; p++)
+			for (int j = 0; j < this.mPoints.Count; j++)
 			{
-				if (p != o && this.mPoints[p] > this.mPoints[o])
+				if (j != i && this.mPoints[j] > this.mPoints[i])
 				{
-					this.mPlaces[o]++;
+					this.mPlaces[i]++;
 				}
 			}
 		}

@@ -58,13 +58,13 @@ public class ResultsRace : MonoBehaviour {
 		// place
 		if (GameRace.sRaceResult.mIsGate) {
 			
-			int place = GameRace.sRaceResult.mGatesHitCount;
-			if (place == 1) {
+			int gates = GameRace.sRaceResult.mGatesHitCount;
+			if (gates == 1) {
 				mPlaceText.text = "1 Gate";
 				mPointText.text = "+1 Point";
 			} else {
-				mPlaceText.text = place.ToString() + " Gates";
-				mPointText.text = "+" + place.ToString() + " Points";
+				mPlaceText.text = gates.ToString() + " Gates";
+				mPointText.text = "+" + gates.ToString() + " Points";
 			}
 
 		} else {

@@ -8,7 +8,7 @@ using System.Collections;
 public class SkiExhaust : MonoBehaviour {
 
 	bool mIsPlayer = false;
-	GameObject mGameObject;
+	GameObject mExhaust;
 	Material mMaterial;
 
 	void Awake () {
@@ -31,7 +31,7 @@ public class SkiExhaust : MonoBehaviour {
 		float t = 0;
 		float time = 0.125f;
 
-		mGameObject.SetActive(true);
+		mExhaust.SetActive(true);
 		
 		while (t < time) {
 
@@ -65,7 +65,7 @@ public class SkiExhaust : MonoBehaviour {
 		}
 
 		// Deactivated only after the slide-out finishes, so the fade stays visible.
-		mGameObject.SetActive(false);
+		mExhaust.SetActive(false);
 	}
 
 	void OnLapsCompleted () {
@@ -102,8 +102,8 @@ public class SkiExhaust : MonoBehaviour {
 		NoUtil.Parent(rocket, exhaust);
 		exhaust.Translate(0, 0, 0.575f);
 
-		mGameObject = exhaust.gameObject;
-		mGameObject.SetActive(false);
+		mExhaust = exhaust.gameObject;
+		mExhaust.SetActive(false);
 		mMaterial = exhaust.GetComponent<MeshRenderer>().material;
 
 	}

@@ -71,12 +71,12 @@ public class SkiFx : MonoBehaviour {
 	/// </summary>
 	ParticleSystem GetParticleSystem (string inName) {
 
-		GameObject gameObject = null;
+		GameObject go = null;
 
-		Fx.sInstance.RequestGameObject(ref gameObject, inName);
-		gameObject.SetActive(true);
+		Fx.sInstance.RequestGameObject(ref go, inName);
+		go.SetActive(true);
 
-		return gameObject.GetComponent<ParticleSystem>();
+		return go.GetComponent<ParticleSystem>();
 	
 	}
 

@@ -40,7 +40,7 @@ public class SkiVis : MonoBehaviour
     {
         Object visObj    = Resources.Load( "Ski/Vis" );
         GameObject visGo = Object.Instantiate( visObj ) as GameObject;
-        Ski miniSki      = GetComponent< Ski >();
+        Ski ski      = GetComponent< Ski >();
         Material mat;
         visGo.name = "Vis";
 
@@ -66,8 +66,8 @@ public class SkiVis : MonoBehaviour
         }
 
         SetMat( visGo.transform.FindChild( "Ski" ), mat );
-        miniSki.FireMaterialSet( mat );
-        miniSki.FireVisLoaded();
+        ski.FireMaterialSet( mat );
+        ski.FireVisLoaded();
     }
     /// <summary>
     /// Applies the material recursively to every MeshRenderer under inTrans, including nested

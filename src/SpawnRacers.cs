@@ -37,7 +37,7 @@ public class SpawnRacers : MonoBehaviour
     {
         bool isTutorial = false;
 
-        Object playerObj        = Resources.Load( "Ski/Vehicle" );
+        Object skiObj        = Resources.Load( "Ski/Vehicle" );
         Object gateObj          = Resources.Load( "Gate/Vehicle" );
 
         GameObject skiGo;
@@ -63,7 +63,7 @@ public class SpawnRacers : MonoBehaviour
         // The player's card is drawn even in the tutorial, where it is not used for position, so
         // the remaining draws stay consistent.
         index = deck.GetCard( true );
-        skiGo = Object.Instantiate( playerObj ) as GameObject;
+        skiGo = Object.Instantiate( skiObj ) as GameObject;
         skiGo.transform.position = isTutorial ? mTutorialTrans0.position : transform.GetChild( index ).position;
         skiGo.transform.forward = transform.forward;
         skiGo.AddComponent< Player >();
@@ -94,7 +94,7 @@ public class SpawnRacers : MonoBehaviour
         else if ( isTutorial )
         {
             // The tutorial spawns only one follower racer at a fixed position.
-            skiGo = Object.Instantiate( playerObj ) as GameObject;
+            skiGo = Object.Instantiate( skiObj ) as GameObject;
             skiGo.transform.position    = mTutorialTrans1.position;
             skiGo.transform.forward     = transform.forward;
             RacerAI ai = skiGo.AddComponent< RacerAI >();
@@ -105,7 +105,7 @@ public class SpawnRacers : MonoBehaviour
             for ( int i = 0; i < childCount; i++ )
             {
                 index               =   deck.GetCard( true );
-                skiGo               =   Object.Instantiate( playerObj ) as GameObject;
+                skiGo               =   Object.Instantiate( skiObj ) as GameObject;
 
                 skiGo.transform.position    = transform.GetChild( index ).position;
                 skiGo.transform.forward     = transform.forward;
@@ -146,7 +146,7 @@ public class SpawnRacers : MonoBehaviour
         //get the tracks in the order of their index
         float d;
         float trackD;
-        bool isContinue;
+        bool isInserted;
         int currentTrack;
 
         List< Track > orderedTracks     = new List< Track >();
@@ -156,18 +156,18 @@ public class SpawnRacers : MonoBehaviour
         orderedTracks.Add( tracks[ 0 ] );
         for ( int i = 1; i < tracks.Length; i++ )
         {
-            isContinue = false;
+            isInserted = false;
             for ( int j = 0; j < orderedTracks.Count; j++ )
             {
                 if ( tracks[ i ].mIndex < orderedTracks[ j ].mIndex )
                 {
-                    isContinue = true;
+                    isInserted = true;
                     orderedTracks.Insert( j, tracks[ i ] );
                     break;
                 }
             }
 
-            if ( ! isContinue )
+            if ( ! isInserted )
             {
                 orderedTracks.Add( tracks[ i ] );
             }

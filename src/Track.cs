@@ -42,7 +42,7 @@ public class Track : MonoBehaviour
 
 
     //static functions
-    public static void AddTrackLineGroup( Track inTrack, int inIndex )
+    public static void AddTrack( Track inTrack, int inIndex )
     {
         if ( sTracks == null )
         {
@@ -69,7 +69,7 @@ public class Track : MonoBehaviour
 
     void Awake()
     {
-        AddTrackLineGroup( this, mIndex );
+        AddTrack( this, mIndex );
     }
     void OnDestroy()
     {

@@ -92,11 +92,11 @@ public class Vehicle : MonoBehaviour
 		}
 	}
 
-	public void FireIsGrounded( bool inBool )
+	public void FireIsGrounded( bool inIsGrounded )
 	{
 		if( HandleIsGrounded != null )
 		{
-			HandleIsGrounded( inBool );
+			HandleIsGrounded( inIsGrounded );
 		}
 	}
 

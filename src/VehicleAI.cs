@@ -7,7 +7,7 @@ public class VehicleAI : MonoBehaviour
 	public bool mIsDebug;
 
 	public event OnAction<System.Type> HandleChangeState;
-	public event OnAction<float> HandleTrackLineCountChanged;
+	public event OnAction<float> HandleTrackLineGroupChanged;
 
 	public void FireChangeState( System.Type inType )
 	{
@@ -17,11 +17,11 @@ public class VehicleAI : MonoBehaviour
 		}
 	}
 
-	public void FireTrackLineCountChanged( float inOffset )
+	public void FireTrackLineGroupChanged( float inOffset )
 	{
-		if( HandleTrackLineCountChanged != null )
+		if( HandleTrackLineGroupChanged != null )
 		{
-			HandleTrackLineCountChanged( inOffset );
+			HandleTrackLineGroupChanged( inOffset );
 		}
 	}
 

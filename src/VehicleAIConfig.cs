@@ -10,13 +10,13 @@ public class VehicleAIConfig : MonoBehaviour
 	{
 		VehicleAI ai = GetComponent<VehicleAI>();
 
-		ai.HandleTrackLineCountChanged += OnTrackLineCountChanged;
+		ai.HandleTrackLineGroupChanged += OnTrackLineGroupChanged;
 	}
 
 	/// <summary>
 	/// Stores the offset passed with the track line change as the centre offset.
 	/// </summary>
-	private void OnTrackLineCountChanged( float inOffset )
+	private void OnTrackLineGroupChanged( float inOffset )
 	{
 		mCenterOffset = inOffset;
 	}

@@ -162,7 +162,7 @@ public class VehicleAIPath : MonoBehaviour {
 				inCenterOffset = -(currentPos.mDisToCenter / inPathInfo.mLeftDis);
 			}
 			inCenterOffset = Mathf.Clamp(inCenterOffset, -1f, 1f);
-			mVehicleAI.FireTrackLineCountChanged(inCenterOffset);
+			mVehicleAI.FireTrackLineGroupChanged(inCenterOffset);
 		}
 
 		// Get pathInfo

@@ -101,8 +101,8 @@ public class VehicleAISteering : MonoBehaviour {
 		Vector3 localPos = mTransform.InverseTransformPoint(mTurnPos);
 		// Height is flattened so slopes do not add to the turn angle.
 		localPos.y = 0; // Only Plane Vector
-		Vector3 normal = Vector3.Normalize(mTransform.TransformPoint(localPos) - mTransform.position);
-		dot = Vector3.Dot(normal, mTransform.right);
+		Vector3 turnDir = Vector3.Normalize(mTransform.TransformPoint(localPos) - mTransform.position);
+		dot = Vector3.Dot(turnDir, mTransform.right);
 
 		mVehicle.RequestMaxTurnAngle(ref maxTurnAngle);
 		// A zero max angle would make the division below blow up, so no input is sent.
@@ -110,7 +110,7 @@ public class VehicleAISteering : MonoBehaviour {
 			return;
 		}
 
-		angle = Mathf.Sign(dot) * Vector3.Angle(mTransform.forward, normal);
+		angle = Mathf.Sign(dot) * Vector3.Angle(mTransform.forward, turnDir);
 
 		float input = angle / maxTurnAngle;
 		// Dividing by the fixed timestep greatly increases the input, so even small angles quickly

@@ -7,7 +7,7 @@ public class VehiclePhysics : MonoBehaviour
 	{
 		public bool							mIsGrounded;
 
-		public int 							mLayer;
+		public int 							mLayerMask;
 		public int							mTriangle;
 
 		public NoMeshSmoothCollider			mCollider;
@@ -107,7 +107,7 @@ public class VehiclePhysics : MonoBehaviour
 		mRigidbody = GetComponent<Rigidbody>();
 		mTransform = GetComponent<Transform>();
 		mGroundInfo = new GroundInfo();
-		mGroundInfo.mLayer = NoUtil.GetMask( LayerMask.NameToLayer("Ground"));
+		mGroundInfo.mLayerMask = NoUtil.GetMask( LayerMask.NameToLayer("Ground"));
 
 
 		mSmoothColInfo = new NoMeshSmoothCollider.SurfaceInfoRequest();
@@ -173,7 +173,7 @@ public class VehiclePhysics : MonoBehaviour
 		ray.origin = mTransform.position + mTransform.up * 2f;
 		ray.direction = -mTransform.up;
 
-		if( Physics.Raycast( ray, out rayHit, 2.5f, mGroundInfo.mLayer ) )
+		if( Physics.Raycast( ray, out rayHit, 2.5f, mGroundInfo.mLayerMask ) )
 		{
 			hit = true;
 		}
@@ -181,7 +181,7 @@ public class VehiclePhysics : MonoBehaviour
 		{
 			ray.origin = mLastFixedPos;
 			ray.direction = dirMoved;
-			if( Physics.Raycast( ray, out rayHit, distMoved, mGroundInfo.mLayer ) )
+			if( Physics.Raycast( ray, out rayHit, distMoved, mGroundInfo.mLayerMask ) )
 			{
 				hit = true;
 			}
@@ -364,9 +364,9 @@ public class VehiclePhysics : MonoBehaviour
 		mRigidbody.mass = inMass;
 	}
 
-	private void OnSetThrust( float inFloat )
+	private void OnSetThrust( float inThrust )
 	{
-		mThrust = inFloat;
+		mThrust = inThrust;
 	}
 
 	private void OnSetup( Setup inT )
