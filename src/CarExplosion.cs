@@ -5,7 +5,7 @@ public class CarExplosion : MonoBehaviour
     public void PlayExplosion()
     {
         // Activate first, since particles on an inactive object will not play.
-        this.gameObject.SetActive(true);
+        gameObject.SetActive(true);
 
         var explosion = transform.GetChild(0).GetComponent<ParticleSystem>();
         if(explosion != null)

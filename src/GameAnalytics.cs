@@ -16,16 +16,13 @@ public class GameAnalytics : MonoBehaviour
 	private Vector3 mPlayerCrashPos;
 	private Dictionary<string,object> mDictionary = new Dictionary<string, object>();
 
-	public GameAnalytics()
-	{}
-
 	private void Awake()
 	{
 		Game g = GetComponent<Game>();
-		g.HandleGateHit += new Game.OnAction(OnGateHit);
-		g.HandleLapCompleted += new Game.OnAction(OnLapCompleted);
-		g.HandlePlaceChanged += new Game.OnAction<int>(OnPlaceChanged);
-		g.HandlePlayerCrash += new Game.OnAction(OnPlayerCrash);
+		g.HandleGateHit += OnGateHit;
+		g.HandleLapCompleted += OnLapCompleted;
+		g.HandlePlaceChanged += OnPlaceChanged;
+		g.HandlePlayerCrash += OnPlayerCrash;
 	}
 
 	private void Start()

@@ -6,13 +6,10 @@ using System.Collections;
 /// </summary>
 public class GameCountdown : MonoBehaviour 
 {
-	public GameCountdown()
-	{}
-
 	private void Awake()
 	{
 		Game g = GetComponent<Game>();
-		g.HandleStartCountdown += new Game.OnAction(OnStartCountdown);
+		g.HandleStartCountdown += OnStartCountdown;
 	}
 
   	private void OnStartCountdown()

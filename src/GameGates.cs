@@ -11,9 +11,6 @@ public class GameGates : MonoBehaviour
 	private Game mGame;
 	private int mCount = 0;
 
-	public GameGates()
-	{}
-
 	private void Start()
 	{
 		// The handlers are hooked up only in gate races, so in other races the gate count stays 0.
@@ -21,11 +18,11 @@ public class GameGates : MonoBehaviour
 			return;
 
 		mGame = GetComponent<Game>();
-		mGame.HandleGateHit += new Game.OnAction(OnGateHit);
-		mGame.HandleGateMiss += new Game.OnAction(OnGateMiss);
-		mGame.HandleGateCountRequest += new Game.OnRequest<int>(OnGateCountRequest);
-		mGame.HandlePlayerCrash += new Game.OnAction(OnPlayerCrash);
-		mGame.HandleRaceStart += new Game.OnAction(OnRaceStart);
+		mGame.HandleGateHit += OnGateHit;
+		mGame.HandleGateMiss += OnGateMiss;
+		mGame.HandleGateCountRequest += OnGateCountRequest;
+		mGame.HandlePlayerCrash += OnPlayerCrash;
+		mGame.HandleRaceStart += OnRaceStart;
 	}
 
 	private void OnGateCountRequest(ref int inCount)

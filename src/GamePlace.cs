@@ -13,13 +13,10 @@ public class GamePlace : MonoBehaviour
 	private int mLaps;
 	private int[] mOfficialPlaces;
 
-	public GamePlace()
-	{}
-
 	private void Awake()
 	{
 		mGame = GetComponent<Game>();
-		mGame.HandleRacersSpawned += new Game.OnAction(OnRacersSpawned);
+		mGame.HandleRacersSpawned += OnRacersSpawned;
 	}
 
 	private void OnRacersSpawned()
@@ -31,9 +28,9 @@ public class GamePlace : MonoBehaviour
 		mGame = GetComponent<Game>();
 		mGame.RequestLapCount(ref mLaps);
 
-		mGame.HandleLapCompleted += new Game.OnAction(OnLapCompleted);
-		mGame.HandleRacerPlacesRequest += new Game.OnRequest<int[]>(OnRacerPlacesRequest);
-		mGame.HandlePlayerCrash += new Game.OnAction(OnPlayerCrash);
+		mGame.HandleLapCompleted += OnLapCompleted;
+		mGame.HandleRacerPlacesRequest += OnRacerPlacesRequest;
+		mGame.HandlePlayerCrash += OnPlayerCrash;
 		StartCoroutine( UpdatePlace() );
 	}
 

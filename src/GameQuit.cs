@@ -5,12 +5,9 @@ using UnityEngine;
 /// </summary>
 public class GameQuit : MonoBehaviour 
 {
-	public GameQuit()
-	{}
-
 	private void Awake()
 	{
-		NoInputKey.Instance().AddEvent(KeyCode.Escape, NoInputKey.Type.kUp, new NoInputKey.OnKey(OnKey));
+		NoInputKey.Instance().AddEvent(KeyCode.Escape, NoInputKey.Type.kUp, OnKey);
 	}
 
   	private void OnKey()

@@ -34,9 +34,6 @@ public class GameRace : MonoBehaviour
 		public int[] mRacerPlaces;
 	}
 
-	public GameRace()
-	{}
-
 	private void Awake()
 	{
 		if( mIsGateOverride == true )
@@ -56,10 +53,10 @@ public class GameRace : MonoBehaviour
 		}
 	
 		mGame = GetComponent<Game>();
-		mGame.HandleLapCompleted += new Game.OnAction(OnLapCompleted);
-		mGame.HandleLapCountRequest += new Game.OnRequest<int>(OnLapCountRequest);
-		mGame.HandleRaceDistanceRequest += new Game.OnRequest<float>(OnRaceDistanceRequest);
-		mGame.HandleEndRace += new Game.OnAction(OnEndRace);
+		mGame.HandleLapCompleted += OnLapCompleted;
+		mGame.HandleLapCountRequest += OnLapCountRequest;
+		mGame.HandleRaceDistanceRequest += OnRaceDistanceRequest;
+		mGame.HandleEndRace += OnEndRace;
 	}
 
 	private void Start()

@@ -5,12 +5,9 @@ using UnityEngine;
 /// </summary>
 public class GameReset : MonoBehaviour 
 {
-	public GameReset()
-	{}
-
 	private void Awake()
 	{
-		NoInputKey.Instance().AddEvent(KeyCode.Return, NoInputKey.Type.kDown, new NoInputKey.OnKey(OnKey));
+		NoInputKey.Instance().AddEvent(KeyCode.Return, NoInputKey.Type.kDown, OnKey);
 	}
 
 	private void LoadLevel()

@@ -5,9 +5,6 @@ using UnityEngine;
 /// </summary>
 public class GameSounds : MonoBehaviour 
 {
-	public GameSounds()
-	{}
-
 	private void Awake()
 	{
 		Instantiate( Resources.Load("Game/Sounds") );

@@ -5,7 +5,5 @@ using UnityEngine;
 /// </summary>
 public class Gate : VehicleVis 
 {
-	public Gate()
-	{}
 	
 }

@@ -6,9 +6,6 @@ using UnityEngine;
 public class GateAIStateRace : VehicleAIState 
 {
 
-	public GateAIStateRace()
-	{}
-
 	private static float sOffset = 0.5f;
 	protected override void Awake()
 	{

@@ -7,14 +7,11 @@ public class GateFollow : MonoBehaviour
 {
 	private Transform mTransform;
 
-	public GateFollow()
-	{}
-
 	private void Awake()
 	{
 		mTransform = transform;
 		VehicleVis v = GetComponent<VehicleVis>();
-		v.HandleSetVehicle += new VehicleVis.OnAction<Vehicle>(OnSetVehicle);
+		v.HandleSetVehicle += OnSetVehicle;
 	}
 
 	private void Start()
@@ -25,7 +22,7 @@ public class GateFollow : MonoBehaviour
 
 	private void OnSetVehicle(Vehicle inVehicle)
 	{
-		inVehicle.HandleTransformUpdated += new Vehicle.OnAction<Vector3, Quaternion>(OnTransformUpdated);
+		inVehicle.HandleTransformUpdated += OnTransformUpdated;
 	}
 
 	private void OnTransformUpdated(Vector3 inPos, Quaternion inRotation)

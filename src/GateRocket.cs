@@ -10,21 +10,18 @@ public class GateRocket : MonoBehaviour
 	private float mThrust = 0.0f;
 	private Vehicle mVehicle;
 
-	public GateRocket()
-	{}
-
 	private void Awake()
 	{
 		VehicleVis v = GetComponent<VehicleVis>();
-		v.HandleSetVehicle += new VehicleVis.OnAction<Vehicle>(OnSetVehicle);
+		v.HandleSetVehicle += OnSetVehicle;
 	}
 	
 	private void Start()
 	{
 		Player p = FindObjectOfType<Player>();
 		Vehicle v = p.GetComponent<Vehicle>();
-		v.HandleSetThrust += new Vehicle.OnAction<float>(OnPlayerSetThrust);
-		Game.sInstance.HandleEndRace += new Game.OnAction(OnEndRace);
+		v.HandleSetThrust += OnPlayerSetThrust;
+		Game.sInstance.HandleEndRace += OnEndRace;
 	}
 
 	private void OnEndRace()

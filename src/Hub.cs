@@ -11,9 +11,6 @@ public class Hub : MonoBehaviour
 	public delegate void OnAction<T>(T inT);
 	public event OnAction<string> HandlePaintSet;
 
-	public Hub()
-	{}
-
 	/// <summary>
 	/// Does nothing when no handler is set.
 	/// </summary>

@@ -14,14 +14,11 @@ public class HubAnalytics : MonoBehaviour
 	private string mStartPaint;
 	private Dictionary<string,object> mDictionary = new Dictionary<string, object>();
 
-	public HubAnalytics()
-	{}
-
 	private void Awake()
 	{
 		Hub h = GetComponent<Hub>();
-		h.HandlePaintSet += new Hub.OnAction<string>(OnPaintSet);
-		h.HandleOptions += new Hub.OnAction<bool>(OnOptions);
+		h.HandlePaintSet += OnPaintSet;
+		h.HandleOptions += OnOptions;
 	}
 
 	private void OnOptions(bool inT)

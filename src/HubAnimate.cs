@@ -6,9 +6,6 @@ using System.Collections;
 /// </summary>
 public class HubAnimate : MonoBehaviour 
 {
-	public HubAnimate()
-	{}
-
 	private void Awake()
 	{
 		// The left buttons start 130 units to the left and the Next button starts 130 to the
@@ -22,7 +19,7 @@ public class HubAnimate : MonoBehaviour
 		StartCoroutine( Slide(transform.FindChild("Canvas/NextButton").GetComponent<RectTransform>(), offset) );
 		
 		Hub h = GetComponent<Hub>();
-		h.HandleOptions += new Hub.OnAction<bool>(OnOptions);
+		h.HandleOptions += OnOptions;
 	}
 
 	private void OnOptions(bool inT)

@@ -6,9 +6,6 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class HubButtons : MonoBehaviour 
 {
-	public HubButtons()
-	{}
-
 	private void Awake()
 	{
 		// The options panel starts hidden so that it shows only after the Options button is
@@ -48,7 +45,7 @@ public class HubButtons : MonoBehaviour
 	{
 		NoButtonEvents b = transform.FindChild("Canvas/"+inName).GetComponent<NoButtonEvents>();
 		// The sound plays on the click itself, and the action runs on the delayed click.
-		b.HandlePointerClick += new NoButtonEvents.OnAction<PointerEventData>(OnButtonSound);
+		b.HandlePointerClick += OnButtonSound;
 		b.HandlePointerClickDelay += inCallback;
 	}
 }

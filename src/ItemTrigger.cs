@@ -16,5 +16,5 @@ public class ItemTrigger : MonoBehaviour
 		kGateMissLeft
 	}
 
-	public ItemTrigger.Type mType;
+	public Type mType;
 }

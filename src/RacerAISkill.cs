@@ -94,7 +94,7 @@ public class RacerAISkill : MonoBehaviour
         }
     }
 
-    private void OnSkillLevel(RacerAISkill.Level inLevel)
+    private void OnSkillLevel(Level inLevel)
     {
         var maxDis = 10.0f;
 

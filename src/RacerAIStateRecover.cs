@@ -6,40 +6,36 @@ public class RacerAIStateRecover : VehicleAIState
 {
 	private RacerAISkill mSkill;
 
-	public RacerAIStateRecover()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake();
-		this.mSkill = base.GetComponent<RacerAISkill>();
+		mSkill = GetComponent<RacerAISkill>();
 	}
 
 	private void LateUpdate()
 	{
-		this.mRadar.GetPlayerTargets(ref this.mRadarTargets);
+		mRadar.GetPlayerTargets(ref mRadarTargets);
 		// A true result means the radar has handled the traffic itself, so no path steering
 		// happens this frame.
-		if (this.mRadar.TrafficCheck(this.mRadarTargets))
+		if (mRadar.TrafficCheck(mRadarTargets))
 		{
 			return;
 		}
-		this.mPath.GetPathInfo(ref this.mPathInfo, this.mConfig.mCenterOffset);
-		if (!this.mPathInfo.mIsFound)
+		mPath.GetPathInfo(ref mPathInfo, mConfig.mCenterOffset);
+		if (!mPathInfo.mIsFound)
 		{
-			this.mSteering.TurnForward();
+			mSteering.TurnForward();
 			return;
 		}
-		this.mSkill.AdjustCenterOffset(ref this.mConfig.mCenterOffset, this.mPathInfo.mLeftPos, this.mPathInfo.mRightPos, this.mPathInfo.mCenterPosNoOffset, 2f);
-		this.mPath.GetPathPosition(ref this.mCurrentPathPos, this.mPathInfo, this.mTransform.position, this.mTransform.right, 0f);
+		mSkill.AdjustCenterOffset(ref mConfig.mCenterOffset, mPathInfo.mLeftPos, mPathInfo.mRightPos, mPathInfo.mCenterPosNoOffset, 2f);
+		mPath.GetPathPosition(ref mCurrentPathPos, mPathInfo, mTransform.position, mTransform.right, 0f);
 		// Within one unit of the centre line counts as recovered.
-		if (this.mCurrentPathPos.mDisToCenter < 1f)
+		if (mCurrentPathPos.mDisToCenter < 1f)
 		{
-			this.mVehicleAI.FireChangeState(typeof(RacerAIStateRace));
+			mVehicleAI.FireChangeState(typeof(RacerAIStateRace));
 			return;
 		}
-		VehicleAIPath.Position goalPos = new VehicleAIPath.Position(true, 0f, this.mPathInfo.mCenterPos);
-		this.mSteering.TurnOnPath(this.mPathInfo, this.mCurrentPathPos, goalPos, this.mConfig.mTurnSpeed);
+		VehicleAIPath.Position goalPos = new VehicleAIPath.Position(true, 0f, mPathInfo.mCenterPos);
+		mSteering.TurnOnPath(mPathInfo, mCurrentPathPos, goalPos, mConfig.mTurnSpeed);
 	}
 }

@@ -9,58 +9,54 @@ public class RacerAIStateTrafficLeftRight : VehicleAIState
 
 	private VehicleAIPath.Position mRightTargetPathPos;
 
-	public RacerAIStateTrafficLeftRight()
-	{
-	}
-
 	protected override void Awake()
 	{
 		base.Awake();
-		this.mLeftTargetPathPos = new VehicleAIPath.Position();
-		this.mRightTargetPathPos = new VehicleAIPath.Position();
-		this.mSkill = base.GetComponent<RacerAISkill>();
+		mLeftTargetPathPos = new VehicleAIPath.Position();
+		mRightTargetPathPos = new VehicleAIPath.Position();
+		mSkill = GetComponent<RacerAISkill>();
 	}
 
 	private void LateUpdate()
 	{
-		this.mRadar.GetPlayerTargets(ref this.mRadarTargets);
-		if (this.mRadar.TrafficCheck(this.mRadarTargets))
+		mRadar.GetPlayerTargets(ref mRadarTargets);
+		if (mRadar.TrafficCheck(mRadarTargets))
 		{
 			return;
 		}
-		this.mPath.GetPathInfo(ref this.mPathInfo, this.mConfig.mCenterOffset);
-		if (!this.mPathInfo.mIsFound)
+		mPath.GetPathInfo(ref mPathInfo, mConfig.mCenterOffset);
+		if (!mPathInfo.mIsFound)
 		{
-			this.mSteering.TurnForward();
+			mSteering.TurnForward();
 			return;
 		}
-		this.mSkill.AdjustCenterOffset(ref this.mConfig.mCenterOffset, this.mPathInfo.mLeftPos, this.mPathInfo.mRightPos, this.mPathInfo.mCenterPosNoOffset, 2f);
-		this.mPath.GetPathPosition(ref this.mCurrentPathPos, this.mPathInfo, this.mTransform.position, this.mTransform.right, 0f);
-		this.mPath.GetPathPosition(ref this.mLeftTargetPathPos, this.mPathInfo, this.mRadarTargets.mLeftTarget.mPos, this.mRadarTargets.mLeftTarget.mRight, this.mConfig.mSpacing);
+		mSkill.AdjustCenterOffset(ref mConfig.mCenterOffset, mPathInfo.mLeftPos, mPathInfo.mRightPos, mPathInfo.mCenterPosNoOffset, 2f);
+		mPath.GetPathPosition(ref mCurrentPathPos, mPathInfo, mTransform.position, mTransform.right, 0f);
+		mPath.GetPathPosition(ref mLeftTargetPathPos, mPathInfo, mRadarTargets.mLeftTarget.mPos, mRadarTargets.mLeftTarget.mRight, mConfig.mSpacing);
 		// Spacing is negated so the goal sits on the opposite side of the right target from the
 		// left one.
-		this.mPath.GetPathPosition(ref this.mRightTargetPathPos, this.mPathInfo, this.mRadarTargets.mRightTarget.mPos, this.mRadarTargets.mRightTarget.mRight, -this.mConfig.mSpacing);
+		mPath.GetPathPosition(ref mRightTargetPathPos, mPathInfo, mRadarTargets.mRightTarget.mPos, mRadarTargets.mRightTarget.mRight, -mConfig.mSpacing);
 		// Left goal left of centre and right goal right of centre means the gap spans the centre,
 		// so aim straight for it.
-		if (!this.mLeftTargetPathPos.mIsRightOfCenter && this.mRightTargetPathPos.mIsRightOfCenter)
+		if (!mLeftTargetPathPos.mIsRightOfCenter && mRightTargetPathPos.mIsRightOfCenter)
 		{
-			this.mGoalPathPos.mDisToCenter = 0f;
-			this.mGoalPathPos.mIsRightOfCenter = true;
-			this.mGoalPathPos.mPos = this.mPathInfo.mCenterPos;
+			mGoalPathPos.mDisToCenter = 0f;
+			mGoalPathPos.mIsRightOfCenter = true;
+			mGoalPathPos.mPos = mPathInfo.mCenterPos;
 		}
-		else if (this.mLeftTargetPathPos.mIsRightOfCenter || this.mRightTargetPathPos.mIsRightOfCenter)
+		else if (mLeftTargetPathPos.mIsRightOfCenter || mRightTargetPathPos.mIsRightOfCenter)
 		{
-			this.mGoalPathPos.mDisToCenter = this.mLeftTargetPathPos.mDisToCenter;
-			this.mGoalPathPos.mIsRightOfCenter = this.mLeftTargetPathPos.mIsRightOfCenter;
-			this.mGoalPathPos.mPos = this.mLeftTargetPathPos.mPos;
+			mGoalPathPos.mDisToCenter = mLeftTargetPathPos.mDisToCenter;
+			mGoalPathPos.mIsRightOfCenter = mLeftTargetPathPos.mIsRightOfCenter;
+			mGoalPathPos.mPos = mLeftTargetPathPos.mPos;
 		}
 		else
 		{
-			this.mGoalPathPos.mDisToCenter = this.mRightTargetPathPos.mDisToCenter;
-			this.mGoalPathPos.mIsRightOfCenter = this.mRightTargetPathPos.mIsRightOfCenter;
-			this.mGoalPathPos.mPos = this.mRightTargetPathPos.mPos;
+			mGoalPathPos.mDisToCenter = mRightTargetPathPos.mDisToCenter;
+			mGoalPathPos.mIsRightOfCenter = mRightTargetPathPos.mIsRightOfCenter;
+			mGoalPathPos.mPos = mRightTargetPathPos.mPos;
 		}
 		// Turn speed here is a fixed 1 rather than the configured value.
-		this.mSteering.TurnOnPath(this.mPathInfo, this.mCurrentPathPos, this.mGoalPathPos, 1f);
+		mSteering.TurnOnPath(mPathInfo, mCurrentPathPos, mGoalPathPos, 1f);
 	}
 }

@@ -6,17 +6,13 @@ using UnityEngine;
 /// </summary>
 public class Results : MonoBehaviour
 {
-	public Results()
-	{
-	}
+	public event OnAction HandleButtonsOff;
 
-	public event Results.OnAction HandleButtonsOff;
+	public event OnAction HandleButtonsOn;
 
-	public event Results.OnAction HandleButtonsOn;
+	public event OnAction HandleShowLeaderboard;
 
-	public event Results.OnAction HandleShowLeaderboard;
-
-	public event Results.OnAction HandleShowSeason;
+	public event OnAction HandleShowSeason;
 
 	/// <summary>
 	/// Each Fire method raises its event only when it has subscribers, so firing with none attached
@@ -24,33 +20,33 @@ public class Results : MonoBehaviour
 	/// </summary>
 	public void FireButtonsOff()
 	{
-		if (this.HandleButtonsOff != null)
+		if (HandleButtonsOff != null)
 		{
-			this.HandleButtonsOff();
+			HandleButtonsOff();
 		}
 	}
 
 	public void FireButtonsOn()
 	{
-		if (this.HandleButtonsOn != null)
+		if (HandleButtonsOn != null)
 		{
-			this.HandleButtonsOn();
+			HandleButtonsOn();
 		}
 	}
 
 	public void FireShowLeaderboard()
 	{
-		if (this.HandleShowLeaderboard != null)
+		if (HandleShowLeaderboard != null)
 		{
-			this.HandleShowLeaderboard();
+			HandleShowLeaderboard();
 		}
 	}
 
 	public void FireShowSeason()
 	{
-		if (this.HandleShowSeason != null)
+		if (HandleShowSeason != null)
 		{
-			this.HandleShowSeason();
+			HandleShowSeason();
 		}
 	}
 

@@ -14,35 +14,35 @@ public class ResultsAds
 	{
 		if (NoAdsChartboost.sInstance != null)
 		{
-			NoAdsChartboost.sInstance.HandleRewardVideoCompleted += new NoAdsChartboost.OnAction<int>(this.OnChartboostVideoCompleted);
-			NoAdsChartboost.sInstance.HandleRewardVideoFinished += new NoAdsChartboost.OnAction<string, string>(this.OnChartboostVideoFinished);
-			NoAdsChartboost.sInstance.HandleRewardVideoFailed += new NoAdsChartboost.OnAction<string, string>(this.OnChartboostVideoFailed);
+			NoAdsChartboost.sInstance.HandleRewardVideoCompleted += OnChartboostVideoCompleted;
+			NoAdsChartboost.sInstance.HandleRewardVideoFinished += OnChartboostVideoFinished;
+			NoAdsChartboost.sInstance.HandleRewardVideoFailed += OnChartboostVideoFailed;
 		}
 	}
 
-	public event ResultsAds.OnAction<bool> HandleVideoFinished;
+	public event OnAction<bool> HandleVideoFinished;
 
-	public event ResultsAds.OnAction HandleVideoUnavailable;
+	public event OnAction HandleVideoUnavailable;
 
 	public void Destroy()
 	{
 		if (NoAdsChartboost.sInstance != null)
 		{
-			NoAdsChartboost.sInstance.HandleRewardVideoCompleted -= new NoAdsChartboost.OnAction<int>(this.OnChartboostVideoCompleted);
-			NoAdsChartboost.sInstance.HandleRewardVideoFinished -= new NoAdsChartboost.OnAction<string, string>(this.OnChartboostVideoFinished);
-			NoAdsChartboost.sInstance.HandleRewardVideoFailed -= new NoAdsChartboost.OnAction<string, string>(this.OnChartboostVideoFailed);
+			NoAdsChartboost.sInstance.HandleRewardVideoCompleted -= OnChartboostVideoCompleted;
+			NoAdsChartboost.sInstance.HandleRewardVideoFinished -= OnChartboostVideoFinished;
+			NoAdsChartboost.sInstance.HandleRewardVideoFailed -= OnChartboostVideoFailed;
 		}
 	}
 
 	private void OnChartboostVideoCompleted(int inT)
 	{
-		this.mIsChartboostVideoCompleted = true;
+		mIsChartboostVideoCompleted = true;
 	}
 
 	private void OnChartboostVideoFailed(string inLocation, string inError)
 	{
 		// Raised without a null check, so a subscriber must be attached before any video is shown.
-		this.HandleVideoUnavailable();
+		HandleVideoUnavailable();
 	}
 
 	private void OnChartboostVideoFinished(string inLocation, string inMessage)
@@ -51,7 +51,7 @@ public class ResultsAds
 		// reported earlier.
 		if (inMessage == "close")
 		{
-			this.HandleVideoFinished(this.mIsChartboostVideoCompleted);
+			HandleVideoFinished(mIsChartboostVideoCompleted);
 		}
 	}
 
@@ -61,17 +61,17 @@ public class ResultsAds
 		{
 			case ShowResult.Failed:
 			{
-				this.HandleVideoFinished(false);
+				HandleVideoFinished(false);
 				break;
 			}
 			case ShowResult.Skipped:
 			{
-				this.HandleVideoFinished(false);
+				HandleVideoFinished(false);
 				break;
 			}
 			case ShowResult.Finished:
 			{
-				this.HandleVideoFinished(true);
+				HandleVideoFinished(true);
 				break;
 			}
 		}
@@ -80,7 +80,7 @@ public class ResultsAds
 	public void ShowChartboostVideo()
 	{
 		// Reset so a completion from an earlier video cannot grant a reward for this one.
-		this.mIsChartboostVideoCompleted = false;
+		mIsChartboostVideoCompleted = false;
 		if (!Application.isEditor)
 		{
 			Debug.Log("ResultsAds: Show Chartboost Video");
@@ -93,8 +93,8 @@ public class ResultsAds
 		{
 			// In the editor, completion and close are simulated in the same order the SDK would
 			// report them.
-			this.OnChartboostVideoCompleted(1);
-			this.OnChartboostVideoFinished(string.Empty, "close");
+			OnChartboostVideoCompleted(1);
+			OnChartboostVideoFinished(string.Empty, "close");
 		}
 	}
 
@@ -127,18 +127,18 @@ public class ResultsAds
 			if (Advertisement.IsReady("rewardedVideo"))
 			{
 				ShowOptions showOption = new ShowOptions();
-				showOption.resultCallback = new Action<ShowResult>(this.OnUnityVideoResults);
+				showOption.resultCallback = OnUnityVideoResults;
 				Advertisement.Show("rewardedVideo", showOption);
 			}
 			else
 			{
-				this.HandleVideoUnavailable();
+				HandleVideoUnavailable();
 			}
 		}
 		else
 		{
 			// In the editor the video is treated as fully watched.
-			this.HandleVideoFinished(true);
+			HandleVideoFinished(true);
 		}
 	}
 

@@ -13,38 +13,34 @@ public class ResultsButtons : MonoBehaviour
 
 	private Button mShareButton;
 
-	public ResultsButtons()
-	{
-	}
-
 	private void Awake()
 	{
-		this.mLeaderboardButton = this.GetButton("LeaderboardButton");
-		this.mMoreGamesButton = this.GetButton("MoreGamesButton");
-		this.mShareButton = this.GetButton("ShareButton");
-		Results component = base.GetComponent<Results>();
-		component.HandleButtonsOff += new Results.OnAction(this.OnAdStart);
-		component.HandleButtonsOn += new Results.OnAction(this.OnAdEnd);
+		mLeaderboardButton = GetButton("LeaderboardButton");
+		mMoreGamesButton = GetButton("MoreGamesButton");
+		mShareButton = GetButton("ShareButton");
+		Results component = GetComponent<Results>();
+		component.HandleButtonsOff += OnAdStart;
+		component.HandleButtonsOn += OnAdEnd;
 	}
 
 	private Button GetButton(string inName)
 	{
 		// Buttons must be children of Canvas; a missing name throws here.
-		return base.transform.FindChild(string.Concat("Canvas/", inName)).gameObject.GetComponent<Button>();
+		return transform.FindChild("Canvas/" + inName).gameObject.GetComponent<Button>();
 	}
 
 	private void OnAdEnd()
 	{
-		this.mLeaderboardButton.interactable = true;
-		this.mMoreGamesButton.interactable = true;
-		this.mShareButton.interactable = true;
+		mLeaderboardButton.interactable = true;
+		mMoreGamesButton.interactable = true;
+		mShareButton.interactable = true;
 	}
 
 	private void OnAdStart()
 	{
-		this.mLeaderboardButton.interactable = false;
-		this.mMoreGamesButton.interactable = false;
-		this.mShareButton.interactable = false;
+		mLeaderboardButton.interactable = false;
+		mMoreGamesButton.interactable = false;
+		mShareButton.interactable = false;
 	}
 
 	private void OnButtonSound(PointerEventData inT)

@@ -14,16 +14,12 @@ public class ResultsInteraction : MonoBehaviour
 
 	private NoButtonEvents mButtonEvents;
 
-	public ResultsInteraction()
-	{
-	}
-
 	private void Awake()
 	{
-		this.mButton = base.transform.FindChild("Canvas/InteractionButton").GetComponent<Button>();
-		this.mButtonEvents = this.mButton.gameObject.GetComponent<NoButtonEvents>();
-		this.mButtonEvents.HandlePointerDown += new NoButtonEvents.OnAction<PointerEventData>(this.OnPointerDown);
-		this.mButtonEvents.HandlePointerUp += new NoButtonEvents.OnAction<PointerEventData>(this.OnPointerUp);
+		mButton = transform.FindChild("Canvas/InteractionButton").GetComponent<Button>();
+		mButtonEvents = mButton.gameObject.GetComponent<NoButtonEvents>();
+		mButtonEvents.HandlePointerDown += OnPointerDown;
+		mButtonEvents.HandlePointerUp += OnPointerUp;
 	}
 
 	private IEnumerator Start()
@@ -31,20 +27,20 @@ public class ResultsInteraction : MonoBehaviour
 		// If no press starts within 0.1 seconds the blocker is removed; a held press keeps it
 		// until release.
 		yield return new WaitForSeconds(0.1f);
-		if (!this.mIsDown)
+		if (!mIsDown)
 		{
-			this.mButton.gameObject.SetActive(false);
+			mButton.gameObject.SetActive(false);
 		}
 	}
 
 	private void OnPointerUp(PointerEventData inT)
 	{
-		this.mIsDown = false;
-		this.mButton.gameObject.SetActive(false);
+		mIsDown = false;
+		mButton.gameObject.SetActive(false);
 	}
 
 	private void OnPointerDown(PointerEventData inT)
 	{
-		this.mIsDown = true;
+		mIsDown = true;
 	}
 }

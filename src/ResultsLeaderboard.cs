@@ -18,17 +18,13 @@ public class ResultsLeaderboard : MonoBehaviour
 
 	private List<int> mPlaces;
 
-	public ResultsLeaderboard()
-	{
-	}
-
 	private void Awake()
 	{
-		NoButtonEvents component = base.transform.FindChild("Canvas/Leaderboard/NextButton").GetComponent<NoButtonEvents>();
-		component.HandlePointerClick += new NoButtonEvents.OnAction<PointerEventData>(this.OnButtonSound);
-		component.HandlePointerClickDelay += new NoButtonEvents.OnAction<PointerEventData>(this.OnNextButton);
-		base.transform.FindChild("Canvas/Leaderboard").gameObject.SetActive(false);
-		base.gameObject.GetComponent<Results>().HandleShowLeaderboard += new Results.OnAction(this.OnShowLeaderboard);
+		NoButtonEvents component = transform.FindChild("Canvas/Leaderboard/NextButton").GetComponent<NoButtonEvents>();
+		component.HandlePointerClick += OnButtonSound;
+		component.HandlePointerClickDelay += OnNextButton;
+		transform.FindChild("Canvas/Leaderboard").gameObject.SetActive(false);
+		gameObject.GetComponent<Results>().HandleShowLeaderboard += OnShowLeaderboard;
 	}
 
 	/// <summary>
@@ -54,13 +50,13 @@ public class ResultsLeaderboard : MonoBehaviour
 		float totalTime = 0.25f;
 		List<float> previousOffsets = new List<float>();
 		List<float> nextOffsets = new List<float>();
-		for (int i = 0; i < this.mPlaceCards.Length; i++)
+		for (int i = 0; i < mPlaceCards.Length; i++)
 		{
-			previousOffsets.Add(this.GetOffset(i, this.mPreviousPlaces));
-			nextOffsets.Add(this.GetOffset(i, this.mPlaces));
+			previousOffsets.Add(GetOffset(i, mPreviousPlaces));
+			nextOffsets.Add(GetOffset(i, mPlaces));
 		}
 		// Rank up unless the player fell in the standings.
-		if (this.mPlaces[0] <= this.mPreviousPlaces[0])
+		if (mPlaces[0] <= mPreviousPlaces[0])
 		{
 			NoSound.sInstance.Play("RankUp");
 		}
@@ -72,11 +68,11 @@ public class ResultsLeaderboard : MonoBehaviour
 		{
 			time += Time.deltaTime;
 			float t = time / totalTime;
-			for (int j = 0; j < this.mPlaceCards.Length; j++)
+			for (int j = 0; j < mPlaceCards.Length; j++)
 			{
-				Vector3 position = this.mPlaceCards[j].transform.position;
+				Vector3 position = mPlaceCards[j].transform.position;
 				position.y = NoMathFx.Coserp(previousOffsets[j], nextOffsets[j], t);
-				this.mPlaceCards[j].transform.position = position;
+				mPlaceCards[j].transform.position = position;
 			}
 			yield return null;
 		}
@@ -93,16 +89,16 @@ public class ResultsLeaderboard : MonoBehaviour
 	private void OnEscapeKey()
 	{
 		NoInputKey.Instance().RemoveAllEvents();
-		this.OnButtonSound(null);
-		this.OnNextButton(null);
+		OnButtonSound(null);
+		OnNextButton(null);
 	}
 
 	private void OnNextButton(PointerEventData inT)
 	{
 		if (RaceSchedule.isLastRace)
 		{
-			base.transform.FindChild("Canvas/Leaderboard").gameObject.SetActive(false);
-			base.GetComponent<Results>().FireShowSeason();
+			transform.FindChild("Canvas/Leaderboard").gameObject.SetActive(false);
+			GetComponent<Results>().FireShowSeason();
 		}
 		else
 		{
@@ -113,36 +109,36 @@ public class ResultsLeaderboard : MonoBehaviour
 
 	private void OnShowLeaderboard()
 	{
-		GameObject placeCardTemplate = base.transform.FindChild("Canvas/Leaderboard/PlaceCard").gameObject;
+		GameObject placeCardTemplate = transform.FindChild("Canvas/Leaderboard/PlaceCard").gameObject;
 		// Always ten cards; index 0 is the player.
-		this.mPlaceCards = new GameObject[10];
-		base.transform.FindChild("Canvas/Leaderboard").gameObject.SetActive(true);
-		this.SetPointsAndPlaces();
-		for (int i = 0; i < this.mPlaceCards.Length; i++)
+		mPlaceCards = new GameObject[10];
+		transform.FindChild("Canvas/Leaderboard").gameObject.SetActive(true);
+		SetPointsAndPlaces();
+		for (int i = 0; i < mPlaceCards.Length; i++)
 		{
-			this.mPlaceCards[i] = UnityEngine.Object.Instantiate<GameObject>(placeCardTemplate);
-			this.mPlaceCards[i].transform.SetParent(placeCardTemplate.transform.parent, false);
-			this.mPlaceCards[i].transform.localScale = new Vector3(1f, 1f, 1f);
-			this.mPlaceCards[i].GetComponent<Image>().color = SkiMaterials.kResultsCardColors[SkiMaterials.GetRacerBodyMatIndex(i)];
-			this.mPlaceCards[i].transform.FindChild("Points").GetComponent<Text>().text = this.mPoints[i].ToString();
-			this.mPlaceCards[i].transform.FindChild("Place").GetComponent<Text>().text = string.Concat("#", this.mPlaces[i].ToString());
+			mPlaceCards[i] = UnityEngine.Object.Instantiate<GameObject>(placeCardTemplate);
+			mPlaceCards[i].transform.SetParent(placeCardTemplate.transform.parent, false);
+			mPlaceCards[i].transform.localScale = new Vector3(1f, 1f, 1f);
+			mPlaceCards[i].GetComponent<Image>().color = SkiMaterials.kResultsCardColors[SkiMaterials.GetRacerBodyMatIndex(i)];
+			mPlaceCards[i].transform.FindChild("Points").GetComponent<Text>().text = mPoints[i].ToString();
+			mPlaceCards[i].transform.FindChild("Place").GetComponent<Text>().text = "#" + mPlaces[i];
 			if (i != 0)
 			{
-				this.mPlaceCards[i].transform.FindChild("Id").GetComponent<Text>().text = SkiMaterials.kSkiNames[SkiMaterials.GetRacerBodyMatIndex(i)];
+				mPlaceCards[i].transform.FindChild("Id").GetComponent<Text>().text = SkiMaterials.kSkiNames[SkiMaterials.GetRacerBodyMatIndex(i)];
 			}
 			else
 			{
-				this.mPlaceCards[i].transform.FindChild("Id").GetComponent<Text>().text = "- Player -";
+				mPlaceCards[i].transform.FindChild("Id").GetComponent<Text>().text = "- Player -";
 			}
 		}
 		// The template card is hidden only after all copies have been cloned from it.
 		placeCardTemplate.SetActive(false);
-		Image image = this.mPlaceCards[0].GetComponent<Image>();
+		Image image = mPlaceCards[0].GetComponent<Image>();
 		Color color = image.color;
 		color.a = 0.75f;
 		image.color = color;
-		NoInputKey.Instance().AddEvent(KeyCode.Escape, NoInputKey.Type.kUp, new NoInputKey.OnKey(this.OnEscapeKey));
-		base.StartCoroutine(this.MovePlaceCards());
+		NoInputKey.Instance().AddEvent(KeyCode.Escape, NoInputKey.Type.kUp, OnEscapeKey);
+		StartCoroutine(MovePlaceCards());
 	}
 
 	/// <summary>
@@ -154,48 +150,48 @@ public class ResultsLeaderboard : MonoBehaviour
 		int minGates;
 		int maxGates;
 		int totalPoints = 0;
-		this.mPoints = new List<int>();
-		this.mPreviousPlaces = new List<int>();
-		this.mPlaces = new List<int>();
+		mPoints = new List<int>();
+		mPreviousPlaces = new List<int>();
+		mPlaces = new List<int>();
 		for (int i = 0; i < 10; i++)
 		{
-			NoStatInt pointsStat = NoStats.Instance().GetIntStat(string.Concat("Racer", i.ToString(), "Points"));
+			NoStatInt pointsStat = NoStats.Instance().GetIntStat("Racer" + i + "Points");
 			totalPoints += pointsStat.value;
-			this.mPoints.Add(pointsStat.value);
+			mPoints.Add(pointsStat.value);
 		}
 		// With all totals zero, index order is used instead of everyone tying for first.
 		if (totalPoints != 0)
 		{
-			for (int j = 0; j < this.mPoints.Count; j++)
+			for (int j = 0; j < mPoints.Count; j++)
 			{
-				this.mPreviousPlaces.Add(1);
-				for (int k = 0; k < this.mPoints.Count; k++)
+				mPreviousPlaces.Add(1);
+				for (int k = 0; k < mPoints.Count; k++)
 				{
-					if (k != j && this.mPoints[k] > this.mPoints[j])
+					if (k != j && mPoints[k] > mPoints[j])
 					{
-						this.mPreviousPlaces[j]++;
+						mPreviousPlaces[j]++;
 					}
 				}
 			}
 		}
 		else
 		{
-			for (int i = 0; i < this.mPoints.Count; i++)
+			for (int i = 0; i < mPoints.Count; i++)
 			{
-				this.mPreviousPlaces.Add(i + 1);
+				mPreviousPlaces.Add(i + 1);
 			}
 		}
-		this.mPoints.Clear();
+		mPoints.Clear();
 		if (!GameRace.sRaceResult.mIsGate)
 		{
 			if (GameRace.sRaceResult.mRacerPlaces != null)
 			{
 				for (int i = 0; i < 10; i++)
 				{
-					NoStatInt pointsStat = NoStats.Instance().GetIntStat(string.Concat("Racer", i.ToString(), "Points"));
+					NoStatInt pointsStat = NoStats.Instance().GetIntStat("Racer" + i + "Points");
 					// Racing points: first of ten earns 10, last earns 1.
 					pointsStat.SetStat(pointsStat.value + (GameRace.sRaceResult.mRacerPlaces.Length - GameRace.sRaceResult.mRacerPlaces[i] + 1));
-					this.mPoints.Add(pointsStat.value);
+					mPoints.Add(pointsStat.value);
 				}
 			}
 		}
@@ -203,7 +199,7 @@ public class ResultsLeaderboard : MonoBehaviour
 		{
 			for (int i = 0; i < 10; i++)
 			{
-				NoStatInt pointsStat = NoStats.Instance().GetIntStat(string.Concat("Racer", i.ToString(), "Points"));
+				NoStatInt pointsStat = NoStats.Instance().GetIntStat("Racer" + i + "Points");
 				if (i != 0)
 				{
 					// Computer racers get random gates: a quarter from 0 to max, a quarter from
@@ -234,23 +230,23 @@ public class ResultsLeaderboard : MonoBehaviour
 				{
 					pointsStat.SetStat(pointsStat.value + GameRace.sRaceResult.mGatesHitCount);
 				}
-				this.mPoints.Add(pointsStat.value);
+				mPoints.Add(pointsStat.value);
 			}
 		}
 		// A place is one plus the number of racers with strictly more points, so ties share a
 		// place.
-		for (int i = 0; i < this.mPoints.Count; i++)
+		for (int i = 0; i < mPoints.Count; i++)
 		{
-			this.mPlaces.Add(1);
-			for (int j = 0; j < this.mPoints.Count; j++)
+			mPlaces.Add(1);
+			for (int j = 0; j < mPoints.Count; j++)
 			{
-				if (j != i && this.mPoints[j] > this.mPoints[i])
+				if (j != i && mPoints[j] > mPoints[i])
 				{
-					this.mPlaces[i]++;
+					mPlaces[i]++;
 				}
 			}
 		}
-		NoStats.Instance().GetIntStat("Racer0Place").SetStat(this.mPlaces[0], true);
+		NoStats.Instance().GetIntStat("Racer0Place").SetStat(mPlaces[0], true);
 		string leaderboardId = "rocketski.highscore";
 		if (Application.platform == RuntimePlatform.Android)
 		{

@@ -51,7 +51,7 @@ public class SkiVis : MonoBehaviour
         visGo.transform.Translate( 0.0f, 0.15f, 0.0f );
 
         mShadowGo = visGo.transform.FindChild( "Shadow" ).gameObject;
-        inVehicle.HandleIsGrounded += new Vehicle.OnAction< bool >( OnIsGrounded );
+        inVehicle.HandleIsGrounded += OnIsGrounded;
 
         if ( inVehicle.GetComponent< Player >() != null )
         {
