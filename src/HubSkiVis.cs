@@ -132,8 +132,6 @@ public class HubSkiVis : MonoBehaviour
 			GetComponent<Hub>().FirePaintSet(mBodyMatNameEnd);
 		}
 
-		Material mat = SkiMaterials.GetBodyMat(inIndex);
-
 		for(int i = 0; i < mMeshRenderers.Count; ++i)
 		{
 			mMeshRenderers[i].material = SkiMaterials.GetBodyMat(inIndex);

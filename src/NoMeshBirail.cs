@@ -94,7 +94,6 @@ public class NoMeshBirail : MonoBehaviour
         profileToPathPointDiff = mProfileSpline.transform.position - profilePoints[profilePoints.Length - 1];
         profileToPathOutsidePointDiff = mProfileSpline.transform.position - profilePoints[0];
         
-        MeshRenderer meshRenderer = GetComponent<MeshRenderer>();
         if (GetComponent<MeshRenderer>() == null)
         {
             gameObject.AddComponent<MeshRenderer>();

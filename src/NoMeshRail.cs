@@ -85,7 +85,6 @@ public class NoMeshRail : MonoBehaviour
                 break;
         }
 
-        MeshRenderer meshRenderer = GetComponent<MeshRenderer>();
         if (GetComponent<MeshRenderer>() == null)
         {
             gameObject.AddComponent<MeshRenderer>();

@@ -370,9 +370,6 @@ public class NoMeshSmoothCollider : MonoBehaviour
 		Quad aQuad;
 		Vector2 aU0, aU1, aU2, aU3, aU4, aU5;
 
-		Vector3 aVertex0, aVertex1, aVertex2, aVertex3, aVertex4, aVertex5;
-		Vector3[] aVerts = inMesh.vertices;
-
 		int[] aTriangles = inMesh.triangles;
 		int aNumTriangles = aTriangles.Length/3;
 
@@ -397,10 +394,6 @@ public class NoMeshSmoothCollider : MonoBehaviour
 			if(aIsTriangleUsed)
 				continue;
 
-			aVertex0 = aVerts[aTriangles[aStart0]];
-			aVertex1 = aVerts[aTriangles[aStart0+1]];
-			aVertex2 = aVerts[aTriangles[aStart0+2]];
-
 			aU0 = aUVs[aTriangles[aStart0]];
 			aU1 = aUVs[aTriangles[aStart0+1]];
 			aU2 = aUVs[aTriangles[aStart0+2]];
@@ -423,10 +416,6 @@ public class NoMeshSmoothCollider : MonoBehaviour
 				if(aStart1 == aStart0)
 					continue;
 				
-				aVertex3 = aVerts[aTriangles[aStart1]];
-				aVertex4 = aVerts[aTriangles[aStart1+1]];
-				aVertex5 = aVerts[aTriangles[aStart1+2]];
-
 				aU3 = aUVs[aTriangles[aStart1]];
 				aU4 = aUVs[aTriangles[aStart1+1]];
 				aU5 = aUVs[aTriangles[aStart1+2]];

@@ -57,8 +57,7 @@ public class NoUtil
     /// </summary>
     public static Vector3 GetCatmullRomPoint(Vector3 inPoint0, Vector3 inPoint1, Vector3 inPoint2, Vector3 inPoint3, float inT)
     {
-        Vector3 tVec = (-0.5f * inPoint0 + 1.5f * inPoint1 - 1.5f * inPoint2 + 0.5f * inPoint3) * (inT * inT * inT) + (1f * inPoint0 - 2.5f * inPoint1 + 2f * inPoint2 - 0.5f * inPoint3) * (inT * inT) + (-0.5f * inPoint0 + 0.5f * inPoint2) * inT + 1f * inPoint1;
-        return tVec;
+        return (-0.5f * inPoint0 + 1.5f * inPoint1 - 1.5f * inPoint2 + 0.5f * inPoint3) * (inT * inT * inT) + (1f * inPoint0 - 2.5f * inPoint1 + 2f * inPoint2 - 0.5f * inPoint3) * (inT * inT) + (-0.5f * inPoint0 + 0.5f * inPoint2) * inT + 1f * inPoint1;
     }
     
     /// <summary>
@@ -326,10 +325,9 @@ public class NoUtil
         {
             return Vector3.down;
         }
-        Vector3 tDir = new Vector3(); 
         // The double cross product gives the steepest downhill direction in the ground plane. Flat
         // ground yields a zero vector.
-        tDir = Vector3.Cross(inGroundUp, Vector3.down);
+        Vector3 tDir = Vector3.Cross(inGroundUp, Vector3.down);
         tDir = Vector3.Cross(tDir, inGroundUp);
         tDir = Vector3.Normalize(tDir);
         return tDir;
@@ -348,8 +346,6 @@ public class NoUtil
         Vector2 p1 = Vector2.zero;
         Vector2 p2 = Vector2.zero;
         Vector2 p3 = Vector2.zero;
-        Vector2 p4 = Vector2.zero;
-        Vector2 p5 = Vector2.zero;
         Vector3 tWorldPos = Vector3.zero;
         float tArea = 0;
         float tArea1 = 0;
@@ -405,8 +401,6 @@ public class NoUtil
         Vector2 p1 = Vector2.zero;
         Vector2 p2 = Vector2.zero;
         Vector2 p3 = Vector2.zero;
-        Vector2 p4 = Vector2.zero;
-        Vector2 p5 = Vector2.zero;
         Vector3 tWorldPos = Vector3.zero;
         float tArea = 0;
         float tArea1 = 0;
@@ -468,8 +462,7 @@ public class NoUtil
         // Projects forward onto the ground plane so LookRotation gets perpendicular axes.
         Vector3 tHorDir = Vector3.Cross(inGroundUp, inForward);
         inForward = Vector3.Cross(tHorDir, inGroundUp);
-        Quaternion tRot = Quaternion.LookRotation(inForward, inGroundUp);
-        return tRot;
+        return Quaternion.LookRotation(inForward, inGroundUp);
     }
 
     public static Vector3 RotateVector(float inAngleAmount, Vector3 inVector, Vector3 inAxisVector)

@@ -31,6 +31,6 @@ public class Player : MonoBehaviour
 		// The camera is told the vehicle straight away so it can subscribe to its events.
 		cam.GetComponent<PlayerCamera>().FireSetVehicle(vehicle);
 
-		GameObject hud = Object.Instantiate(Resources.Load("Player/Hud")) as GameObject;
+		Object.Instantiate(Resources.Load("Player/Hud"));
 	}
 }

@@ -62,7 +62,6 @@ public class PlayerCameraFollow : MonoBehaviour
 			float t = Mathf.Clamp(mT / kDeathTrackingTime, 0f, 1f);
 
 			float rot = NoMathFx.Sinerp(0f, 1f, t);
-			float pos = NoMathFx.Sinerp(0f, 1.25f, t);
 
 			// Skip turning when positions match, as the look direction would be zero.
 			if(mTargetPos != mTransform.position)

@@ -29,7 +29,7 @@ public class RacerAI : MonoBehaviour
     private void Awake()
     {
         // VehicleAI is added first, before the states added below.
-        var vehiceAI = gameObject.AddComponent<VehicleAI>();
+        gameObject.AddComponent<VehicleAI>();
 
         gameObject.AddComponent<RacerAIRocket>();
         gameObject.AddComponent<RacerAISkill>();

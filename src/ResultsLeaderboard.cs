@@ -41,7 +41,7 @@ public class ResultsLeaderboard : MonoBehaviour
 				sameCount += 1f;
 			}
 		}
-		return 4.5f - (float)inPlaceList[inIndex] + 1f - sameCount;
+		return 4.5f - inPlaceList[inIndex] + 1f - sameCount;
 	}
 
 	private IEnumerator MovePlaceCards()

@@ -60,7 +60,7 @@ public class SkiFx : MonoBehaviour {
 		Game.sInstance.HandleRaceStart += OnRaceStart;
 		Game.sInstance.HandleLapsCompleted += OnLapsCompleted;
 	
-		GameObject engine = (GameObject)Instantiate(NoSound.sInstance.GetAudioSource("Engine").gameObject);
+		GameObject engine = Instantiate(NoSound.sInstance.GetAudioSource("Engine").gameObject);
 		NoUtil.Parent(transform, engine.transform);
 		mEngineAudioSource = engine.GetComponent<AudioSource>();
 
@@ -148,7 +148,7 @@ public class SkiFx : MonoBehaviour {
 		
 		// A random start delay of up to half a second keeps the engines of all skis from starting
 		// in phase.
-		mEngineAudioSource.PlayDelayed(Random.Range((float)0.01, (float)0.5));
+		mEngineAudioSource.PlayDelayed(Random.Range(0.01f, 0.5f));
 		
 		if (mIsPlayer) {
 			

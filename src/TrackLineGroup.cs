@@ -34,9 +34,8 @@ public class TrackLineGroup : MonoBehaviour
         mTrackLines         = trackLines.ToArray();
 
 
-        Track track = GetComponent< Track >();
-        track.HandleTrackLineInfoRequest   +=  OnTrackLineInfoRequest;
-        track.HandleDistanceRequest        +=  OnDistanceRequest;
+        mTrack.HandleTrackLineInfoRequest   +=  OnTrackLineInfoRequest;
+        mTrack.HandleDistanceRequest        +=  OnDistanceRequest;
     }
 
     void OnDistanceRequest( ref float inT )

@@ -33,8 +33,7 @@ public class VehicleDamage : MonoBehaviour
 
 		mDamageWait = new WaitForSeconds( kDragTime );
 
-		Vehicle vehicle = GetComponent<Vehicle>();
-		vehicle.HandleIsDeadRequest += OnIsDeadRequest;
+		mVehicle.HandleIsDeadRequest += OnIsDeadRequest;
 	}
 
 	private void Start()

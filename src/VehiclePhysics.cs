@@ -293,7 +293,6 @@ public class VehiclePhysics : MonoBehaviour
 		}
 		else
 		{
-			Vector3 groundVelocity = mRigidbody.velocity;
 			Vector3 groundVelocityNrm = mRigidbody.velocity.normalized;
 
 			if( mGroundInfo.mIsGrounded == true )
