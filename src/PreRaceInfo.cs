@@ -46,7 +46,7 @@ public class PreRaceInfo : MonoBehaviour
             if (RaceSchedule.isCurrentRaceGate)
                 raceType.text = "Gate Chase";
             else
-                raceType.text = 10 + " Racers";
+                raceType.text = RaceSchedule.kRacerCount + " Racers";
 
             if (RaceSchedule.isCurrentRaceGate)
                 laps.text = RaceSchedule.currentTrackMaxGates + " Gates";

@@ -14,7 +14,7 @@ public class RacerAIRocket : MonoBehaviour
     private Vehicle     mPlayerVehicle;
     private Vehicle     mVehicle;
     private WaitForSeconds mWait;
-    private float       mThrust = 150.0f;
+    private float       mThrust = PlayerRocket.kBaseThrust;
 
     private void Awake()
     {
@@ -50,7 +50,7 @@ public class RacerAIRocket : MonoBehaviour
         mThrust += PlayerRocket.sStageThrust;
         // For example, a sStageThrust of 100 gives 250 at the start and then 350, 450 and so on,
         // up to a cap of 1000.
-        mThrust = Mathf.Clamp(mThrust, 0.0f, 1000.0f);
+        mThrust = Mathf.Clamp(mThrust, 0.0f, PlayerRocket.kMaxThrust);
         mVehicle.FireSetThrust(mThrust);
         mVehicle.FireRocketBoost();
 
@@ -62,7 +62,7 @@ public class RacerAIRocket : MonoBehaviour
         // The start boost uses up one of the stages.
         mStageCount--;
 
-        mThrust = 150.0f + PlayerRocket.sStageThrust;
+        mThrust = PlayerRocket.kBaseThrust + PlayerRocket.sStageThrust;
         mVehicle.FireSetThrust(mThrust);
         mVehicle.FireRocketBoost();
 

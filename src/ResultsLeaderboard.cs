@@ -111,7 +111,7 @@ public class ResultsLeaderboard : MonoBehaviour
 	{
 		GameObject placeCardTemplate = transform.FindChild("Canvas/Leaderboard/PlaceCard").gameObject;
 		// Always ten cards; index 0 is the player.
-		mPlaceCards = new GameObject[10];
+		mPlaceCards = new GameObject[RaceSchedule.kRacerCount];
 		transform.FindChild("Canvas/Leaderboard").gameObject.SetActive(true);
 		SetPointsAndPlaces();
 		for (int i = 0; i < mPlaceCards.Length; i++)
@@ -153,7 +153,7 @@ public class ResultsLeaderboard : MonoBehaviour
 		mPoints = new List<int>();
 		mPreviousPlaces = new List<int>();
 		mPlaces = new List<int>();
-		for (int i = 0; i < 10; i++)
+		for (int i = 0; i < RaceSchedule.kRacerCount; i++)
 		{
 			NoStatInt pointsStat = NoStats.Instance().GetIntStat("Racer" + i + "Points");
 			totalPoints += pointsStat.value;
@@ -186,7 +186,7 @@ public class ResultsLeaderboard : MonoBehaviour
 		{
 			if (GameRace.sRaceResult.mRacerPlaces != null)
 			{
-				for (int i = 0; i < 10; i++)
+				for (int i = 0; i < RaceSchedule.kRacerCount; i++)
 				{
 					NoStatInt pointsStat = NoStats.Instance().GetIntStat("Racer" + i + "Points");
 					// Racing points: first of ten earns 10, last earns 1.
@@ -197,7 +197,7 @@ public class ResultsLeaderboard : MonoBehaviour
 		}
 		else
 		{
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < RaceSchedule.kRacerCount; i++)
 			{
 				NoStatInt pointsStat = NoStats.Instance().GetIntStat("Racer" + i + "Points");
 				if (i != 0)

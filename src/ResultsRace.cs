@@ -72,7 +72,7 @@ public class ResultsRace : MonoBehaviour {
 			// Index 0 is the player's racer; places run 1 to 10 here.
 			int place = GameRace.sRaceResult.mRacerPlaces[0];
 			mPlaceText.text = NoUtil.GetPlaceString(place);
-			if (place == 10) {
+			if (place == RaceSchedule.kRacerCount) {
 				mPointText.text = "+1 Point";
 			} else {
 				// Points are 11 minus place, so 1st gives 10 and 9th gives 2; 10th is split out

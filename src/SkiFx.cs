@@ -166,7 +166,7 @@ public class SkiFx : MonoBehaviour {
 
 	void OnRocketBoost () {
 		
-		mBoostPS.Emit(10);
+		mBoostPS.Emit(kBoostParticleCount);
 		
 		if (mIsPlayer) {
 			

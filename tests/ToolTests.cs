@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using Example;
 
 public class ToolTests : GameTest
 {
@@ -130,15 +131,15 @@ public class ToolTests : GameTest
 		NoMeshSmoothCollider smooth = col.GetComponent<NoMeshSmoothCollider>();
 		NoMeshSmoothCollider.SurfaceInfoRequest info = new NoMeshSmoothCollider.SurfaceInfoRequest { mInUV = new Vector2(0.5f, 0.25f) };
 		smooth.GetSurfaceInfo(ref info);
-		Assert.True(Vector3.Distance(new Vector3(0f, 0f, 150f), info.mOutPos) < 0.1f);
+		Assert.True(Vector3.Distance(new Vector3(0f, 0f, TrackScene.kRadius), info.mOutPos) < 0.1f);
 		Assert.True(Vector3.Distance(Vector3.up, info.mOutUp) < 1e-3f);
 		// The centre of a strip's front and back edges: on the centre circle, a row (a 40th of the loop) apart.
 		NoMeshSmoothCollider.QuadStripInfoRequest strip = new NoMeshSmoothCollider.QuadStripInfoRequest { mInTriangle = 0, mInFrontU = 0.5f };
 		smooth.GetQuadStripInfo(ref strip);
-		Assert.Equal(150f, strip.mOutFrontUPos.magnitude, 1);
-		Assert.Equal(150f, strip.mOutBackUPos.magnitude, 1);
-		Assert.Equal(2f * Mathf.PI * 150f / 40f, Vector3.Distance(strip.mOutFrontUPos, strip.mOutBackUPos), 0);
-		Assert.Equal(2f * Mathf.PI * 150f, line.mDistance, 0);
+		Assert.Equal(TrackScene.kRadius, strip.mOutFrontUPos.magnitude, 1);
+		Assert.Equal(TrackScene.kRadius, strip.mOutBackUPos.magnitude, 1);
+		Assert.Equal(TrackScene.kLength / 40f, Vector3.Distance(strip.mOutFrontUPos, strip.mOutBackUPos), 0);
+		Assert.Equal(TrackScene.kLength, line.mDistance, 0);
 		Assert.Equal(0.4f, track.uv[rail.mColums / 2].x, 4);
 		// One texture repeat per 100 units along the whole line, which now runs at U 0.6.
 		Assert.Equal(2f * Mathf.PI * line.GetCenterPos(0.25f).magnitude / 100f, Host.Find("Track/Vis").GetComponent<MeshRenderer>().sharedMaterial.GetTextureScale("_MainTex").y, 0.01f);
