@@ -170,7 +170,7 @@ public class MenuTests : GameTest
 		Assert.Equal(9, Object.FindObjectsOfType<Gate>().Length);
 		Assert.Single(Object.FindObjectsOfType<Player>());
 		Play("click TutorialControls/TiltButton", "wait 0.3");
-		Assert.False(Host.Find("TutorialControls/TiltButton").GetComponent<Button>().interactable);
+		Assert.False(Interactable("TutorialControls/TiltButton"));
 		Play("click TutorialControls/CloseButton", "wait 0.3");
 		Assert.False(NoStats.Instance().GetBoolStat("IsTouch").value);
 		Assert.True(IsShown("Canvas/TutorialGate"));

@@ -216,7 +216,7 @@ namespace UnityEngine
 
 		// --- frame ---
 
-		static void Each(string inName, bool inFilterUpdate = true)
+		static void Each(string inName)
 		{
 			foreach( MonoBehaviour b in Active<MonoBehaviour>().ToList() )
 				if( b.mAwoken && b.mStarted && b.enabled && !b.mDestroyed && b.gameObject.activeInHierarchy )

@@ -66,7 +66,7 @@ namespace UnityEngine.StandIn
 
 		public static void SetLayer(int inIndex, string inName) { LayerMask.SetLayerName(inIndex, inName); }
 		public static void AddScene(string inName, Action inBuild) { Engine.sScenes.Add(new KeyValuePair<string, Action>(inName, inBuild)); }
-		public static void AddPrefab(string inPath, Func<GameObject> inBuild) { Resources.sMakers[inPath] = () => inBuild(); }
+		public static void AddPrefab(string inPath, Func<GameObject> inBuild) { Resources.sMakers[inPath] = inBuild; }
 		public static void AddAsset(string inPath, Func<Object> inMake) { Resources.sMakers[inPath] = inMake; }
 		public static void LoadScene(string inName) { Engine.LoadScene(inName); }
 

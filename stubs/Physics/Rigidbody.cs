@@ -18,7 +18,6 @@ namespace UnityEngine
 		[NonSerialized] Quaternion mMoveRotation;
 
 		public Vector3 velocity { get { return mVelocity; } set { mVelocity = value; } }
-		/// Radians per second about the world axis.
 		public float mass { get { return mMass; } set { mMass = Math.Max(value, 1e-7f); } }
 		public float drag { get { return mDrag; } set { mDrag = Math.Max(value, 0f); } }
 		public bool useGravity { get { return mUseGravity; } set { mUseGravity = value; } }

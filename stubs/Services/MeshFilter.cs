@@ -25,7 +25,7 @@ namespace UnityEngine
                 }
                 else if(!ReferenceEquals(mSharedMesh, mInstance))
                 {
-                    Mesh copy = (Mesh)Object.Instantiate(mSharedMesh);
+                    Mesh copy = Object.Instantiate(mSharedMesh);
                     copy.name = mSharedMesh.name + " Instance";
                     mSharedMesh = mInstance = copy;
                 }

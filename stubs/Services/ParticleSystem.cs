@@ -95,7 +95,7 @@ namespace UnityEngine
         public int GetParticles(Particle[] particles)
         {
             List<Particle> list = Particles();
-            int count = System.Math.Min(list.Count, particles.Length);
+            int count = Math.Min(list.Count, particles.Length);
             list.CopyTo(0, particles, 0, count);
             return count;
         }

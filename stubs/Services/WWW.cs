@@ -19,9 +19,8 @@ namespace UnityEngine
             mUrl = url;
             try
             {
-                Uri uri = new Uri(url);
                 using(HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) })
-                using(HttpResponseMessage response = client.Send(new HttpRequestMessage(HttpMethod.Get, uri)))
+                using(HttpResponseMessage response = client.Send(new HttpRequestMessage(HttpMethod.Get, new Uri(url))))
                 using(MemoryStream body = new MemoryStream())
                 {
                     response.Content.ReadAsStream().CopyTo(body);
