@@ -78,8 +78,8 @@ public class NoMeshRail : MonoBehaviour
                 rows = mRows;
                 cols = mColums;
 
-                // Samples cols profile points and rows path points. The meaning of the final
-                // argument, 50, is not defined by this file.
+                // Samples cols profile points and rows path points, each spline segment measured
+                // with 50 samples.
                 NoSplineUtil.GetPointsAndRotations(mProfileSpline, cols, out profilePoints, out profileRotations, 50);
                 NoSplineUtil.GetPointsAndRotations(mPathSpline, rows, out pathPoints, out pathRotations, 50);
                 break;

@@ -16,7 +16,7 @@ public class PlayerHudPlace : MonoBehaviour
         mIsGrounded = true;
 
         mPlaceText = transform.FindChild("Canvas/Place").GetComponent<Text>();
-        mPlaceText.text = 0.ToString();
+        mPlaceText.text = "0";
 
         var player = FindObjectOfType<Player>();
         var vehicle = player.GetComponent<Vehicle>();
